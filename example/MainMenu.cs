@@ -1,0 +1,192 @@
+// The MainMenu scene (build index 0), built as its scene file would be: the camera with the game's
+// audio, the managers, and the GUI the menu scripts look up by name, with their inspector fields and
+// the buttons bound to the public methods they call.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static readonly string[] languageButtons = { "srb", "eng", "ger", "fra", "ita", "esp" };
+
+	public static void MainMenu()
+	{
+		Camera();
+
+		DfManager manager = Kit.Obj("DfManager").AddComponent<DfManager>();
+		Kit.Obj("Shop").AddComponent<Shop>();
+
+		GameObject root = Kit.Obj("UI Root");
+		root.AddComponent<dfPanel>();
+
+		// Main menu
+		dfPanel pnlMainMenu = Kit.Ui<dfPanel>("pnlMainMenu", root);
+		Localized(Kit.Button("btnCampaign", pnlMainMenu.gameObject, "Campaign", null));
+		Localized(Kit.Button("btnProfile", pnlMainMenu.gameObject, "Profile", null));
+		Kit.Button("btnHuman", pnlMainMenu.gameObject, "Humans", () => manager.ChooseSide(true));
+		Kit.Button("btnOrc", pnlMainMenu.gameObject, "Orcs", () => manager.ChooseSide(false));
+
+		// Map select: ten buttons, each the map of that number on both sides.
+		dfPanel pnlCampaign = Kit.Ui<dfPanel>("pnlCampaign", root);
+		Localized(Kit.Ui<dfLabel>("lblTitleCampaign", pnlCampaign.gameObject, "Campaign"));
+		for (int n = 1; n <= 10; n++)
+		{
+			dfButton map = Kit.Ui<dfButton>("map" + n, pnlCampaign.gameObject, "Map " + n);
+			map.gameObject.AddComponent<dfTweenFloat>();
+			UnlockedMap unlocked = map.gameObject.AddComponent<UnlockedMap>();
+			unlocked.mapNumberHuman = n;
+			unlocked.mapNumberOrc = n;
+			Kit.Fill(unlocked);
+			foreach (dfSprite star in new[] { unlocked.star1, unlocked.star2, unlocked.star3 })
+				star.IsVisible = false;
+		}
+
+		// The story of the chosen map
+		dfPanel pnlStory = Kit.Ui<dfPanel>("pnlStory", root);
+		pnlStory.IsVisible = false;
+		manager.pnlStory = pnlStory;
+		manager.lblStory = Kit.Ui<dfLabel>("lblStory", pnlStory.gameObject);
+
+		// Language picker
+		dfPanel pnlLanguage = Kit.Ui<dfPanel>("pnlLanguage", root);
+		foreach (string code in languageButtons)
+		{
+			string language = code;
+			Localized(Kit.Button(language, pnlLanguage.gameObject, language, () => manager.ChangeLanguage(language)));
+		}
+
+		// Options: the two volume sliders and their resets
+		dfPanel pnlOptions = Kit.Ui<dfPanel>("pnlOptions", root);
+		Localized(Kit.Ui<dfLabel>("lblTitleOptions", pnlOptions.gameObject, "Options"));
+		Localized(Kit.Ui<dfLabel>("lblSoundControl", pnlOptions.gameObject, "Sound"));
+		Localized(Kit.Ui<dfLabel>("lblBackground", pnlOptions.gameObject, "Music"));
+		Localized(Kit.Ui<dfLabel>("lblEffects", pnlOptions.gameObject, "Effects"));
+		foreach (bool background in new[] { true, false })
+		{
+			dfSlider slider = Kit.Ui<dfSlider>(background ? "sliderBackground" : "sliderEffects", pnlOptions.gameObject);
+			slider.MaxValue = 1f;
+			SoundControl control = slider.gameObject.AddComponent<SoundControl>();
+			control.background = background;
+			Kit.Button(background ? "btnResetBackground" : "btnResetEffects", pnlOptions.gameObject, "Reset", control.ResetBackgroundSound);
+		}
+		Kit.Obj("btnMainMenu", pnlOptions.gameObject).AddComponent<dfButton>().Text = "Main menu";
+		GameObject.Find("btnMainMenu").AddComponent<LoadLevelByName>().LevelName = "MainMenu";
+
+		Shops(root);
+		Splash();
+	}
+
+	/// <summary>The soldier and tower shops with their warning panel, their initialisers and the upgrade preview.</summary>
+	static void Shops(GameObject root)
+	{
+		dfPanel pnlShop = Kit.Ui<dfPanel>("pnlShop", root);
+		dfPanel pnlWarning = Kit.Ui<dfPanel>("pnlWarning", root);
+		pnlWarning.IsVisible = false;
+		dfTweenFloat fade = pnlWarning.gameObject.AddComponent<dfTweenFloat>();
+		fade.Target = new dfComponentMemberInfo { Component = pnlWarning, MemberName = "Opacity" };
+		fade.StartValue = 1f;
+		fade.EndValue = 1f;
+		dfLabel lblWarning = Kit.Ui<dfLabel>("lblWarning", pnlWarning.gameObject);
+		Kit.Button("btnCloseWarning", pnlWarning.gameObject, "OK", () => pnlWarning.IsVisible = false);
+
+		for (int id = 1; id <= 3; id++)
+		{
+			CharacterShop soldiers = Kit.Obj("CharacterShop" + id, pnlShop.gameObject).AddComponent<CharacterShop>();
+			soldiers.gameObject.AddComponent<dfPanel>();
+			soldiers.id = id;
+			soldiers.pnlWarning = pnlWarning;
+			soldiers.lblWarning = lblWarning;
+			Kit.Fill(soldiers);
+			Bind(soldiers.coisDamageUpdate, soldiers.PlusDamageCoins);
+			Bind(soldiers.gemsDamageUpdate, soldiers.PlusDamageGems);
+			Bind(soldiers.coisPriceUpdate, soldiers.MinusPriceCoins);
+			Bind(soldiers.gemsPriceUpdate, soldiers.MinusPriceGems);
+			Bind(soldiers.coisSpeedUpdate, soldiers.PlusSpeedCoins);
+			Bind(soldiers.gemsSpeedUpdate, soldiers.PlusSpeedGems);
+			Bind(soldiers.coisHealthUpdate, soldiers.MinusTimeCoins);
+			Bind(soldiers.gemsHealthUpdate, soldiers.MinusTimeGems);
+			Kit.Button("btnMax", soldiers.gameObject, "Max", soldiers.CharacterMax);
+			Kit.Button("tabDamage", soldiers.gameObject, "Damage", soldiers.ShowTabDamage);
+			Kit.Button("tabSpeed", soldiers.gameObject, "Speed", soldiers.ShowTabRadius);
+			Kit.Button("tabHealth", soldiers.gameObject, "Health", soldiers.ShowTabShotDelay);
+			Kit.Button("tabPrice", soldiers.gameObject, "Price", soldiers.ShowTabPrice);
+
+			TowerShop towers = Kit.Obj("TowerShop" + id, pnlShop.gameObject).AddComponent<TowerShop>();
+			towers.gameObject.AddComponent<dfPanel>();
+			towers.id = id;
+			towers.pnlWarning = pnlWarning;
+			towers.lblWarning = lblWarning;
+			Kit.Fill(towers);
+			Bind(towers.coisDamageUpdate, towers.PlusDamageCoins);
+			Bind(towers.gemsDamageUpdate, towers.PlusDamageGems);
+			Bind(towers.coisPriceUpdate, towers.MinusPriceCoins);
+			Bind(towers.gemsPriceUpdate, towers.MinusPriceGems);
+			Bind(towers.coisRadiusUpdate, towers.PlusRadiusCoins);
+			Bind(towers.gemsRadiusUpdate, towers.PlusRadiusGems);
+			Bind(towers.coisShootUpdate, towers.MinusShootDelayCoins);
+			Bind(towers.gemsShootUpdate, towers.MinusShootDelayGems);
+			Kit.Button("btnMax", towers.gameObject, "Max", towers.TowerMax);
+			Kit.Button("tabDamage", towers.gameObject, "Damage", towers.ShowTabDamage);
+			Kit.Button("tabRadius", towers.gameObject, "Radius", towers.ShowTabRadius);
+			Kit.Button("tabShotDelay", towers.gameObject, "Shot delay", towers.ShowTabShotDelay);
+			Kit.Button("tabPrice", towers.gameObject, "Price", towers.ShowTabPrice);
+		}
+		Kit.Obj("CharacterInit", pnlShop.gameObject).AddComponent<CharacterInit>();
+		Kit.Obj("TowerInit", pnlShop.gameObject).AddComponent<TowerInit>();
+
+		ShopUpgrade preview = Kit.Obj("ShopUpgrade", pnlShop.gameObject).AddComponent<ShopUpgrade>();
+		Kit.Fill(preview);
+	}
+
+	/// <summary>The splash screen: kept across loads, it shows while a level loads and may offer a last-minute tower.</summary>
+	static void Splash()
+	{
+		GameObject holder = Kit.Obj("Splash");
+		holder.AddComponent<dfPanel>();
+		dfTextureSprite splashSprite = Kit.Ui<dfTextureSprite>("SplashScreen", holder);
+		splashSprite.Opacity = 0f;
+		SplashScreen splash = splashSprite.gameObject.AddComponent<SplashScreen>();
+		splash.splash = splashSprite;
+		splash.randomSplashScreenTexture = new Texture[] { new Texture2D(1, 1) { name = "splash1" }, new Texture2D(1, 1) { name = "splash2" } };
+		Kit.Fill(splash, 6);
+		splash.splashText.Opacity = 0f;
+		Localized(splash.splashText);
+		splash.pnlUpgrades.IsVisible = false;
+		splash.pnlGemsWarning.IsVisible = false;
+		splash.pnlGemsShop.IsVisible = false;
+		Bind(splash.butBack, splash.SplashFromUpgrades);
+		Kit.Button("btnLeaveGemsShop", splash.pnlGemsShop.gameObject, "Back", splash.LeaveGemsShop);
+		Kit.Button("btnHideWarning", splash.pnlGemsWarning.gameObject, "OK", splash.HideWarning);
+		Kit.Button("btnGemsShop", splash.pnlGemsWarning.gameObject, "Gems shop", splash.GemsShopFromLastOffer);
+		for (int i = 0; i < splash.pnlSpecialOffers.Length; i++)
+		{
+			dfPanel offer = splash.pnlSpecialOffers[i];
+			offer.transform.parent = splash.pnlUpgrades.transform;
+			offer.IsVisible = false;
+			TowerShopLastOffer lastOffer = offer.gameObject.AddComponent<TowerShopLastOffer>();
+			lastOffer.id = i % 3 + 1;
+			lastOffer.pnlWarning = splash.pnlGemsWarning;
+			Kit.Fill(lastOffer);
+			Kit.Button("btnBuyTower", offer.gameObject, "1 gem", lastOffer.TowerMax);
+		}
+	}
+
+	/// <summary>The camera, tagged MainCamera, with the game's music and its child source for click effects.</summary>
+	static void Camera()
+	{
+		GameObject camera = Kit.Obj("Main Camera", (Transform)null, "MainCamera");
+		camera.transform.position = new Vector3(0f, 30f, 0f);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		Kit.Obj("SoundEffect", camera).AddComponent<AudioSource>();
+		camera.AddComponent<CameraAudio>();
+	}
+
+	static void Localized(dfControl control)
+	{
+		control.gameObject.AddComponent<ChangeLangEvent>();
+	}
+
+	static void Bind(dfButton button, System.Action action)
+	{
+		button.Click += (control, args) => action();
+	}
+}

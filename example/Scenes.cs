@@ -1,0 +1,10 @@
+// The scenes of the build, by name and build index, as the game's build settings list them.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Register()
+	{
+		EngineHost.RegisterScene("MainMenu", 0, MainMenu);
+	}
+}

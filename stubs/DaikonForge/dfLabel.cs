@@ -1,0 +1,36 @@
+// Stand-in for Daikon Forge GUI: dfLabel and dfButton, controls that hold a text.
+using UnityEngine;
+
+public class dfLabel : dfControl
+{
+	public string text = "";
+	public event PropertyChangedEventHandler<string> TextChanged;
+
+	public string Text
+	{
+		get { return text; }
+		set
+		{
+			if (text == value) return;
+			text = value;
+			if (TextChanged != null) TextChanged(this, value);
+		}
+	}
+}
+
+public class dfButton : dfControl
+{
+	public string text = "";
+	public event PropertyChangedEventHandler<string> TextChanged;
+
+	public string Text
+	{
+		get { return text; }
+		set
+		{
+			if (text == value) return;
+			text = value;
+			if (TextChanged != null) TextChanged(this, value);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Daikon Forge GUI: dfPanel, a plain container control.
+using UnityEngine;
+
+public class dfPanel : dfControl
+{
+	public string BackgroundSprite;
+}

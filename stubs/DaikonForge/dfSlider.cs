@@ -1,0 +1,25 @@
+// Stand-in for Daikon Forge GUI: dfSlider, a value between MinValue and MaxValue with a ValueChanged event.
+using UnityEngine;
+
+public class dfSlider : dfControl
+{
+	public float minValue = 0f;
+	public float maxValue = 1f;
+	public float currentValue;
+	public event PropertyChangedEventHandler<float> ValueChanged;
+
+	public float MinValue { get { return minValue; } set { minValue = value; Value = currentValue; } }
+	public float MaxValue { get { return maxValue; } set { maxValue = value; Value = currentValue; } }
+
+	public float Value
+	{
+		get { return currentValue; }
+		set
+		{
+			float v = Mathf.Clamp(value, minValue, maxValue);
+			if (v == currentValue) return;
+			currentValue = v;
+			if (ValueChanged != null) ValueChanged(this, v);
+		}
+	}
+}

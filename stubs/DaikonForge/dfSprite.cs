@@ -1,0 +1,24 @@
+// Stand-in for Daikon Forge GUI: dfSprite, dfSlicedSprite, dfTextureSprite, dfWebSprite; they hold the image they would draw.
+using UnityEngine;
+
+public class dfSprite : dfControl
+{
+	public string spriteName;
+	public float fillAmount = 1f;
+
+	public string SpriteName { get { return spriteName; } set { spriteName = value; } }
+	public float FillAmount { get { return fillAmount; } set { fillAmount = Mathf.Clamp01(value); } }
+}
+
+public class dfSlicedSprite : dfSprite { }
+
+public class dfTextureSprite : dfControl
+{
+	public Texture texture;
+	public Texture Texture { get { return texture; } set { texture = value; } }
+}
+
+public class dfWebSprite : dfTextureSprite
+{
+	public string URL;              // never fetched
+}

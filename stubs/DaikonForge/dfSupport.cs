@@ -1,0 +1,18 @@
+// Stand-in for Daikon Forge GUI: types only named by the library's own interfaces in src/ (IDFMultiRender, IDFTouchInputSource, dfGestureEventHandler); plain, unused by the game.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class dfList<T> : List<T> { }
+
+public class dfRenderData { }
+
+public class dfTouchInfo
+{
+	public int FingerId;
+	public Vector2 Position;
+}
+
+public abstract class dfGestureBase : MonoBehaviour
+{
+	public dfGestureState State;
+}

@@ -1,0 +1,134 @@
+// Stand-in for the pool manager: PoolManager.Pools["Name"] gives a SpawnPool (made on first use) that reuses despawned clones of a prefab.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class PoolManager
+{
+	public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
+}
+
+public class SpawnPoolsDict
+{
+	readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
+
+	// A pool whose GameObject went with a scene load is made anew.
+	public SpawnPool this[string name]
+	{
+		get
+		{
+			SpawnPool pool;
+			if (!pools.TryGetValue(name, out pool) || pool == null)
+			{
+				pool = new GameObject("Pool_" + name).AddComponent<SpawnPool>();
+				pool.poolName = name;
+				pools[name] = pool;
+			}
+			return pool;
+		}
+	}
+
+	public bool ContainsKey(string name)
+	{
+		SpawnPool pool;
+		return pools.TryGetValue(name, out pool) && pool != null;
+	}
+}
+
+public class SpawnPool : MonoBehaviour
+{
+	// Prefabs the host registers, by pool name then prefab name; they outlive the pools.
+	static readonly Dictionary<string, Dictionary<string, GameObject>> registered = new Dictionary<string, Dictionary<string, GameObject>>();
+
+	public static void AddPrefab(string poolName, GameObject prefab)
+	{
+		Dictionary<string, GameObject> byName;
+		if (!registered.TryGetValue(poolName, out byName)) registered[poolName] = byName = new Dictionary<string, GameObject>();
+		byName[prefab.name] = prefab;
+	}
+
+	public static void ClearPrefabs() { registered.Clear(); }
+
+	public string poolName;
+	readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();   // clone -> its prefab
+	readonly Dictionary<GameObject, List<GameObject>> despawned = new Dictionary<GameObject, List<GameObject>>();
+	readonly HashSet<GameObject> spawned = new HashSet<GameObject>();
+
+	public Dictionary<string, GameObject> prefabs
+	{
+		get
+		{
+			Dictionary<string, GameObject> byName;
+			if (!registered.TryGetValue(poolName, out byName)) registered[poolName] = byName = new Dictionary<string, GameObject>();
+			return byName;
+		}
+	}
+
+	public GameObject Spawn(string prefabName, Vector3 pos, Quaternion rot)
+	{
+		GameObject prefab;
+		if (!prefabs.TryGetValue(prefabName, out prefab))
+			throw new KeyNotFoundException("Pool " + poolName + " has no prefab " + prefabName);
+		return Spawn(prefab, pos, rot);
+	}
+
+	public GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot)
+	{
+		return Spawn(prefab, pos, rot, null);
+	}
+
+	public GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent)
+	{
+		if (prefab == null) throw new System.ArgumentNullException("prefab", "Pool " + poolName + ": Spawn of a missing prefab");
+		GameObject inst = null;
+		List<GameObject> free;
+		if (despawned.TryGetValue(prefab, out free))
+		{
+			free.RemoveAll(g => g == null);
+			if (free.Count > 0) { inst = free[0]; free.RemoveAt(0); }
+		}
+		if (inst != null)
+		{
+			inst.transform.parent = parent;
+			inst.transform.position = pos;
+			inst.transform.rotation = rot;
+			inst.SetActive(true);
+		}
+		else
+		{
+			inst = (GameObject)Object.Instantiate(prefab, pos, rot);
+			if (parent != null) inst.transform.parent = parent;
+			if (!inst.activeSelf) inst.SetActive(true);
+			prefabOf[inst] = prefab;
+		}
+		spawned.Add(inst);
+		return inst;
+	}
+
+	// Deactivates it where it stands and keeps it for the next Spawn of its prefab.
+	public void Despawn(GameObject inst)
+	{
+		if (inst == null || !spawned.Remove(inst)) { if (inst != null) inst.SetActive(false); return; }
+		inst.SetActive(false);
+		List<GameObject> free;
+		GameObject prefab = prefabOf[inst];
+		if (!despawned.TryGetValue(prefab, out free)) despawned[prefab] = free = new List<GameObject>();
+		free.Add(inst);
+	}
+
+	public void Despawn(GameObject inst, float seconds)
+	{
+		StartCoroutine(DespawnLater(inst, seconds));
+	}
+
+	IEnumerator DespawnLater(GameObject inst, float seconds)
+	{
+		yield return new WaitForSeconds(seconds);
+		Despawn(inst);
+	}
+
+	public bool IsSpawned(GameObject inst)
+	{
+		return inst != null && spawned.Contains(inst) && inst.activeSelf;
+	}
+}

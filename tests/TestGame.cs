@@ -1,0 +1,53 @@
+// Test helper: starts the game as the host does, with PlayerPrefs in a file of the test's own.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class TestGame : IDisposable
+{
+	public readonly StringWriter Output = new StringWriter();
+	public readonly Host Host;
+	readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+
+	/// <summary>A device whose saved PlayerPrefs are those given as JSON, or none.</summary>
+	public TestGame(string prefsJson = null)
+	{
+		EngineHost.Reset();
+		Constants.LEVEL_MAIN = true;
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		if (prefsJson != null)
+			File.WriteAllText(prefsFile, prefsJson);
+		PlayerPrefs.Reload();
+		Host = new Host(Output);
+		Host.Start();
+	}
+
+	/// <summary>Runs the commands and returns what the host printed for them.</summary>
+	public string Run(params string[] commands)
+	{
+		Output.GetStringBuilder().Clear();
+		foreach (string command in commands)
+			Host.Execute(command);
+		return Output.ToString();
+	}
+
+	public T Find<T>(string name) where T : Component
+	{
+		return Host.FindObject(name).GetComponent<T>();
+	}
+
+	public string Text(string name)
+	{
+		return Host.TextOf(Host.FindControl(name));
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.Exceptions);
+		EngineHost.Reset();
+		File.Delete(prefsFile);
+	}
+}
