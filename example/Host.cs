@@ -67,6 +67,9 @@ public class Host
 				return true;
 		}
 		EngineHost.Step();
+		// A scene that loaded at the end of that frame shows once its scripts have started.
+		if (loadedScenes.Count > 0)
+			EngineHost.Step();
 		Report();
 		return true;
 	}

@@ -70,8 +70,18 @@ public static partial class Scenes
 		Kit.Obj("btnMainMenu", pnlOptions.gameObject).AddComponent<dfButton>().Text = "Main menu";
 		GameObject.Find("btnMainMenu").AddComponent<LoadLevelByName>().LevelName = "MainMenu";
 
+		// Texts and pictures that follow the language through LocalizedGUIText/LocalizedGUITexture
+		GameObject title = Kit.Obj("txtPlay", root);
+		title.AddComponent<GUIText>();
+		title.AddComponent<LocalizedGUIText>().localizedKey = "lblPlay";
+		GameObject flag = Kit.Obj("texFlag", root);
+		flag.AddComponent<GUITexture>();
+		flag.AddComponent<LocalizedGUITexture>().localizedKey = "Texture/flag";
+
 		Shops(root);
-		Splash();
+		// The splash is kept across loads: a menu loaded again finds the one it made before.
+		if (Object.FindObjectOfType(typeof(SplashScreen)) == null)
+			Splash();
 	}
 
 	/// <summary>The soldier and tower shops with their warning panel, their initialisers and the upgrade preview.</summary>
@@ -132,8 +142,17 @@ public static partial class Scenes
 		Kit.Obj("CharacterInit", pnlShop.gameObject).AddComponent<CharacterInit>();
 		Kit.Obj("TowerInit", pnlShop.gameObject).AddComponent<TowerInit>();
 
+		// The upgrade preview: a coverflow of the three towers, then the three soldiers.
 		ShopUpgrade preview = Kit.Obj("ShopUpgrade", pnlShop.gameObject).AddComponent<ShopUpgrade>();
-		Kit.Fill(preview);
+		preview.scroller = Kit.Ui<dfCoverflow>("scroller", preview.gameObject);
+		GameObject items = preview.scroller.gameObject;
+		preview.textureTower1 = Kit.Ui<dfTextureSprite>("textureTower1", items);
+		preview.textureTower2 = Kit.Ui<dfTextureSprite>("textureTower2", items);
+		preview.textureTower3 = Kit.Ui<dfTextureSprite>("textureTower3", items);
+		preview.textureSoldier1 = Kit.Ui<dfTextureSprite>("textureSoldier1", items);
+		preview.textureSoldier2 = Kit.Ui<dfTextureSprite>("textureSoldier2", items);
+		preview.textureSoldier3 = Kit.Ui<dfTextureSprite>("textureSoldier3", items);
+		preview.lblTitleContainer = Kit.Ui<dfLabel>("lblTitleContainer", preview.gameObject);
 	}
 
 	/// <summary>The splash screen: kept across loads, it shows while a level loads and may offer a last-minute tower.</summary>
@@ -175,7 +194,11 @@ public static partial class Scenes
 		GameObject camera = Kit.Obj("Main Camera", (Transform)null, "MainCamera");
 		camera.transform.position = new Vector3(0f, 30f, 0f);
 		camera.AddComponent<Camera>();
-		camera.AddComponent<AudioSource>();
+		// The menu's music plays from the start.
+		AudioSource music = camera.AddComponent<AudioSource>();
+		music.clip = Resources.Load("Audio/MainMenu") as AudioClip;
+		music.loop = true;
+		music.Play();
 		Kit.Obj("SoundEffect", camera).AddComponent<AudioSource>();
 		camera.AddComponent<CameraAudio>();
 	}

@@ -97,7 +97,8 @@ public class UnlockedMap : MonoBehaviour {
 				button.Focus();
 				animation.Play();
 			}
-			dfManager.stars.TryGetValue("level"+mapNumberOrc , out KP);
+			// Orc map n is level 11-n, and the stars are saved by level.
+			dfManager.stars.TryGetValue("level"+(11-mapNumberOrc) , out KP);
 		}
 		ShowStar(KP);
 	}

@@ -25,6 +25,14 @@ public class TestGame : IDisposable
 		Host.Start();
 	}
 
+	/// <summary>The player quits and starts the game again on the same device.</summary>
+	public TestGame Restart()
+	{
+		EngineHost.Reset();
+		Constants.LEVEL_MAIN = true;
+		return new TestGame(File.ReadAllText(prefsFile));
+	}
+
 	/// <summary>Runs the commands and returns what the host printed for them.</summary>
 	public string Run(params string[] commands)
 	{

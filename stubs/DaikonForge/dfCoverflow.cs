@@ -6,6 +6,18 @@ public class dfCoverflow : dfControl
 	public int selectedIndex;
 	public event ValueChangedEventHandler<int> SelectedIndexChanged;
 
+	// Clicking an item scrolls to it.
+	void Start()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			int index = i;
+			dfControl item = transform.GetChild(i).GetComponent<dfControl>();
+			if (item != null)
+				item.Click += (control, args) => SelectedIndex = index;
+		}
+	}
+
 	public int SelectedIndex
 	{
 		get { return selectedIndex; }
