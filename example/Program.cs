@@ -5,6 +5,9 @@ public static class Program
 {
 	public static void Main()
 	{
+		// The score server is a stand-in on this machine unless the setting points elsewhere.
+		if (Environment.GetEnvironmentVariable("SCORE_SERVICE_URL") == null)
+			Environment.SetEnvironmentVariable("SCORE_SERVICE_URL", new ScoreService().Url);
 		Host host = new Host(Console.Out);
 		host.Start();
 		string line;

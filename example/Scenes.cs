@@ -6,5 +6,7 @@ public static partial class Scenes
 	public static void Register()
 	{
 		EngineHost.RegisterScene("MainMenu", 0, MainMenu);
+		for (int level = 1; level <= 10; level++)
+			EngineHost.RegisterScene("Level" + level, level, Level);
 	}
 }

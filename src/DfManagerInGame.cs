@@ -5176,7 +5176,8 @@ public class DfManagerInGame : MonoBehaviour
 	}
 
 	#region Score
-	private const string SCORE_SERVICE_URL = "http://scores.example:11148/";
+	// The score server's address: the setting SCORE_SERVICE_URL (environment), else the game's own server.
+	private static readonly string SCORE_SERVICE_URL = System.Environment.GetEnvironmentVariable("SCORE_SERVICE_URL") ?? "http://scores.example:11148/";
 	private const int SCORE_APP_ID = 0;
 
 	private IEnumerator SendScore()

@@ -8,6 +8,14 @@ using Xunit;
 
 public class TestGame : IDisposable
 {
+	/// <summary>The score server's stand-in on 127.0.0.1, which every test's game is pointed at.</summary>
+	public static readonly ScoreService Scores = new ScoreService();
+
+	static TestGame()
+	{
+		Environment.SetEnvironmentVariable("SCORE_SERVICE_URL", Scores.Url);
+	}
+
 	public readonly StringWriter Output = new StringWriter();
 	public readonly Host Host;
 	readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");

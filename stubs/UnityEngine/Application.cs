@@ -62,36 +62,22 @@ namespace UnityEngine
 		internal AsyncOperation() { allowSceneActivation = true; }
 	}
 
-	/// <summary>Offline: done at once, empty text and bytes, error "offline" (nothing is sent).</summary>
-	public sealed class WWW : IDisposable
+	/// <summary>A GET request. The stand-in waits for the answer when it is made, so runs do not depend on the network's pace.</summary>
+	public sealed class WWW
 	{
-		public WWW(string url) { this.url = url; }
-		public WWW(string url, WWWForm form) { this.url = url; }
-		public WWW(string url, byte[] postData) { this.url = url; }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) { this.url = url; }
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public float uploadProgress { get { return 1f; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public string error { get { return "offline"; } }
-		public Texture2D texture { get { return new Texture2D(2, 2); } }
-		public AudioClip audioClip { get { return new AudioClip(); } }
-		public Dictionary<string, string> responseHeaders { get { return new Dictionary<string, string>(); } }
-		public void Dispose() { }
-		public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace("+", " ")); }
-	}
+		static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		readonly System.Threading.Tasks.Task<string> request;
 
-	public sealed class WWWForm
-	{
-		readonly Dictionary<string, string> fields = new Dictionary<string, string>();
-		public void AddField(string fieldName, string value) { fields[fieldName] = value; }
-		public void AddField(string fieldName, int i) { fields[fieldName] = i.ToString(); }
-		public void AddBinaryData(string fieldName, byte[] contents) { }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string>(); } }
-		public byte[] data { get { return new byte[0]; } }
+		public WWW(string url)
+		{
+			request = client.GetStringAsync(url);
+			try { request.Wait(); }
+			catch (AggregateException) { }
+		}
+
+		public bool isDone { get { return request.IsCompleted; } }
+		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
+		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
+		public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 }

@@ -199,10 +199,26 @@ namespace UnityEngine
 				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
 					if ((object)t != null && go.GetComponent(t) == null && !t.IsAbstract) AddComponent(go, t);
 			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour) EmptyLists(c);
 			c.go = go;
 			go.components.Add(c);
 			ComponentAdded(c);
 			return c;
+		}
+
+		// Unity's serializer leaves no serialized list or array field of a script null: an unset one is empty.
+		static void EmptyLists(Component c)
+		{
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool list = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
+#pragma warning disable SYSLIB0050
+					if (list && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && f.GetValue(c) == null)
+#pragma warning restore SYSLIB0050
+						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+				}
 		}
 
 		internal static void ComponentAdded(Component c)
