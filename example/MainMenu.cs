@@ -39,12 +39,6 @@ public static partial class Scenes
 				star.IsVisible = false;
 		}
 
-		// The story of the chosen map
-		dfPanel pnlStory = Kit.Ui<dfPanel>("pnlStory", root);
-		pnlStory.IsVisible = false;
-		manager.pnlStory = pnlStory;
-		manager.lblStory = Kit.Ui<dfLabel>("lblStory", pnlStory.gameObject);
-
 		// Language picker
 		dfPanel pnlLanguage = Kit.Ui<dfPanel>("pnlLanguage", root);
 		foreach (string code in languageButtons)
@@ -82,6 +76,9 @@ public static partial class Scenes
 		// The splash is kept across loads: a menu loaded again finds the one it made before.
 		if (Object.FindObjectOfType(typeof(SplashScreen)) == null)
 			Splash();
+		// The story of the chosen map is told on the splash, while its level loads.
+		manager.pnlStory = GameObject.Find("pnlStory").GetComponent<dfPanel>();
+		manager.lblStory = GameObject.Find("lblStory").GetComponent<dfLabel>();
 	}
 
 	/// <summary>The soldier and tower shops with their warning panel, their initialisers and the upgrade preview.</summary>
@@ -160,6 +157,9 @@ public static partial class Scenes
 	{
 		GameObject holder = Kit.Obj("Splash");
 		holder.AddComponent<dfPanel>();
+		dfPanel pnlStory = Kit.Ui<dfPanel>("pnlStory", holder);
+		pnlStory.IsVisible = false;
+		Kit.Ui<dfLabel>("lblStory", pnlStory.gameObject);
 		dfTextureSprite splashSprite = Kit.Ui<dfTextureSprite>("SplashScreen", holder);
 		splashSprite.Opacity = 0f;
 		SplashScreen splash = splashSprite.gameObject.AddComponent<SplashScreen>();

@@ -43,8 +43,9 @@ public class MainMenuTests
 			Assert.Equal(0, PlayerPrefs.GetInt("Race"));
 			Assert.True(game.Find<dfSprite>("map1/star3").IsVisible);
 			Assert.Equal("Damage: 2", game.Text("CharacterShop1/lblDamage"));
-			game.Run("click map1", "wait 2");
-			Assert.Equal(10, Application.loadedLevel);
+			string screen = game.Run("click map1");
+			Assert.Contains("scene: Level10", screen);
+			Assert.Contains("lblStory: " + LanguageManager.Instance.GetTextValue("lblOrcTextLevel1"), screen);
 		}
 	}
 
