@@ -125,7 +125,7 @@ public static partial class Scenes
 			TowerEvents events = Kit.Ui<dfSlicedSprite>(name, pnlPalette.gameObject).gameObject.AddComponent<TowerEvents>();
 			events.seletcItem = item;
 			events.tower = item <= 3;
-			events.labelOnBar = Kit.Ui<dfLabel>("lbl" + name.Substring(3), events.gameObject);
+			events.labelOnBar = Kit.Ui<dfLabel>("lblPrice" + name.Substring(3), events.gameObject);
 		}
 
 		dfPanel pnlQuest = Kit.Ui<dfPanel>("pnlQuest", root);

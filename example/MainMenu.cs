@@ -170,6 +170,8 @@ public static partial class Scenes
 		Localized(splash.splashText);
 		splash.pnlUpgrades.IsVisible = false;
 		splash.pnlGemsWarning.IsVisible = false;
+		dfTweenFloat warningFade = splash.pnlGemsWarning.gameObject.AddComponent<dfTweenFloat>();
+		warningFade.StartValue = warningFade.EndValue = 1f;
 		splash.pnlGemsShop.IsVisible = false;
 		Bind(splash.butBack, splash.SplashFromUpgrades);
 		Kit.Button("btnLeaveGemsShop", splash.pnlGemsShop.gameObject, "Back", splash.LeaveGemsShop);

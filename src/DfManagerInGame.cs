@@ -1117,7 +1117,9 @@ public class DfManagerInGame : MonoBehaviour
 	{
 		cAudio.PlayEffect("Click");
 
-		if (Attack)
+		// The player's stance is the home's flag (the button shows it); Attack is also raised
+		// when a tower spots an enemy.
+		if (Home.Attack)
 		{
 			Attack = false;
 			Home.Attack = false;

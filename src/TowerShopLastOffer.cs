@@ -169,6 +169,9 @@ public class TowerShopLastOffer : MonoBehaviour
     /// </summary>
     public void TowerMax()
     { 
+        // Looked up here: the offer is bought on the splash after the level has loaded, when the
+        // camera found at Start (in the menu) is gone.
+        CamAudio = FindObjectOfType(typeof(CameraAudio)) as CameraAudio;
         CamAudio.PlayEffect("Click");
 		
         // The gem is taken before the upgrade is applied, so it is spent even if no

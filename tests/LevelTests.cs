@@ -1,0 +1,211 @@
+// A level's jobs, driven through the host's commands: from the map button through the splash to the
+// end of the match and back to the menu.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	// Map 1 through the splash into the level, past the opening dialog.
+	static string Start(TestGame game, string map = "map1")
+	{
+		Random.seed = 1;
+		return game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
+	}
+
+	static int Food(TestGame game)
+	{
+		return int.Parse(game.Text("lblFood"));
+	}
+
+	[Fact]
+	public void TheSplashLoadsTheLevelAndAClickStartsIt()
+	{
+		using (var game = new TestGame())
+		{
+			string splash = game.Run("click map1", "wait 3");
+			Assert.Contains("scene: Level1", splash);
+			Assert.Contains("splashText: Tap to continue", splash);
+			Assert.Equal(1f, game.Find<dfSlider>("slider").Value);
+			string level = game.Run("click SplashScreen", "wait 1");
+			Assert.Contains("lblFood: 1842", level);
+			Assert.Contains("lblHumanText: The orcs have crossed our border!", level);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Null(GameObject.Find("Splash"));
+			game.Run("click btnStart", "wait 10");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(1842 + 2 * 42, Food(game));
+		}
+	}
+
+	[Fact]
+	public void OneGemOnTheSplashGivesAFullyUpgradedTowerType()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2,\"Gems\":1}}"))
+		{
+			Assert.Contains("btnBuyTower: 1 gem", game.Run("click map2", "wait 3"));
+			Assert.Contains("splashText: Tap to continue", game.Run("click btnBuyTower"));
+			Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
+			TowerShopLastOffer offer = Object.FindObjectsOfType<TowerShopLastOffer>().First(o => o.GetComponent<dfPanel>().IsVisible);
+			Assert.Equal((400 + 100 * (offer.id - 1)).ToString(), game.Text("lblPriceTower" + offer.id));
+		}
+	}
+
+	[Fact]
+	public void WithoutGemsTheOfferShowsTheWarningAndTheGemsShop()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2}}"))
+		{
+			game.Run("click map2", "wait 3");
+			Assert.Contains("btnGemsShop: Gems shop", game.Run("click btnBuyTower"));
+			Assert.Contains("btnLeaveGemsShop: Back", game.Run("click btnGemsShop"));
+			Assert.False(game.Find<dfPanel>("pnlGemsWarning").IsVisible);
+		}
+	}
+
+	[Fact]
+	public void PaletteButtonsDisableThemselvesWhileFoodIsShort()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("drag btnTower3 HumanSpot1", "wait 3", "drag btnTower3 HumanSpot2");
+			Assert.Equal(1842 - 700 - 700, Food(game));
+			Assert.False(game.Find<dfSlicedSprite>("btnTower1").IsEnabled);
+			Assert.True(game.Find<dfSlicedSprite>("btnSoldier1").IsEnabled);
+			game.Run("wait 60");
+			Assert.True(game.Find<dfSlicedSprite>("btnTower1").IsEnabled);
+		}
+	}
+
+	[Fact]
+	public void TowersAreBuiltUpgradedAndSold()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot1", "wait 3");
+			Assert.True(Vector3.Distance(new Vector3(-15f, 0f, 3.5f), game.Find<Tower>("HumanTower1(Clone)").transform.position) < 0.01f);
+			Assert.Equal(1342, Food(game));
+			int food = Food(game);
+			game.Run("drag btnTower2 HumanSpot1");
+			Assert.Equal(food, Food(game));
+			game.Run("drag btnTower1 HumanSpot1");
+			Assert.Equal(food - 500, Food(game));
+			game.Run("wait 3");
+			Assert.NotNull(Host.FindObject("HumanTower1Level2(Clone)"));
+			food = Food(game);
+			Assert.Contains("lblSell: Sell this tower for food:\n250", game.Run("tap HumanSpot1"));
+			game.Run("click btnYes");
+			Assert.Equal(food + 250, Food(game));
+			game.Run("wait 3");
+			Assert.Null(Host.FindObject("HumanTower1Level2(Clone)"));
+			Assert.Equal(-1, game.Find<CSlotId>("HumanSpot1").PositionId);
+		}
+	}
+
+	[Fact]
+	public void SoldiersAreRecruitedAtHomeAndSentToAttack()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			Assert.Contains("lblSoldier1: 1", game.Run("drag btnSoldier1 HumanBase/MainTower"));
+			game.Run("drag btnSoldier2 HumanBase/MainTower", "wait 3");
+			Assert.Equal(1842 - 100 - 175, Food(game));
+			HumanCharacter footman = game.Find<HumanCharacter>("Footman(Clone)");
+			Assert.True(Vector3.Distance(footman.transform.position, new Vector3(-22f, 0f, 0f)) < 2f);
+			game.Run("click btnAttack", "wait 5");
+			Assert.True(footman.transform.position.x > -18f);
+			game.Run("click btnAttack", "wait 10");
+			Assert.True(Vector3.Distance(footman.transform.position, new Vector3(-22f, 0f, 0f)) < 3f);
+		}
+	}
+
+	[Fact]
+	public void NoMoreThanTwentySoldiersOfAKind()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("wait 60");
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 22).ToArray());
+			Assert.Equal("20", game.Text("pnlUI/lblSoldier1"));
+		}
+	}
+
+	[Fact]
+	public void UnitsFightTowersShootAndTheDeadGiveFood()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot3", "wait 3");
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 5).ToArray());
+			game.Run("wait 40");
+			GameObject grunt = Host.FindObject("Grunt(Clone)");
+			game.Run("click btnAttack", "tap Grunt(Clone)");
+			Assert.Contains(Object.FindObjectsOfType<HumanCharacter>(), h => h.mydestination == grunt);
+			int before = Food(game);
+			game.Run("wait 60");
+			DfManagerInGame manager = Object.FindObjectOfType<DfManagerInGame>();
+			Assert.True(manager.EnemyWasKilled > 0);
+			Assert.True(Food(game) >= before + 12 * 42 + 25 * manager.EnemyWasKilled);
+			Assert.Contains(EngineHost.AllObjects, g => g.name == "Projectile(Clone)");
+		}
+	}
+
+	[Fact]
+	public void TheAISendsWavesAndBuildsAndUpgradesItsTowers()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1", "wait 34");
+			Assert.Contains(Object.FindObjectsOfType<OrcCharacter>(), o => o.transform.position.x < 10f);
+			game.Run("wait 120");
+			Assert.NotNull(Host.FindObject("OrcTower1(Clone)"));
+			for (int i = 0; i < 64 && Host.FindObject("OrcTower1Level2(Clone)") == null; i++)
+				game.Run("wait 10", "drag btnSoldier1 HumanBase/MainTower");
+			System.IO.File.WriteAllText("/tmp/ai.txt", game.Run("show", "look") + DfManagerInGame.gameOver);
+			Assert.NotNull(Host.FindObject("OrcTower1Level2(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void VictoryPaysUnlocksTheNextMapAndShowsItsStarInTheMenu()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot1");
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
+			string end = game.Run("wait 5", "click btnAttack", "wait 90");
+			Assert.Contains("lblVictory: Victory! Your reward: 100 coins! Well done, commander!", end);
+			Assert.Contains("victory: Victory", end);
+			Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
+			Assert.Equal(2, PlayerPrefs.GetInt("UnlockedMapsHuman"));
+			Assert.Contains("\"level1\":1", PlayerPrefs.GetString("HumanStars"));
+			string menu = game.Run("click btnContinue", "wait 1");
+			Assert.Contains("scene: MainMenu", menu);
+			Assert.Contains("map2: Map 2", menu);
+			Assert.True(game.Find<dfSprite>("map1/star2").IsVisible);
+		}
+	}
+
+	[Fact]
+	public void DefeatShowsAndLeavesTheProgressAsItWas()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			string end = game.Run("wait 240");
+			Assert.Contains("defeat: Defeat", end);
+			Assert.False(game.Find<dfPanel>("pnlUI").IsVisible);
+			Assert.Equal(1, PlayerPrefs.GetInt("UnlockedMapsHuman"));
+			string menu = game.Run("click btnContinue", "wait 1");
+			Assert.Contains("scene: MainMenu", menu);
+			Assert.DoesNotContain("map2:", menu);
+		}
+	}
+}
