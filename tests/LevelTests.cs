@@ -175,7 +175,8 @@ public class LevelTests
 	[Fact]
 	public void VictoryPaysUnlocksTheNextMapAndShowsItsStarInTheMenu()
 	{
-		using (var game = new TestGame())
+		// Logged in, the victory also sends the kills to the score server (its stand-in here).
+		using (var game = new TestGame("{\"ints\":{\"LoggedIn\":1},\"strings\":{\"playerName\":\"ana\",\"userEmail\":\"ana@example.org\"}}"))
 		{
 			Start(game);
 			game.Run("drag btnTower1 HumanSpot1");
@@ -186,6 +187,7 @@ public class LevelTests
 			Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
 			Assert.Equal(2, PlayerPrefs.GetInt("UnlockedMapsHuman"));
 			Assert.Contains("\"level1\":1", PlayerPrefs.GetString("HumanStars"));
+			Assert.True(TestGame.Scores.ScoreOf("ana", "ana@example.org") > 0);
 			string menu = game.Run("click btnContinue", "wait 1");
 			Assert.Contains("scene: MainMenu", menu);
 			Assert.Contains("map2: Map 2", menu);
