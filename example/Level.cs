@@ -52,6 +52,8 @@ public static partial class Scenes
 		}
 
 		Hud(root, manager);
+		LevelEvents(root, manager, prefabs);
+		LevelMenus(root, manager);
 		Kit.Fill(manager);
 	}
 
