@@ -57,12 +57,14 @@ public static partial class Scenes
 		Kit.Fill(manager);
 	}
 
-	/// <summary>The rig the camera control pans (tagged for the earthquake), with the camera, its music and effects.</summary>
+	/// <summary>The rig the camera control pans (tagged for the earthquake), looking down, with the camera 12 units back along it (its zoom), its music and effects.</summary>
 	static void LevelCamera()
 	{
 		GameObject rig = Kit.Obj("CameraRig", (Transform)null, "cameraControl");
 		rig.transform.position = new Vector3(0f, 30f, 0f);
 		GameObject camera = Kit.Obj("Main Camera", rig, "MainCamera");
+		camera.transform.localPosition = new Vector3(0f, 0f, -12f);
+		rig.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioSource>();
 		Kit.Obj("SoundEffect", camera).AddComponent<AudioSource>();
@@ -116,7 +118,7 @@ public static partial class Scenes
 		manager.btnBoss = Kit.Button("btnBoss", pnlUI.gameObject, "Boss", manager.OrcBoss);
 		manager.pnlTrumpet = Kit.Ui<dfPanel>("pnlTrumpet", pnlUI.gameObject);
 		manager.btnTrumpet = Kit.Ui<dfButton>("btnTrumpet", manager.pnlTrumpet.gameObject, "Trumpet");
-		manager.lblInfo = Kit.Ui<dfLabel>("lblInfo", pnlUI.gameObject);
+		manager.lblInfo = Kit.Ui<dfLabel>("lblInfo", root);
 		manager.lblInfo.gameObject.AddComponent<dfTweenFloat>();
 
 		// The palette: towers 1-3 and soldiers 4-6, each with its price on the bar.

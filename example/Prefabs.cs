@@ -140,7 +140,7 @@ public class Prefabs
 	}
 
 	/// <summary>A soldier or boss: trigger body, agent, and the model child whose animation events strike through the bridge.</summary>
-	GameObject Unit(string name, bool human, bool boss)
+	public GameObject Unit(string name, bool human, bool boss)
 	{
 		GameObject unit = EngineHost.CreatePrefab(name);
 		SphereCollider body = unit.AddComponent<SphereCollider>();

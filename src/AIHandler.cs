@@ -1385,8 +1385,7 @@ public class AIHandler : MonoBehaviour
     bool isFirstTrumpet = true;
     private IEnumerator CheckIfCanTrumpet()
     {
-        // This loop has no yield when the summon is active or trumpetUsed is true. Each pass must
-        // reach a WaitForSeconds.
+        // While a summon is active (or trumpetUsed is true) a pass only waits a frame.
         while (true)
         {
             // The first summon waits a random 100 to 149 s. Later summons wait the same range
@@ -1413,6 +1412,7 @@ public class AIHandler : MonoBehaviour
                     trumpetUsed = false;
                 }
             }
+            yield return null;
         }
     }
 

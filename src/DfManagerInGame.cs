@@ -1319,6 +1319,8 @@ public class DfManagerInGame : MonoBehaviour
 
 	public void BackToMain()
 	{
+		// Leaving from the pause (a surrender) must not take the stopped time into the menu.
+		Time.timeScale = 1;
 		Application.LoadLevel("MainMenu");
 	}
 

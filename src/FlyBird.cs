@@ -460,9 +460,8 @@ public class FlyBird : MonoBehaviour {
 		{
 			dfManager=FindObjectOfType(typeof(DfManagerInGame)) as DfManagerInGame;
 		}
-			// Only ever sets human to true here; it never clears it.
-			if(DfManagerInGame.Human)
-			human=true;
+			// The side follows the tag, as in Start, so a pooled dragon re-enabled stays a dragon.
+			human = transform.tag == "eagle";
 	
 		dfManager.isAITrumpetActive=true;
 		// The subscription is paired with the removal in OnDisable, which prevents duplicate

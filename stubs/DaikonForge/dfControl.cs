@@ -13,19 +13,9 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 	public Vector3 position;          // pixels from the parent's top-left corner, y negative downward
 	public Vector2 size;
 	public int zOrder;
-	public string tooltip;
 	public dfAnchorStyle anchor = dfAnchorStyle.Top | dfAnchorStyle.Left;
 
-	static dfControl focused;
-
 	public event MouseEventHandler Click;
-	public event MouseEventHandler MouseDown;
-	public event MouseEventHandler MouseUp;
-	public event DragEventHandler DragStart;
-	public event DragEventHandler DragEnd;
-	public event PropertyChangedEventHandler<bool> IsVisibleChanged;
-	public event PropertyChangedEventHandler<bool> IsEnabledChanged;
-	public event PropertyChangedEventHandler<float> OpacityChanged;
 
 	// Own flag, every ancestor control's own flag, and every GameObject up the chain active.
 	public bool IsVisible
@@ -44,7 +34,6 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 		{
 			if (isVisible == value) return;
 			isVisible = value;
-			if (IsVisibleChanged != null) IsVisibleChanged(this, value);
 		}
 	}
 
@@ -64,7 +53,6 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 		{
 			if (isEnabled == value) return;
 			isEnabled = value;
-			if (IsEnabledChanged != null) IsEnabledChanged(this, value);
 		}
 	}
 
@@ -81,22 +69,14 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 			value = Mathf.Clamp01(value);
 			if (opacity == value) return;
 			opacity = value;
-			if (OpacityChanged != null) OpacityChanged(this, value);
 		}
 	}
 
 	public Color Color { get { return color; } set { color = value; } }
 	public dfAnchorStyle Anchor { get { return anchor; } set { anchor = value; } }
-	public string Tooltip { get { return tooltip; } set { tooltip = value; } }
 	public int ZOrder { get { return zOrder; } set { zOrder = value; } }
 
 	public Vector3 Position { get { return position; } set { position = value; } }
-	// Same place with y positive downward.
-	public Vector3 RelativePosition
-	{
-		get { return new Vector3(position.x, -position.y, position.z); }
-		set { position = new Vector3(value.x, -value.y, value.z); }
-	}
 	// Pixels from the screen's top-left corner (y negative downward), through the parent controls.
 	public Vector3 AbsolutePosition
 	{
@@ -115,7 +95,6 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 		}
 	}
 
-	public Vector2 Size { get { return size; } set { size = value; } }
 	public float Width { get { return size.x; } set { size = new Vector2(value, size.y); } }
 	public float Height { get { return size.y; } set { size = new Vector2(size.x, value); } }
 
@@ -187,9 +166,7 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 		return list;
 	}
 
-	public void Focus() { focused = this; }
-	public bool HasFocus { get { return focused == this; } }
-	public void Invalidate() { }
+	public void Focus() { }
 
 	// IDFControlHost: children are child GameObjects carrying a control.
 	public T AddControl<T>() where T : dfControl
@@ -219,8 +196,4 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 
 	// Raised by dfInput.
 	internal void RaiseClick(dfMouseEventArgs a) { if (Click != null) Click(this, a); }
-	internal void RaiseMouseDown(dfMouseEventArgs a) { if (MouseDown != null) MouseDown(this, a); }
-	internal void RaiseMouseUp(dfMouseEventArgs a) { if (MouseUp != null) MouseUp(this, a); }
-	internal void RaiseDragStart(dfDragEventArgs a) { if (DragStart != null) DragStart(this, a); }
-	internal void RaiseDragEnd(dfDragEventArgs a) { if (DragEnd != null) DragEnd(this, a); }
 }

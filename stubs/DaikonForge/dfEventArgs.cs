@@ -5,16 +5,12 @@ using UnityEngine;
 [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 public class dfEventCategoryAttribute : Attribute
 {
-	public string Category;
-	public dfEventCategoryAttribute(string category) { Category = category; }
+	public dfEventCategoryAttribute(string category) { }
 }
 
 public class dfControlEventArgs
 {
-	public dfControl Source;
-	public bool Used;
-	public dfControlEventArgs(dfControl source) { Source = source; }
-	public void Use() { Used = true; }
+	public dfControlEventArgs(dfControl source) { }
 }
 
 public class dfMouseEventArgs : dfControlEventArgs
@@ -31,9 +27,6 @@ public class dfTouchEventArgs : dfMouseEventArgs
 public class dfDragEventArgs : dfControlEventArgs
 {
 	public Vector2 Position;          // Unity screen coordinates (y up from the bottom)
-	public dfDragDropState State;
-	public dfControl Target;
-	public object Data;
 	public dfDragEventArgs(dfControl source) : base(source) { }
 }
 
@@ -44,6 +37,5 @@ public class dfFocusEventArgs : dfControlEventArgs
 
 public class dfKeyEventArgs : dfControlEventArgs
 {
-	public KeyCode KeyCode;
 	public dfKeyEventArgs(dfControl source) : base(source) { }
 }

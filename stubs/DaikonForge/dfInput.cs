@@ -24,9 +24,22 @@ public static class dfInput
 	{
 		if (!CanPress(c)) return;
 		Vector2 at = c.ScreenCenter;
-		Raise(() => c.RaiseMouseDown(new dfMouseEventArgs(c) { Position = at }));
 		Send(c, "OnMouseDown", at);
-		Raise(() => c.RaiseMouseUp(new dfMouseEventArgs(c) { Position = at }));
+		Send(c, "OnMouseUp", at);
+	}
+
+	// A press held across frames (a finger kept on the control): MouseDown now, MouseUp at Release.
+	public static void Press(dfControl c)
+	{
+		if (!CanPress(c)) return;
+		Vector2 at = c.ScreenCenter;
+		Send(c, "OnMouseDown", at);
+	}
+
+	public static void Release(dfControl c)
+	{
+		if (c == null) return;
+		Vector2 at = c.ScreenCenter;
 		Send(c, "OnMouseUp", at);
 	}
 
@@ -37,13 +50,11 @@ public static class dfInput
 		Vector2 start = new Vector2(c.ScreenCenter.x, 0f);
 		Vector2 end = new Vector2(screenEnd.x, screenEnd.y);
 		Input.mousePosition = new Vector3(start.x, start.y, 0f);
-		var begin = new dfDragEventArgs(c) { Position = start, State = dfDragDropState.Dragging };
+		var begin = new dfDragEventArgs(c) { Position = start };
 		Send(c, "OnDragStart", begin);
-		Raise(() => c.RaiseDragStart(begin));
 		Input.mousePosition = screenEnd;
-		var drop = new dfDragEventArgs(c) { Position = end, State = dfDragDropState.Dropped };
+		var drop = new dfDragEventArgs(c) { Position = end };
 		Send(c, "OnDragEnd", drop);
-		Raise(() => c.RaiseDragEnd(drop));
 	}
 
 	// Dragging a slider's thumb: the value follows the pointer, and OnMouseMove goes to the components.

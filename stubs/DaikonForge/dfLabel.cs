@@ -4,7 +4,6 @@ using UnityEngine;
 public class dfLabel : dfControl
 {
 	public string text = "";
-	public event PropertyChangedEventHandler<string> TextChanged;
 
 	public string Text
 	{
@@ -13,7 +12,6 @@ public class dfLabel : dfControl
 		{
 			if (text == value) return;
 			text = value;
-			if (TextChanged != null) TextChanged(this, value);
 		}
 	}
 }
@@ -21,7 +19,6 @@ public class dfLabel : dfControl
 public class dfButton : dfControl
 {
 	public string text = "";
-	public event PropertyChangedEventHandler<string> TextChanged;
 
 	public string Text
 	{
@@ -30,7 +27,6 @@ public class dfButton : dfControl
 		{
 			if (text == value) return;
 			text = value;
-			if (TextChanged != null) TextChanged(this, value);
 		}
 	}
 }

@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class dfPanel : dfControl
 {
-	public string BackgroundSprite;
 }

@@ -1,4 +1,4 @@
-// Stand-in for Daikon Forge GUI: dfSlider, a value between MinValue and MaxValue with a ValueChanged event.
+// Stand-in for Daikon Forge GUI: dfSlider, a value between minValue and MaxValue.
 using UnityEngine;
 
 public class dfSlider : dfControl
@@ -6,9 +6,7 @@ public class dfSlider : dfControl
 	public float minValue = 0f;
 	public float maxValue = 1f;
 	public float currentValue;
-	public event PropertyChangedEventHandler<float> ValueChanged;
 
-	public float MinValue { get { return minValue; } set { minValue = value; Value = currentValue; } }
 	public float MaxValue { get { return maxValue; } set { maxValue = value; Value = currentValue; } }
 
 	public float Value
@@ -19,7 +17,6 @@ public class dfSlider : dfControl
 			float v = Mathf.Clamp(value, minValue, maxValue);
 			if (v == currentValue) return;
 			currentValue = v;
-			if (ValueChanged != null) ValueChanged(this, v);
 		}
 	}
 }

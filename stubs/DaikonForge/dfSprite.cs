@@ -4,10 +4,8 @@ using UnityEngine;
 public class dfSprite : dfControl
 {
 	public string spriteName;
-	public float fillAmount = 1f;
 
 	public string SpriteName { get { return spriteName; } set { spriteName = value; } }
-	public float FillAmount { get { return fillAmount; } set { fillAmount = Mathf.Clamp01(value); } }
 }
 
 public class dfSlicedSprite : dfSprite { }
@@ -20,5 +18,4 @@ public class dfTextureSprite : dfControl
 
 public class dfWebSprite : dfTextureSprite
 {
-	public string URL;              // never fetched
 }

@@ -8,11 +8,8 @@ public class dfRenderData { }
 
 public class dfTouchInfo
 {
-	public int FingerId;
-	public Vector2 Position;
 }
 
 public abstract class dfGestureBase : MonoBehaviour
 {
-	public dfGestureState State;
 }

@@ -4,17 +4,14 @@ using UnityEngine;
 public class dfTabContainer : dfControl
 {
 	public int selectedIndex;
-	public event PropertyChangedEventHandler<int> SelectedIndexChanged;
 
 	public int SelectedIndex
 	{
 		get { return selectedIndex; }
 		set
 		{
-			bool changed = selectedIndex != value;
 			selectedIndex = value;
 			ShowSelected();
-			if (changed && SelectedIndexChanged != null) SelectedIndexChanged(this, value);
 		}
 	}
 

@@ -23,7 +23,6 @@ public class dfComponentMemberInfo
 
 public abstract class dfTweenPlayableBase : MonoBehaviour
 {
-	public string TweenName;
 	public abstract bool IsPlaying { get; }
 	public abstract void Play();
 	public abstract void Stop();
@@ -43,9 +42,6 @@ public abstract class dfTweenComponent<T> : dfTweenPlayableBase
 	bool reverse;
 	float elapsed;
 
-	public event TweenNotification TweenStarted;
-	public event TweenNotification TweenStopped;
-	public event TweenNotification TweenReset;
 	public event TweenNotification TweenCompleted;
 
 	protected abstract string DefaultMember { get; }
@@ -55,8 +51,6 @@ public abstract class dfTweenComponent<T> : dfTweenPlayableBase
 	public T StartValue { get { return startValue; } set { startValue = value; } }
 	public T EndValue { get { return endValue; } set { endValue = value; } }
 	public float Length { get { return length; } set { length = value; } }
-	public dfTweenLoopType LoopType { get { return loopType; } set { loopType = value; } }
-	public bool AutoRun { get { return autoRun; } set { autoRun = value; } }
 	public override bool IsPlaying { get { return playing; } }
 
 	public override void Play()
@@ -65,14 +59,12 @@ public abstract class dfTweenComponent<T> : dfTweenPlayableBase
 		reverse = false;
 		playing = true;
 		Apply(startValue);
-		if (TweenStarted != null) TweenStarted(this);
 	}
 
 	public override void Stop()
 	{
 		if (!playing) return;
 		playing = false;
-		if (TweenStopped != null) TweenStopped(this);
 	}
 
 	public override void Reset()
@@ -81,7 +73,6 @@ public abstract class dfTweenComponent<T> : dfTweenPlayableBase
 		elapsed = 0f;
 		reverse = false;
 		Apply(startValue);
-		if (TweenReset != null) TweenReset(this);
 	}
 
 	// Public so the engine's message lookup finds them on every subclass.

@@ -27,50 +27,14 @@ public class SpawnPoolsDict
 			return pool;
 		}
 	}
-
-	public bool ContainsKey(string name)
-	{
-		SpawnPool pool;
-		return pools.TryGetValue(name, out pool) && pool != null;
-	}
 }
 
 public class SpawnPool : MonoBehaviour
 {
-	// Prefabs the host registers, by pool name then prefab name; they outlive the pools.
-	static readonly Dictionary<string, Dictionary<string, GameObject>> registered = new Dictionary<string, Dictionary<string, GameObject>>();
-
-	public static void AddPrefab(string poolName, GameObject prefab)
-	{
-		Dictionary<string, GameObject> byName;
-		if (!registered.TryGetValue(poolName, out byName)) registered[poolName] = byName = new Dictionary<string, GameObject>();
-		byName[prefab.name] = prefab;
-	}
-
-	public static void ClearPrefabs() { registered.Clear(); }
-
 	public string poolName;
 	readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();   // clone -> its prefab
 	readonly Dictionary<GameObject, List<GameObject>> despawned = new Dictionary<GameObject, List<GameObject>>();
 	readonly HashSet<GameObject> spawned = new HashSet<GameObject>();
-
-	public Dictionary<string, GameObject> prefabs
-	{
-		get
-		{
-			Dictionary<string, GameObject> byName;
-			if (!registered.TryGetValue(poolName, out byName)) registered[poolName] = byName = new Dictionary<string, GameObject>();
-			return byName;
-		}
-	}
-
-	public GameObject Spawn(string prefabName, Vector3 pos, Quaternion rot)
-	{
-		GameObject prefab;
-		if (!prefabs.TryGetValue(prefabName, out prefab))
-			throw new KeyNotFoundException("Pool " + poolName + " has no prefab " + prefabName);
-		return Spawn(prefab, pos, rot);
-	}
 
 	public GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot)
 	{
@@ -114,21 +78,5 @@ public class SpawnPool : MonoBehaviour
 		GameObject prefab = prefabOf[inst];
 		if (!despawned.TryGetValue(prefab, out free)) despawned[prefab] = free = new List<GameObject>();
 		free.Add(inst);
-	}
-
-	public void Despawn(GameObject inst, float seconds)
-	{
-		StartCoroutine(DespawnLater(inst, seconds));
-	}
-
-	IEnumerator DespawnLater(GameObject inst, float seconds)
-	{
-		yield return new WaitForSeconds(seconds);
-		Despawn(inst);
-	}
-
-	public bool IsSpawned(GameObject inst)
-	{
-		return inst != null && spawned.Contains(inst) && inst.activeSelf;
 	}
 }

@@ -32,10 +32,7 @@ public class LanguageManager : MonoBehaviour
 
 	public event ChangeLanguageEventHandler OnChangeLanguage;
 
-	string currentLanguage = "en";
 	Dictionary<string, string> texts = new Dictionary<string, string>();
-
-	public string CurrentLanguage { get { return currentLanguage; } }
 
 	// The text of that key in the current language; the key itself when it has none.
 	public string GetTextValue(string key)
@@ -74,6 +71,5 @@ public class LanguageManager : MonoBehaviour
 		}
 		else Debug.LogWarning("LanguageManager: no texts for language " + code + " (" + file + ")");
 		texts = loaded;
-		currentLanguage = code;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine, Unity 4): legacy Animation, AnimationState, AnimationClip and AnimationEvent; plays clips for their length and fires their events.
+// Stand-in for Unity's engine (UnityEngine, Unity 4): legacy Animation, AnimationState, AnimationClip, AnimationEvent and AnimationCurve; plays clips for their length, fires their events and moves transforms along their position curves.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,11 +7,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
 
 	public sealed class AnimationEvent
 	{
@@ -22,7 +19,6 @@ namespace UnityEngine
 		public float floatParameter;
 		public Object objectReferenceParameter;
 		public SendMessageOptions messageOptions = SendMessageOptions.DontRequireReceiver;
-		public AnimationState animationState { get; internal set; }
 	}
 
 	public class AnimationClip : Object
@@ -30,16 +26,50 @@ namespace UnityEngine
 		readonly List<AnimationEvent> evs = new List<AnimationEvent>();
 		/// <summary>Seconds; settable here (the host gives clips their length). 1 by default.</summary>
 		public float length { get; set; }
-		public float frameRate { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; }
-		public Bounds localBounds { get; set; }
-		public AnimationClip() { length = 1f; frameRate = 30f; legacy = true; }
+		public AnimationClip() { length = 1f; }
 		public void AddEvent(AnimationEvent evt) { if (evt != null) evs.Add(evt); }
 		public AnimationEvent[] events { get { return evs.OrderBy(e => e.time).ToArray(); } set { evs.Clear(); if (value != null) evs.AddRange(value); } }
-		public void ClearCurves() { }
-		public void SetCurve(string relativePath, Type type, string propertyName, object curve) { }
-		public void EnsureQuaternionContinuity() { }
+
+		// curves: the host animates a Transform's localPosition.x/y/z (of the object or a child by path)
+		readonly List<KeyValuePair<string[], AnimationCurve>> curves = new List<KeyValuePair<string[], AnimationCurve>>();
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (type == typeof(Transform) && propertyName.StartsWith("localPosition.")) curves.Add(new KeyValuePair<string[], AnimationCurve>(new[] { relativePath, propertyName.Substring(14) }, curve));
+		}
+		internal void Sample(Transform root, float time)
+		{
+			foreach (KeyValuePair<string[], AnimationCurve> c in curves)
+			{
+				Transform t = string.IsNullOrEmpty(c.Key[0]) ? root : root.Find(c.Key[0]);
+				if (t == null) continue;
+				Vector3 p = t.localPosition;
+				float v = c.Value.Evaluate(time);
+				if (c.Key[1] == "x") p.x = v; else if (c.Key[1] == "y") p.y = v; else p.z = v;
+				t.localPosition = p;
+			}
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>Keys joined by straight lines (no tangents), held flat before the first and after the last.</summary>
+	public class AnimationCurve
+	{
+		readonly Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0f;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time) return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
+		}
 	}
 
 	public sealed class AnimationState
@@ -53,13 +83,9 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get { return t; } set { t = value; playId++; } }
 		public float speed { get; set; }
-		public float weight { get; set; }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public float length { get { return clipRef == null ? 0f : clipRef.length; } }
-		public float normalizedTime { get { return length > 0 ? t / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
 		internal float rawTime { get { return t; } set { t = value; } }
 		internal AnimationState() { speed = 1f; }
 		internal WrapMode Effective
@@ -81,22 +107,11 @@ namespace UnityEngine
 		[SerializeField] List<string> m_Names = new List<string>();
 		[SerializeField] bool m_PlayAutomatically = true;
 		[SerializeField] WrapMode m_WrapMode;
-		[SerializeField] bool m_AnimatePhysics;
-		[SerializeField] AnimationCullingType m_CullingType;
 		List<AnimationState> states;
-		readonly List<string> queued = new List<string>();
 		bool autoPlayed;
 
 		public bool playAutomatically { get { return m_PlayAutomatically; } set { m_PlayAutomatically = value; } }
 		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
-		public bool animatePhysics { get { return m_AnimatePhysics; } set { m_AnimatePhysics = value; } }
-		public AnimationCullingType cullingType { get { return m_CullingType; } set { m_CullingType = value; } }
-		public AnimationClip clip
-		{
-			get { return m_Clip; }
-			set { m_Clip = value; if (value != null && this[value.name] == null) AddClip(value, value.name); }
-		}
-		public bool isPlaying { get { return States.Any(s => s.enabled); } }
 
 		List<AnimationState> States
 		{
@@ -110,12 +125,10 @@ namespace UnityEngine
 				return states;
 			}
 		}
-		AnimationState NewState(AnimationClip c, string n) { return new AnimationState { owner = this, clipRef = c, name = n, weight = 0f }; }
+		AnimationState NewState(AnimationClip c, string n) { return new AnimationState { owner = this, clipRef = c, name = n }; }
 
 		public AnimationState this[string name] { get { return States.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
-		public int GetClipCount() { return States.Count; }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -125,18 +138,8 @@ namespace UnityEngine
 			States.Add(NewState(clip, newName));
 			m_Clips.Add(clip); m_Names.Add(newName);
 		}
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame) { AddClip(clip, newName); }
-		public void RemoveClip(string clipName)
-		{
-			States.RemoveAll(s => s.name == clipName);
-			int i = m_Names.IndexOf(clipName);
-			if (i >= 0) { m_Names.RemoveAt(i); m_Clips.RemoveAt(i); }
-		}
-		public void RemoveClip(AnimationClip clip) { foreach (AnimationState s in States.Where(s => s.clip == clip).ToArray()) RemoveClip(s.name); }
 
 		public bool Play() { return m_Clip != null && Play(m_Clip.name, PlayMode.StopSameLayer); }
-		public bool Play(PlayMode mode) { return m_Clip != null && Play(m_Clip.name, mode); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 		/// <summary>Plays the state by name; a state already playing goes on without rewinding. False for an unknown name.</summary>
 		public bool Play(string animation, PlayMode mode)
@@ -146,39 +149,10 @@ namespace UnityEngine
 			foreach (AnimationState s in States)
 				if (s != st && s.enabled && (mode == PlayMode.StopAll || s.layer == st.layer)) StopState(s);
 			if (!st.enabled) { st.enabled = true; st.playId++; }
-			st.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState st = this[animation];
-			if (st == null) return;
-			if (!st.enabled) { st.enabled = true; st.playId++; }
-			st.weight = targetWeight;
-		}
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-		public AnimationState PlayQueued(string animation, QueueMode queue)
-		{
-			AnimationState st = this[animation];
-			if (st == null) return null;
-			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation); else queued.Add(animation);
-			return st;
-		}
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-		public void Stop() { queued.Clear(); foreach (AnimationState s in States) StopState(s); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) StopState(s); }
-		public void Rewind() { foreach (AnimationState s in States) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		static void StopState(AnimationState s) { s.enabled = false; s.rawTime = 0f; s.weight = 0f; s.playId++; }
+		static void StopState(AnimationState s) { s.enabled = false; s.rawTime = 0f; s.playId++; }
 
 		internal void AutoPlay()
 		{
@@ -215,9 +189,11 @@ namespace UnityEngine
 				if (old < len || (len <= 0f && old <= 0f)) { s.rawTime = Math.Max(len, 0f); if (!Fire(s, old, len, true, id)) continue; }
 				if (s.playId != id || !s.enabled) continue;
 				if (wm == WrapMode.ClampForever) { s.rawTime = len; continue; }
+				if (s.clip != null) s.clip.Sample(transform, len);
 				StopState(s);
-				if (queued.Count > 0) { string next = queued[0]; queued.RemoveAt(0); Play(next); }
 			}
+			foreach (AnimationState s in States.ToArray())
+				if (s.enabled && s.clip != null) s.clip.Sample(transform, s.rawTime);
 		}
 
 		// fires events with from <= time < to (or <= to when inclusive); false when the state was stopped or restarted meanwhile
@@ -227,7 +203,6 @@ namespace UnityEngine
 			foreach (AnimationEvent e in s.clip.events)
 			{
 				if (e.time < from || e.time > to || (!inclusive && e.time >= to)) continue;
-				e.animationState = s;
 				Send(e);
 				if (s.playId != id || !s.enabled || destroyed) return false;
 			}

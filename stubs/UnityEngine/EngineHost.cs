@@ -23,7 +23,6 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by scripts (messages, coroutines, Invoke): logged, kept here, and the frame goes on, as in Unity.</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		/// <summary>Set by Application.Quit().</summary>
-		public static bool QuitRequested { get; internal set; }
 		public static event Action<string> SceneLoaded;
 
 		public static void RegisterScene(string name, int buildIndex, Action build)
@@ -45,7 +44,6 @@ namespace UnityEngine
 			DoLoad(s);
 		}
 		static Scene FindScene(string name) { return scenes.FirstOrDefault(s => s.name == name) ?? scenes.FirstOrDefault(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase)); }
-		internal static int LevelCount { get { return scenes.Count == 0 ? 0 : scenes.Max(s => s.index) + 1; } }
 		internal static void RequestLoad(string name, int index, AsyncOperation op)
 		{
 			Scene s = name != null ? FindScene(name) : scenes.FirstOrDefault(x => x.index == index);
@@ -57,7 +55,6 @@ namespace UnityEngine
 			}
 			if (pendingOp != null && pendingOp != op) { pendingOp.isDone = true; pendingOp.progress = 1f; }
 			pendingLoad = s; pendingOp = op;
-			Application.isLoadingLevel = true;
 		}
 
 		static void DoLoad(Scene s)
@@ -72,7 +69,6 @@ namespace UnityEngine
 			finally { deferDepth--; Flush(); }
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.awoken && !mb.destroyed && mb.go.activeInHierarchy) Messages.Send(mb, "OnLevelWasLoaded", s.index);
-			Application.isLoadingLevel = false;
 			Action<string> h = SceneLoaded;
 			if (h != null) h(s.name);
 		}
@@ -81,6 +77,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
+			MouseOver();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.started && mb.awoken && mb.enabledFlag && !mb.destroyed && mb.go.activeInHierarchy) { mb.started = true; Messages.Send(mb, "Start"); }
 			foreach (MonoBehaviour mb in Behaviours())
@@ -105,6 +102,22 @@ namespace UnityEngine
 			Compact();
 		}
 
+		// OnMouseEnter/OnMouseExit: the collider under the mouse (or touch), as Unity finds it each frame.
+		static GameObject hovered;
+		static void MouseOver()
+		{
+			Camera cam = Camera.main;
+			RaycastHit hit;
+			GameObject now = cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null;
+			if (now == hovered) return;
+			GameObject was = hovered;
+			hovered = now;
+			foreach (var pair in new[] { new { go = was, message = "OnMouseExit" }, new { go = now, message = "OnMouseEnter" } })
+				if (pair.go != null && pair.go.activeInHierarchy)
+					foreach (Component c in pair.go.components.ToArray())
+						if (c is MonoBehaviour && ((MonoBehaviour)c).live) Messages.Send(c, pair.message);
+		}
+
 		public static void Run(float seconds)
 		{
 			int n = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
@@ -115,12 +128,12 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); pendingAwake.Clear(); pendingDestroy.Clear(); scenes.Clear();
-			pendingLoad = null; pendingOp = null; deferDepth = 0; dirty = false;
+			pendingLoad = null; pendingOp = null; deferDepth = 0; dirty = false; hovered = null;
 			Coroutines.Clear(); Physics.ClearTriggers(); Resources.Clear();
 			Time.Reset(); Screen.width = 1280; Screen.height = 720; Input.Reset();
 			PlayerPrefs.Reload();
-			Application.loadedLevel = 0; Application.loadedLevelName = ""; Application.isLoadingLevel = false;
-			Exceptions.Clear(); QuitRequested = false;
+			Application.loadedLevel = 0; Application.loadedLevelName = "";
+			Exceptions.Clear();
 		}
 
 		// ---- internals used by the other stand-in files

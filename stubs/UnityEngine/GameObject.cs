@@ -18,10 +18,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -40,7 +36,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && ((object)tr.parentTr == null || tr.parentTr.go.activeInHierarchy); } }
 		public void SetActive(bool value) { EngineHost.SetActive(this, value); }
-		public bool CompareTag(string tag) { return tagName == tag; }
 
 		// ---- components
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -64,51 +59,13 @@ namespace UnityEngine
 			return (object)t == null ? null : GetComponent(t);
 		}
 		public T[] GetComponents<T>() { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), false, true, false)); }
-		public Component[] GetComponents(Type type) { return Lookup.Components(this, type, false, true, false).ToArray(); }
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public Component GetComponentInChildren(Type type) { return Lookup.Components(this, type, true, false, false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), true, includeInactive, false)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Lookup.Components(this, type, true, includeInactive, false).ToArray(); }
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component GetComponentInParent(Type type) { return Lookup.Components(this, type, false, false, true).FirstOrDefault(); }
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), false, includeInactive, true)); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		// ---- messages by name (to every MonoBehaviour on the object, private methods too)
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (destroyed) return;
-			bool any = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed)
-					any |= value == null ? Messages.Send(c, methodName) : Messages.Send(c, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogWarning("SendMessage " + methodName + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (destroyed || !activeInHierarchy) return;
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform ch in tr.children.ToArray()) ch.go.BroadcastMessage(methodName, value, options);
-		}
 
 		// ---- finding (active scene objects only)
 		public static GameObject Find(string name)
@@ -140,16 +97,6 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return EngineHost.SceneObjects().Where(go => go.tagName == tag && go.activeInHierarchy).ToArray();
-		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>();
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-			else go.AddComponent<BoxCollider>();
-			return go;
 		}
 	}
 

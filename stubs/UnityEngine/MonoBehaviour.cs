@@ -12,11 +12,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, live;   // live: OnEnable sent and no OnDisable since
 
-		public bool useGUILayout { get; set; }
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -38,15 +36,9 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Coroutines.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Coroutines.IsInvoking(this, methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -70,7 +62,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public static class Time
 	{
@@ -80,13 +71,7 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get { return (float)unscaledNow; } }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 		public static float timeSinceLevelLoad { get { return (float)(now - levelLoad); } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedTime { get { return (float)now; } }
-		public static float fixedDeltaTime { get; set; }
-		public static float maximumDeltaTime { get; set; }
 		public static int frameCount { get; internal set; }
 		static float scale = 1f;
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
@@ -95,13 +80,13 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			now = unscaledNow = levelLoad = 0;
-			deltaTime = unscaledDeltaTime = 0f;
-			fixedDeltaTime = 0.02f; maximumDeltaTime = 0.3333333f; frameCount = 0; scale = 1f;
+			deltaTime = 0f;
+			frameCount = 0; scale = 1f;
 		}
 		internal static void Advance(float frame)
 		{
 			frameCount++;
-			unscaledDeltaTime = frame; unscaledNow += frame;
+			unscaledNow += frame;
 			deltaTime = frame * scale; now += (double)frame * scale;
 		}
 	}
@@ -125,8 +110,6 @@ namespace UnityEngine
 						list.Add(m);
 			return byName[name] = list.ToArray();
 		}
-
-		public static bool Has(Component c, string name) { return Methods(c.GetType(), name).Length > 0; }
 
 		// Calls the method whose parameters fit args; a method without parameters is also accepted.
 		public static bool Send(Component c, string name, params object[] args)
@@ -241,7 +224,6 @@ namespace UnityEngine
 			invokes.Add(new Pending { owner = owner, name = name, at = Time.now + delay, repeat = repeat });
 		}
 		public static void CancelInvoke(MonoBehaviour owner, string name) { invokes.RemoveAll(p => p.owner == (object)owner && (name == null || p.name == name)); }
-		public static bool IsInvoking(MonoBehaviour owner, string name) { return invokes.Any(p => p.owner == (object)owner && (name == null || p.name == name)); }
 
 		public static void RunInvokes()
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine, Unity 4): colliders with world bounds, Rigidbody (plain), Physics.Raycast/OverlapSphere, and trigger enter/exit messages.
+// Stand-in for Unity's engine (UnityEngine, Unity 4): colliders with world bounds, Rigidbody (plain), Physics.Raycast, and trigger enter/exit messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,22 +18,9 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.GetComponent<Rigidbody>(); } }
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) { int i = Array.IndexOf(names, name); return name == "" ? -1 : i; }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layerNames) { int m = 0; foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 	}
 
 	public class Collider : Component
@@ -42,16 +29,7 @@ namespace UnityEngine
 		[SerializeField] bool m_IsTrigger;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public Vector3 ClosestPointOnBounds(Vector3 p) { return bounds.ClosestPoint(p); }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			float d; hitInfo = new RaycastHit();
-			if (!RayDistance(ray, out d) || d > maxDistance) return false;
-			hitInfo = Physics.MakeHit(this, ray, d);
-			return true;
-		}
 		internal bool InPlay { get { return !destroyed && m_Enabled && go != null && !go.isAsset && go.activeInHierarchy; } }
 		internal virtual bool Sphere(out Vector3 center, out float radius) { center = Vector3.zero; radius = 0; return false; }
 		internal virtual bool RayDistance(Ray ray, out float distance) { return bounds.IntersectRay(ray, out distance); }
@@ -104,89 +82,26 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		[SerializeField] Vector3 m_Center = Vector3.zero;
-		[SerializeField] float m_Radius = 0.5f;
-		[SerializeField] float m_Height = 2f;
-		[SerializeField] int m_Direction = 1;
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-		public int direction { get { return m_Direction; } set { m_Direction = value; } }
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 size = Vector3.one * (2 * m_Radius);
-				size[m_Direction] = Math.Max(m_Height, 2 * m_Radius);
-				return BoxBounds(m_Center, size);
-			}
-		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		[SerializeField] Mesh m_Mesh;
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-		public bool convex { get; set; }
-		public override Bounds bounds
-		{
-			get { Mesh m = m_Mesh ?? (GetComponent<MeshFilter>() != null ? GetComponent<MeshFilter>().sharedMesh : null); Bounds b = m != null ? m.bounds : new Bounds(Vector3.zero, Vector3.one); return BoxBounds(b.center, b.size); }
-		}
-	}
-
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
-		public float mass { get; set; }
-		public float drag { get; set; }
-		public float angularDrag { get; set; }
-		public bool useGravity { get; set; }
 		public bool isKinematic { get; set; }
-		public bool detectCollisions { get; set; }
-		public Rigidbody() { mass = 1; useGravity = true; detectCollisions = true; }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void AddForce(Vector3 force) { }
-		public void AddForce(Vector3 force, ForceMode mode) { }
-		public void AddTorque(Vector3 torque) { }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { }
-		public void WakeUp() { }
 	}
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 
 	public static class Physics
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		/// <summary>Raycasts hit trigger colliders (Unity 4's default); set false to skip them.</summary>
 		public static bool queriesHitTriggers = true;
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-		public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray, out h, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			RaycastHit[] all = RaycastAll(ray, maxDistance, layerMask);
 			hitInfo = all.Length > 0 ? all[0] : new RaycastHit();
 			return all.Length > 0;
 		}
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
 		// nearest first
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
 		{
@@ -201,27 +116,8 @@ namespace UnityEngine
 		}
 		internal static RaycastHit MakeHit(Collider c, Ray ray, float d)
 		{
-			Vector3 p = ray.GetPoint(d), sc; float r;
-			Vector3 n = c.Sphere(out sc, out r) ? (p - sc).normalized : -ray.direction;
-			return new RaycastHit { collider = c, point = p, distance = d, normal = n };
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-		{
-			return EngineHost.ActiveComponents<Collider>().Where(c => c.InPlay && (layerMask & (1 << c.gameObject.layer)) != 0 && SphereTouches(c, position, radius)).ToArray();
-		}
-		public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius).Length > 0; }
-		public static void IgnoreCollision(Collider a, Collider b) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
-		public static void IgnoreLayerCollision(int a, int b) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
-
-		static bool SphereTouches(Collider c, Vector3 p, float r)
-		{
-			Vector3 sc; float sr;
-			if (c.Sphere(out sc, out sr)) return (sc - p).sqrMagnitude <= (sr + r) * (sr + r);
-			return c.bounds.SqrDistance(p) <= r * r;
+			Vector3 p = ray.GetPoint(d);
+			return new RaycastHit { collider = c, point = p, distance = d };
 		}
 
 		static bool Overlap(Collider a, Bounds ba, Collider b, Bounds bb)

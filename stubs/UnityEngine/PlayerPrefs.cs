@@ -6,8 +6,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception { public PlayerPrefsException(string message) : base(message) { } }
-
 	/// <summary>File layout: {"ints":{key:int}, "floats":{key:float}, "strings":{key:string}}; each key lives in one of them, so values keep their type.</summary>
 	public static class PlayerPrefs
 	{
@@ -69,13 +67,8 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return key != null && Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (key != null && Data.Remove(key)) Write(); }
-		public static void DeleteAll() { Data.Clear(); Write(); }
-		public static void Save() { if (data != null) Write(); }
 	}
 }

@@ -68,14 +68,7 @@ namespace UnityEngine
 		}
 		static string Norm(string p) { return p.Replace('\\', '/').TrimStart('/'); }
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type type)
-		{
-			string k = Norm(path ?? "").TrimEnd('/') + "/";
-			return assets.Where(kv => kv.Key.StartsWith(k, StringComparison.OrdinalIgnoreCase) && type.IsInstanceOfType(kv.Value)).Select(kv => kv.Value).ToArray();
-		}
 		public static void UnloadAsset(Object assetToUnload) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 
 		internal static void Clear() { assets.Clear(); placeholders.Clear(); }
 	}

@@ -1,0 +1,218 @@
+// A level's menus and extras, driven through the host's commands (the camera through Input, as a finger
+// would): quests, pause and surrender, the bread shop, the camera, the decor scripts.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	// A map (map 1 unless told) through the splash into the level, past the opening dialog.
+	static void Start(TestGame game, string map = "map1")
+	{
+		Random.seed = 1;
+		game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
+	}
+
+	static int Food(TestGame game)
+	{
+		return int.Parse(game.Text("lblFood"));
+	}
+
+	[Fact]
+	public void QuestsShowThePortraitGreyWhenDoneAndPayTheirStarsAtTheEnd()
+	{
+		// Difficulty 2 on map 1: build a tower, bring two towers to the top level, win. Ads are on: the
+		// end of the match goes through the ads' stand-in and shows only what it shows without them.
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2,\"Coins\":450,\"EnableAds\":1}}"))
+		{
+			Start(game);
+			Assert.Contains("lblQuest4: Upgrade 2 towers to the top level", game.Run("show"));
+			game.Run("click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
+			// Each counter that reaches its quest brings the side's portrait up with a quote, then down again.
+			dfTextureSprite portrait = game.Find<dfTextureSprite>("QuestPicoka");
+			Assert.Contains("lblQuote: ", game.Run("drag btnTower1 HumanSpot1", "wait 1"));
+			Assert.Equal("Human1", portrait.Texture.name);
+			Assert.InRange(portrait.Position.y, -700f, -400f);
+			game.Run("wait 4");
+			Assert.Equal(-753f, portrait.Position.y);
+			// The second tower, both to level 2, then both to the top: the second top level is the quest.
+			foreach (int spot in new[] { 2, 1, 2, 1 })
+				game.Run("drag btnTower1 HumanSpot" + spot, "wait 3");
+			Assert.Equal(-753f, portrait.Position.y);
+			game.Run("drag btnTower1 HumanSpot2", "wait 1");
+			Assert.InRange(portrait.Position.y, -700f, -400f);
+			Assert.Equal(2, Object.FindObjectsOfType<Tower>().Count(t => t.name == "HumanTower1Level3(Clone)"));
+
+			game.Run("click btnQuests", "wait 1");
+			Assert.Equal(1f, game.Find<dfPanel>("pnlQuest").Opacity);
+			Assert.Equal(new[] { 0.5f, 1f, 1f, 0.5f }, new[] { "lblQuest1", "lblQuest2", "lblQuest3", "lblQuest4" }.Select(n => game.Find<dfLabel>(n).Opacity));
+			game.Run("click btnQuests", "wait 1");
+			Assert.Equal(0f, game.Find<dfPanel>("pnlQuest").Opacity);
+
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
+			string end = game.Run("wait 5", "click btnAttack", "wait 150");
+			Assert.Contains("lblVictory: Victory! Your reward: 200 coins! Well done, commander!", end);
+			Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
+			Assert.True(game.Find<dfSprite>("texVictory(Clone)/2").IsVisible);
+			Assert.False(game.Find<dfSprite>("texVictory(Clone)/3").IsVisible);
+			Assert.Equal(new[] { "lblVictory", "btnShare", "btnInvite", "btnContinue", "victory" }, Host.Visible().Select(p => p.Key).Where(c => c.transform.IsChildOf(GameObject.Find("GameOver").transform)).Select(c => c.name));
+		}
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndASurrenderAskedTwiceGoesBackToTheMenu()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+		{
+			Start(game);
+			string pause = game.Run("click btnPause");
+			Assert.Contains("btnResume: Resume", pause);
+			Assert.Contains("btnSurrender: Surrender", pause);
+			Assert.Equal(0f, Time.timeScale);
+			int food = Food(game);
+			game.Run("wait 10");
+			Assert.Equal(food, Food(game));
+			Assert.Contains("btnPause: Pause", game.Run("click btnResume"));
+			Assert.Equal(1f, Time.timeScale);
+			game.Run("wait 10");
+			Assert.True(Food(game) > food);
+
+			game.Run("click btnPause");
+			Assert.Contains("lblSurrender: Do you really want to surrender?", game.Run("click btnSurrender"));
+			Assert.Contains("btnResume: Resume", game.Run("click btnNo"));
+			Assert.Equal("Level1", Application.loadedLevelName);
+			game.Run("click btnSurrender");
+			Assert.Contains("scene: MainMenu", game.Run("click btnYes", "wait 1"));
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(1, PlayerPrefs.GetInt("UnlockedMapsHuman"));
+		}
+	}
+
+	[Fact]
+	public void TheBreadShopSellsFoodForSavedCoinsAndRefusesWhenTheyAreTooFew()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Coins\":500}}"))
+		{
+			Start(game);
+			int food = Food(game);
+			string shop = game.Run("click btnBreadShop");
+			Assert.Contains("lblTitleGems: Bread shop", shop);
+			Assert.Contains("lblCoins: 500", shop);
+			Assert.Equal(0f, Time.timeScale);
+			string bought = game.Run("click btnBread1", "click btnBread2");
+			Assert.Contains("lblInfo: You got 1000 food.", bought);
+			Assert.Contains("lblInfo: You got 2000 food.", bought);
+			Assert.Contains("lblCoins: 50", bought);
+			Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
+			Assert.Equal(food + 3000, Food(game));
+			Assert.Contains("lblInfo: You dont have enough coins \n to add bread!", game.Run("click btnBread3"));
+			Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
+			Assert.Equal(food + 3000, Food(game));
+			Assert.Contains("lblFood: " + (food + 3000), game.Run("click btnLeaveBreadShop"));
+			Assert.Equal(1f, Time.timeScale);
+		}
+	}
+
+	[Fact]
+	public void TheCameraPansAndZoomsUnderTheFingersAndTapsStillReachTheField()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot1", "wait 3");
+			Transform rig = GameObject.FindWithTag("cameraControl").transform;
+			Transform camera = Camera.main.transform;
+			dfControl surface = Host.FindControl("CameraControl");
+			Assert.Equal(-12f, camera.localPosition.z);
+
+			// One finger drawn to the left from the middle of the field: the view follows it, the rig moves right.
+			Input.mousePosition = new Vector3(640, 360, 0);
+			dfInput.Press(surface);
+			for (int i = 0; i < 10; i++)
+			{
+				Input.SetTouches(new[] { new Touch { position = new Vector2(640 - 20 * i, 360), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved } });
+				EngineHost.Step();
+			}
+			Assert.True(rig.position.x > 3f);
+			// Two fingers spread: the camera comes down to its nearest, 8 units; pinched: back to its farthest, 15.
+			Pinch(10f);
+			Assert.Equal(-8f, camera.localPosition.z);
+			Assert.Equal(38f, camera.position.y, 3);
+			Pinch(-10f);
+			Assert.Equal(-15f, camera.localPosition.z);
+			Input.SetTouches(null);
+			dfInput.Release(surface);
+			Vector3 at = rig.position;
+			Input.SetTouches(new[] { new Touch { position = new Vector2(100, 360), phase = TouchPhase.Moved } });
+			EngineHost.Run(1f);
+			Input.SetTouches(null);
+			Assert.Equal(at, rig.position);
+
+			// A tap lands where the moved camera shows it: on the tower, whose sale is offered.
+			Assert.Contains("lblSell: Sell this tower for food:", game.Run("tap HumanTower1(Clone)"));
+		}
+	}
+
+	// Two fingers either side of the centre, each moving by half the change of their distance per frame.
+	static void Pinch(float step)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			float half = 100f + step * i;
+			Input.SetTouches(new[]
+			{
+				new Touch { fingerId = 0, position = new Vector2(640 - half, 360), deltaPosition = new Vector2(-step, 0), phase = TouchPhase.Moved },
+				new Touch { fingerId = 1, position = new Vector2(640 + half, 360), deltaPosition = new Vector2(step, 0), phase = TouchPhase.Moved }
+			});
+			EngineHost.Step();
+		}
+		Input.SetTouches(null);
+		EngineHost.Run(1f);
+	}
+
+	[Fact]
+	public void TheDecorScriptsRunOnTheirObjects()
+	{
+		// Map 3, whose ground's light flickers.
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":3}}"))
+		{
+			Start(game, "map3");
+			game.Run("drag btnTower3 HumanSpot3", "wait 3");
+			Material torch = game.Find<Renderer>("Torch").material;
+			Assert.Equal(new Vector2(0.25f, 0.25f), torch.GetTextureScale("_MainTex"));
+			Vector2 flame = torch.GetTextureOffset("_MainTex");
+			game.Run("wait 0.5");
+			Assert.NotEqual(flame, torch.GetTextureOffset("_MainTex"));
+			Vector2 water = game.Find<Renderer>("River").materials[0].GetTextureOffset("_MainTex");
+			Assert.True(water.x < -0.1f && water.y > 0.2f);
+			Assert.InRange(game.Find<Renderer>("Ground").lightmapIndex, 0, 2);
+			// The smoke plays its 36 frames once, then is gone.
+			Assert.InRange(game.Find<SpriteSheet>("Smoke").index, 1, 34);
+			game.Run("wait 12");
+			Assert.Null(Host.FindObject("Smoke"));
+
+			// The pointer over a tower shows its range; away from it, the range hides.
+			Tower archers = game.Find<Tower>("HumanTower3(Clone)");
+			Assert.True(archers.rangeInd.renderer.enabled);
+			game.Run("tap HumanSpot1");
+			Assert.False(archers.rangeInd.renderer.enabled);
+			game.Run("tap HumanTower3(Clone)");
+			Assert.True(archers.rangeInd.renderer.enabled);
+			game.Run("click btnNo");
+
+			// At level 2 the archers reach the orcs' road. The archer turns from the tower's own facing to
+			// face away from its target, as the model is built.
+			game.Run("drag btnTower3 HumanSpot3", "wait 3");
+			archers = game.Find<Tower>("HumanTower3Level2(Clone)");
+			Quaternion rest = archers.archerRotation.transform.rotation;
+			for (int i = 0; i < 120 && !archers.archerRotation.InFight; i++)
+				game.Run("wait 0.5");
+			Assert.True(archers.archerRotation.InFight);
+			game.Run("wait 1");
+			Transform archer = archers.archerRotation.transform;
+			Quaternion away = Quaternion.Euler(0f, Quaternion.LookRotation(archers.archerRotation.Enemy.position - archer.position).eulerAngles.y - 180f, 0f);
+			Assert.True(Quaternion.Angle(rest, archer.rotation) > 10f);
+			Assert.True(Quaternion.Angle(archer.rotation, away) < Quaternion.Angle(rest, away));
+		}
+	}
+}
