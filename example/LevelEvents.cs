@@ -6,5 +6,241 @@ public static partial class Scenes
 {
 	static void LevelEvents(GameObject root, DfManagerInGame manager, Prefabs prefabs)
 	{
+		// The sky: the ground decal whose brightness day and night fade (the weather effects are
+		// registered with the other effects).
+		Material decal = new Material((Shader)null);
+		decal.name = "decal8";
+		manager.decal8Materials = new[] { decal };
+
+		Flyers(manager);
+		switch (Application.loadedLevel)
+		{
+			case 3:
+				Reinforcements(prefabs);
+				break;
+			case 4:
+				Hazard("StoneHand", Extra.TypeExtra.StoneHand, "Ruka smash", new Vector3(-3f, 0f, 0f));
+				break;
+			case 5:
+				Golem(prefabs);
+				break;
+			case 6:
+				CapturableTowers(prefabs);
+				break;
+			case 7:
+				Hazard("Worm", Extra.TypeExtra.Worm, "Crv Anim", new Vector3(3f, 0f, 0f));
+				break;
+			case 8:
+				PreplacedTowers(manager, prefabs);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The story's reinforcements (level 3): a generator behind each home; with "Story" 1 the human
+	/// one sends humans at the orcs and the orc one orcs at the humans, with "Story" 2 the human one
+	/// sends enemy orcs.
+	/// </summary>
+	static void Reinforcements(Prefabs prefabs)
+	{
+		Resources.Register("Prefabs/Characters/Human/Reinforce", WithStats(prefabs.Unit("Reinforce", true, false), 1, 20, 1.2f, 100));
+		Resources.Register("Prefabs/Characters/Orc/Orc", WithStats(prefabs.Unit("Orc", false, false), 1, 20, 1.2f, 100));
+		Resources.Register("Prefabs/Characters/Orc/ReinforceEnemy", WithStats(prefabs.Unit("ReinforceEnemy", false, false), 1, 20, 1.2f, 100));
+		GameObject human = Kit.Obj("HumanGenerator");
+		human.transform.position = new Vector3(-18f, 0f, 8f);
+		human.AddComponent<SoldiersGenearator>().isHuman = true;
+		GameObject orc = Kit.Obj("OrcGenerator");
+		orc.transform.position = new Vector3(18f, 0f, -8f);
+		orc.AddComponent<SoldiersGenearator>().isHuman = false;
+	}
+
+	/// <summary>A unit prefab's stats, as its inspector holds them.</summary>
+	static GameObject WithStats(GameObject unit, int id, int damage, float speed, float health)
+	{
+		CharacterPropertis stats = new CharacterPropertis { id = id, damage = damage, speed = speed, health = health };
+		if (unit.GetComponent<HumanCharacter>() != null)
+			unit.GetComponent<HumanCharacter>().propertis = stats;
+		if (unit.GetComponent<OrcCharacter>() != null)
+			unit.GetComponent<OrcCharacter>().propertis = stats;
+		return unit;
+	}
+
+	/// <summary>
+	/// A terrain hazard on the road (a root object, as its scripts look it up): units stepping into
+	/// its range may start it; its clip drops the smashing part from above onto the road, and at
+	/// the impact the clip's event smashes and shakes the ground.
+	/// </summary>
+	static void Hazard(string name, Extra.TypeExtra type, string clipName, Vector3 position)
+	{
+		GameObject hazard = Kit.Obj(name);
+		Extra extra = hazard.AddComponent<Extra>();
+		extra.type = type;
+		extra.startParticles = Kit.Obj("StartParticles", hazard).AddComponent<ParticleSystem>();
+		extra.endParticles = Kit.Obj("EndParticles", hazard).AddComponent<ParticleSystem>();
+		TriggerRange("TriggerTarget", hazard, 3f).AddComponent<ExtraTriggerTarget>();
+		GameObject smasher = Kit.Obj("Smasher", hazard);
+		smasher.transform.localPosition = new Vector3(0f, 6f, 0f);
+		extra.anim = smasher.AddComponent<Animation>();
+		smasher.AddComponent<ExtraAnimEvent>();
+		AnimationClip clip = EventClip(extra.anim, clipName, 2.4f, WrapMode.Once, "SmashEnemies", 1.2f);
+		clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 6f), new Keyframe(1f, 6f),
+			new Keyframe(1.2f, 0f), new Keyframe(1.6f, 0f), new Keyframe(2.4f, 6f)));
+		TriggerRange("SmashZone", smasher, 2f).AddComponent<ExtraSmashEnemy>();
+		hazard.transform.position = position;
+	}
+
+	/// <summary>
+	/// The golem event (level 5): the mountain that sinks when the orc townhall falls, the golem
+	/// that rises from it and the eagle rider that follows.
+	/// </summary>
+	static void Golem(Prefabs prefabs)
+	{
+		GameObject place = Kit.Obj("GolemEvent");
+		GolemControl control = Kit.Obj("Mountain", place).AddComponent<GolemControl>();
+		place.transform.position = new Vector3(9f, 0f, 16f);
+		control.gGolem = GolemPrefab();
+		// The rider: its soldier carries the stats the event gives it.
+		control.eagle = EngineHost.CreatePrefab("EagleRider");
+		GameObject rider = Kit.Obj("Rider", control.eagle);
+		rider.AddComponent<HumanCharacter>().propertis = new CharacterPropertis { id = 1, damage = 199, speed = 0.9f, health = 3000 };
+	}
+
+	static GameObject GolemPrefab()
+	{
+		GameObject golem = EngineHost.CreatePrefab("GolemGiant");
+		SphereCollider body = golem.AddComponent<SphereCollider>();
+		body.isTrigger = true;
+		body.radius = 1f;
+		body.center = new Vector3(0f, 1f, 0f);
+		golem.AddComponent<Rigidbody>().isKinematic = true;
+		golem.AddComponent<NavMeshAgent>();
+		GameObject model = Kit.Obj("Model", golem);
+		Animation anim = model.AddComponent<Animation>();
+		model.AddComponent<CharacterGolemAnimBridge>();
+		GolemCharacter character = golem.AddComponent<GolemCharacter>();
+		character.anim = anim;
+		character.propertis = new CharacterPropertis { id = 4, damage = 199, speed = 0.9f, health = 3000 };
+		character.walkAnim = EventClip(anim, "golem_walk", 1.5f, WrapMode.Loop, null, 0f);
+		character.defenseAnim = EventClip(anim, "golem_idle", 2f, WrapMode.Loop, null, 0f);
+		character.attackAnim = EventClip(anim, "golem_attack", 1.5f, WrapMode.Loop, "MakeDamage", 0.9f);
+		character.dieAnim = EventClip(anim, "golem_die", 2f, WrapMode.Once, null, 0f);
+		return golem;
+	}
+
+	/// <summary>
+	/// Two capturable towers in mid-field (level 6), named as their script looks them up; the
+	/// script that hands them to the player's enemy comes first, so it starts before them.
+	/// </summary>
+	static void CapturableTowers(Prefabs prefabs)
+	{
+		WinningTheTower winning = Kit.Obj("WinningTheTower").AddComponent<WinningTheTower>();
+		winning.tower1 = CapturableTower("Tower1", new Vector3(2f, 0f, 4f), prefabs);
+		winning.tower2 = CapturableTower("Tower2", new Vector3(-2f, 0f, -4f), prefabs);
+	}
+
+	static GameObject CapturableTower(string name, Vector3 position, Prefabs prefabs)
+	{
+		GameObject go = Kit.Obj(name, (Transform)null, "orcTower");
+		Prefabs.Parts(go, new Vector3(2f, 3f, 2f), new UpgOptions { id = 1, damage = 20, maxhealth = 600, radius = 4f, shootDelay = 1.6f });
+		Tower tower = go.AddComponent<Tower>();
+		tower.winningTheTower = true;
+		tower.built = true;
+		tower.humanTower = false;
+		tower.projectile = prefabs.projectile;
+		tower.shotPos = Kit.Obj("ShotPos", go).transform;
+		tower.shotPos.localPosition = new Vector3(0f, 3f, 0f);
+		go.transform.position = position;
+		return go;
+	}
+
+	/// <summary>
+	/// A build spot of each side that starts with a tower on it (level 8): the spot's marker is
+	/// hidden and its collider off while the tower stands, as after a build.
+	/// </summary>
+	static void PreplacedTowers(DfManagerInGame manager, Prefabs prefabs)
+	{
+		GameObject spots = GameObject.Find("ConstructionSpots");
+		PreplacedSpot("HumanSpot5", "humanTeren", new Vector3(-12f, 0f, 0f), prefabs.humanTowers[0], manager, spots);
+		PreplacedSpot("OrcSpot5", "orcTeren", new Vector3(12f, 0f, 0f), prefabs.orcTowers[0], manager, spots);
+	}
+
+	static void PreplacedSpot(string name, string tag, Vector3 position, GameObject tower, DfManagerInGame manager, GameObject spots)
+	{
+		GameObject spot = Kit.Obj(name, spots, tag);
+		spot.transform.position = position;
+		spot.AddComponent<MeshRenderer>();
+		spot.AddComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 2f);
+		spot.GetComponent<BoxCollider>().enabled = false;
+		spot.AddComponent<CSlotId>();
+		InitialBuildTower initial = spot.AddComponent<InitialBuildTower>();
+		initial.instalObject = tower;
+		// Its place among its side's spots (the fifth), as the AI counts them.
+		initial.towerId = 4;
+		initial.aiHand = manager.ai;
+	}
+
+	/// <summary>
+	/// The summoned flyers: the eagle flies from behind the human home to far beyond the orc home, the
+	/// dragon the other way (room to turn back onto its course after a fight), low enough for their
+	/// ranges to reach the ground; the trumpet button calls the player's.
+	/// </summary>
+	static void Flyers(DfManagerInGame manager)
+	{
+		Kit.Obj("EagleStart").transform.position = new Vector3(-30f, 3f, 0f);
+		Kit.Obj("EagleFinish").transform.position = new Vector3(40f, 3f, 0f);
+		Kit.Obj("DragonStart").transform.position = new Vector3(30f, 3f, 0f);
+		Kit.Obj("DragonFinish").transform.position = new Vector3(-40f, 3f, 0f);
+		Resources.Register("Prefabs/Characters/Human/WhiteEagle", Flyer("WhiteEagle", "eagle", false));
+		Resources.Register("Prefabs/Characters/Orc/Dragon", Flyer("Dragon", "dragon", true));
+		manager.btnTrumpet.Click += (control, args) => manager.Trumpet();
+	}
+
+	/// <summary>
+	/// A flyer: its body (tagged with its side), the model whose attack strikes through EagleAnim,
+	/// and under the model the spotting range and the smaller striking range.
+	/// </summary>
+	static GameObject Flyer(string name, string tag, bool dragon)
+	{
+		GameObject flyer = EngineHost.CreatePrefab(name);
+		flyer.tag = tag;
+		flyer.layer = 2;
+		SphereCollider body = flyer.AddComponent<SphereCollider>();
+		body.isTrigger = true;
+		FlyBird bird = flyer.AddComponent<FlyBird>();
+		GameObject model = Kit.Obj("Model", flyer);
+		bird.anim = model.AddComponent<Animation>();
+		model.AddComponent<EagleAnim>();
+		string prefix = name.ToLowerInvariant() + "_";
+		bird.flyAnim = EventClip(bird.anim, prefix + "fly", 1f, WrapMode.Loop, null, 0f);
+		bird.defenseAnim = EventClip(bird.anim, prefix + "defense", 1f, WrapMode.Loop, null, 0f);
+		bird.attackAnim = EventClip(bird.anim, prefix + "attack", 1f, WrapMode.Loop, "MakeDamage", 0.5f);
+		bird.dieAnim = EventClip(bird.anim, prefix + "die", 1f, WrapMode.Once, null, 0f);
+		bird.head = Kit.Obj("Head", model).transform;
+		if (dragon)
+			bird.dragonBreath = Kit.Obj("DragonBreath", bird.head).AddComponent<ParticleSystem>();
+		TriggerRange("colliderLarge", model, 6f).AddComponent<BirdCollider>();
+		TriggerRange("colliderSmall", model, 3f).AddComponent<BirdColliderSmall>();
+		return flyer;
+	}
+
+	/// <summary>A clip on anim with at most one event, as the model's clip assets are.</summary>
+	static AnimationClip EventClip(Animation anim, string name, float length, WrapMode wrap, string functionName, float time)
+	{
+		AnimationClip clip = new AnimationClip { name = name, length = length, wrapMode = wrap };
+		if (functionName != null)
+			clip.AddEvent(new AnimationEvent { functionName = functionName, time = time });
+		anim.AddClip(clip, name);
+		return clip;
+	}
+
+	/// <summary>A trigger sphere on the Ignore Raycast layer, so taps and drops pass through it.</summary>
+	static GameObject TriggerRange(string name, GameObject parent, float radius)
+	{
+		GameObject range = Kit.Obj(name, parent);
+		range.layer = 2;
+		SphereCollider sphere = range.AddComponent<SphereCollider>();
+		sphere.isTrigger = true;
+		sphere.radius = radius;
+		return range;
 	}
 }

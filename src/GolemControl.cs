@@ -21,8 +21,9 @@ public class GolemControl : MonoBehaviour {
         //Get all orcs and set their health bar to zero
         foreach (OrcCharacter item in FindObjectsOfType(typeof(OrcCharacter)))
         {
-            // Zeroing the health bar on every orc present at the start of the event.
-            item.HealthBar = 0;
+            // Zeroing the health bar on every living orc; a body still lying there has died already.
+            if (item.HealthBar > 0)
+                item.HealthBar = 0;
         }
 
         StartCoroutine(DemolitionOfTheMountain());

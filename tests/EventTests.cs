@@ -1,0 +1,226 @@
+// A match's events, driven through the host's commands: weather and sky, the summons of the player
+// and of the AI, the golem, the terrain hazards, the story's reinforcements and the preplaced and
+// capturable towers.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EventTests
+{
+	// Map N through the splash into its level, past the opening dialog.
+	static void Start(TestGame game, string map = "map1", int seed = 1)
+	{
+		Random.seed = seed;
+		game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
+	}
+
+	static DfManagerInGame Manager
+	{
+		get { return Object.FindObjectOfType<DfManagerInGame>(); }
+	}
+
+	static bool Active(string name)
+	{
+		return EngineHost.AllObjects.Any(g => g.name == name && g.activeInHierarchy);
+	}
+
+	static IEnumerable<T> Live<T>() where T : Component
+	{
+		return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy && c.tag != "Untagged");
+	}
+
+	[Fact]
+	public void WeatherAndSkyChangeOnTheirTimers()
+	{
+		using (var game = new TestGame())
+		{
+			// With this seed the first event of the weather's timer is fog, after about two minutes;
+			// whichever comes first, its effects are checked.
+			Start(game, "map1", 3);
+			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1");
+			Tower tower = game.Find<Tower>("HumanTower1(Clone)");
+			SphereCollider range = tower.transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
+			Transform rig = GameObject.FindWithTag("cameraControl").transform;
+			Assert.True(Manager.Day);
+			string said = "";
+			for (int second = 0; second < 400 && !said.Contains("lblAnouncement:"); second += 5)
+			{
+				said = game.Run("wait 5");
+				if (second % 20 == 0)
+					game.Run("drag btnSoldier1 HumanBase/MainTower");
+			}
+			// Night fell after 80 seconds.
+			Assert.False(Manager.Day);
+			if (said.Contains("lblAnouncement: Fog!") || said.Contains("lblAnouncement: Rain!"))
+			{
+				Assert.Equal(2.5f, range.radius);
+				Assert.NotEmpty(Live<OrcCharacter>());
+				Assert.All(Live<OrcCharacter>(), o => Assert.True(o.NavMesh.speed < 0.9f));
+			}
+			else if (said.Contains("lblAnouncement: Earthquake!"))
+			{
+				float x = rig.position.x, health = tower.health;
+				game.Run("wait 0.1");
+				Assert.NotEqual(x, rig.position.x);
+				game.Run("wait 3");
+				Assert.True(tower.health < health);
+			}
+			else
+			{
+				Assert.True(said.Contains("lblAnouncement: Thunderstorm!") || said.Contains("lblAnouncement: Meteor shower!"), said);
+				game.Run("wait 0.1");
+				Assert.True(Active("munja(Clone)") || Active("meteor(Clone)"));
+			}
+		}
+	}
+
+	[Fact]
+	public void TheTrumpetSendsTheEagleAndTheBossButtonTheBoss()
+	{
+		using (var game = new TestGame())
+		{
+			Start(game);
+			game.Run("wait 30", "click btnTrumpet");
+			Assert.True(Active("WhiteEagle(Clone)"));
+			Assert.False(game.Find<dfButton>("btnTrumpet").IsEnabled);
+			game.Run("wait 45");
+			Assert.True(Manager.EnemyWasKilled >= 2);
+			Assert.False(Active("WhiteEagle(Clone)"));
+			// It cools down: a click does nothing until 150 seconds after the call.
+			game.Run("click btnTrumpet");
+			Assert.False(Active("WhiteEagle(Clone)"));
+			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 95");
+			Assert.False(game.Find<dfButton>("btnTrumpet").IsEnabled);
+			game.Run("wait 10");
+			Assert.True(game.Find<dfButton>("btnTrumpet").IsEnabled);
+
+			game.Run("click btnBoss", "wait 3");
+			Assert.True(Active("HumanBoss(Clone)"));
+			Assert.False(game.Find<dfButton>("btnBoss").IsEnabled);
+		}
+	}
+
+	[Fact]
+	public void OnDifficultyThreeTheAISendsItsDragonAndBossesWithoutFreezing()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Difficulty\":3}}"))
+		{
+			Start(game);
+			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4");
+			// A flyer in the air when the AI's first wait ends (here a flyer's flag held up for the
+			// whole wait): the AI waits for it instead of looping on the spot.
+			Manager.isAITrumpetActive = true;
+			game.Run("wait 150");
+			Manager.isAITrumpetActive = false;
+			game.Run("wait 1");
+			Assert.True(Active("Dragon(Clone)"));
+			Assert.False(game.Find<FlyBird>("Dragon(Clone)").Health <= 0);
+			bool boss = false;
+			for (int second = 0; second < 200 && !boss; second += 10)
+			{
+				game.Run("wait 10");
+				boss = Active("OrcBoss(Clone)");
+			}
+			Assert.True(boss);
+		}
+	}
+
+	[Fact]
+	public void OnLevelFiveTheFallenOrcTownhallBringsTheGolemAndItsDeathWins()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
+		{
+			Start(game, "map5");
+			game.Run("wait 30");
+			Transform mountain = GameObject.Find("Mountain").transform;
+			// The townhall falls (as under the soldiers' blows, which other tests show).
+			game.Find<Tower>("OrcBase/MainTower").Hit(1000);
+			Assert.Contains("lblAnouncement: Golem is about to attack our main tower", game.Run("wait 2"));
+			Assert.Empty(Live<OrcCharacter>());
+			Assert.Equal(-4.5f, mountain.position.y);
+			GolemCharacter golem = game.Find<GolemCharacter>("Golem");
+			Assert.Equal("orc", golem.tag);
+			Assert.Same(golem.transform, Manager.orcHome);
+			float x = golem.transform.position.x;
+			game.Run("wait 10");
+			Assert.True(golem.transform.position.x < x - 5f);
+			Assert.DoesNotContain("victory: Victory", game.Run("wait 1"));
+			golem.Hit(3000);
+			Assert.Contains("victory: Victory", game.Run("wait 3"));
+		}
+	}
+
+	[Fact]
+	public void AUnitSteppingOntoTheStoneHandMayBringItDownWithAnEarthquake()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":4}}"))
+		{
+			Start(game, "map4");
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 8).ToArray());
+			game.Run("wait 3", "click btnAttack");
+			Transform smasher = GameObject.Find("Smasher").transform;
+			string said = "";
+			float lowest = smasher.position.y;
+			for (int second = 0; second < 60 && !said.Contains("lblAnouncement: Earthquake!"); second++)
+			{
+				said = game.Run("wait 1");
+				lowest = System.Math.Min(lowest, smasher.position.y);
+			}
+			Assert.Contains("lblAnouncement: Earthquake!", said);
+			Assert.True(lowest < 3f);
+			game.Run("wait 3");
+			Assert.True(Live<HumanCharacter>().Count() < 8);
+			Assert.Equal(6f, smasher.position.y);
+		}
+	}
+
+	[Fact]
+	public void TheStorySendsReinforcements()
+	{
+		foreach (int story in new[] { 1, 2 })
+			using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":3,\"Story\":" + story + "}}"))
+			{
+				Start(game, "map3");
+				string name = story == 1 ? "Reinforce(Clone)" : "ReinforceEnemy(Clone)";
+				for (int second = 0; second < 150 && !Active(name); second += 5)
+					game.Run("wait 5");
+				GameObject unit = Host.FindObject(name);
+				Assert.Equal(story == 1 ? "human" : "orc", unit.tag);
+				// Near its generator behind the human home, it marches on its enemy's home.
+				Assert.True(unit.transform.position.z > 5f);
+				float before = Vector3.Distance(unit.transform.position, story == 1 ? Manager.orcHome.position : Manager.humanHome.position);
+				game.Run("wait 3");
+				Assert.True(Vector3.Distance(unit.transform.position, story == 1 ? Manager.orcHome.position : Manager.humanHome.position) < before);
+			}
+	}
+
+	[Fact]
+	public void PreplacedTowersStandAtTheStartAndCapturableOnesChangeSides()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":8}}"))
+		{
+			Start(game, "map8");
+			Tower human = game.Find<Tower>("HumanTower1(Clone)"), orc = game.Find<Tower>("OrcTower1(Clone)");
+			Assert.Equal(new Vector3(-12f, 0f, 0f), human.transform.position);
+			Assert.True(human.built && orc.built);
+			Assert.Contains(human, Manager.allAliveTowers);
+			Assert.Contains(orc, Manager.ai.listTower);
+			Assert.Equal(human.towerID, game.Find<CSlotId>("HumanSpot5").PositionId);
+		}
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":6}}"))
+		{
+			Start(game, "map6");
+			Tower tower = game.Find<Tower>("Tower2");
+			Assert.Equal("orcTower", tower.tag);
+			Assert.False(tower.humanTower);
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
+			game.Run("wait 3", "click btnAttack");
+			for (int second = 0; second < 90 && tower.tag == "orcTower"; second += 2)
+				game.Run("wait 2");
+			Assert.Equal("humanTower", tower.tag);
+			Assert.True(tower.humanTower);
+			Assert.Contains(tower, Manager.allAliveTowers);
+		}
+	}
+}
