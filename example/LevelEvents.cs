@@ -77,7 +77,7 @@ public static partial class Scenes
 		extra.type = type;
 		extra.startParticles = Kit.Obj("StartParticles", hazard).AddComponent<ParticleSystem>();
 		extra.endParticles = Kit.Obj("EndParticles", hazard).AddComponent<ParticleSystem>();
-		TriggerRange("TriggerTarget", hazard, 3f).AddComponent<ExtraTriggerTarget>();
+		Prefabs.Range(hazard, "TriggerTarget", 3f).AddComponent<ExtraTriggerTarget>();
 		GameObject smasher = Kit.Obj("Smasher", hazard);
 		smasher.transform.localPosition = new Vector3(0f, 6f, 0f);
 		extra.anim = smasher.AddComponent<Animation>();
@@ -85,7 +85,7 @@ public static partial class Scenes
 		AnimationClip clip = EventClip(extra.anim, clipName, 2.4f, WrapMode.Once, "SmashEnemies", 1.2f);
 		clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 6f), new Keyframe(1f, 6f),
 			new Keyframe(1.2f, 0f), new Keyframe(1.6f, 0f), new Keyframe(2.4f, 6f)));
-		TriggerRange("SmashZone", smasher, 2f).AddComponent<ExtraSmashEnemy>();
+		Prefabs.Range(smasher, "SmashZone", 2f).AddComponent<ExtraSmashEnemy>();
 		hazard.transform.position = position;
 	}
 
@@ -218,8 +218,8 @@ public static partial class Scenes
 		bird.head = Kit.Obj("Head", model).transform;
 		if (dragon)
 			bird.dragonBreath = Kit.Obj("DragonBreath", bird.head).AddComponent<ParticleSystem>();
-		TriggerRange("colliderLarge", model, 6f).AddComponent<BirdCollider>();
-		TriggerRange("colliderSmall", model, 3f).AddComponent<BirdColliderSmall>();
+		Prefabs.Range(model, "colliderLarge", 6f).AddComponent<BirdCollider>();
+		Prefabs.Range(model, "colliderSmall", 3f).AddComponent<BirdColliderSmall>();
 		return flyer;
 	}
 
@@ -231,16 +231,5 @@ public static partial class Scenes
 			clip.AddEvent(new AnimationEvent { functionName = functionName, time = time });
 		anim.AddClip(clip, name);
 		return clip;
-	}
-
-	/// <summary>A trigger sphere on the Ignore Raycast layer, so taps and drops pass through it.</summary>
-	static GameObject TriggerRange(string name, GameObject parent, float radius)
-	{
-		GameObject range = Kit.Obj(name, parent);
-		range.layer = 2;
-		SphereCollider sphere = range.AddComponent<SphereCollider>();
-		sphere.isTrigger = true;
-		sphere.radius = radius;
-		return range;
 	}
 }

@@ -129,7 +129,8 @@ public class Prefabs
 		indicator.AddComponent<MeshRenderer>().enabled = false;
 	}
 
-	static GameObject Range(GameObject tower, string name, float radius)
+	/// <summary>A trigger sphere on the Ignore Raycast layer, so taps and drops pass through it.</summary>
+	public static GameObject Range(GameObject tower, string name, float radius)
 	{
 		GameObject range = Kit.Obj(name, tower);
 		range.layer = 2;

@@ -8,13 +8,6 @@ using Xunit;
 
 public class EventTests
 {
-	// Map N through the splash into its level, past the opening dialog.
-	static void Start(TestGame game, string map = "map1", int seed = 1)
-	{
-		Random.seed = seed;
-		game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
-	}
-
 	static DfManagerInGame Manager
 	{
 		get { return Object.FindObjectOfType<DfManagerInGame>(); }
@@ -37,7 +30,7 @@ public class EventTests
 		{
 			// With this seed the first event of the weather's timer is fog, after about two minutes;
 			// whichever comes first, its effects are checked.
-			Start(game, "map1", 3);
+			game.StartLevel("map1", 3);
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1");
 			Tower tower = game.Find<Tower>("HumanTower1(Clone)");
 			SphereCollider range = tower.transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
@@ -80,7 +73,7 @@ public class EventTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("wait 30", "click btnTrumpet");
 			Assert.True(Active("WhiteEagle(Clone)"));
 			Assert.False(game.Find<dfButton>("btnTrumpet").IsEnabled);
@@ -106,7 +99,7 @@ public class EventTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Difficulty\":3}}"))
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4");
 			// A flyer in the air when the AI's first wait ends (here a flyer's flag held up for the
 			// whole wait): the AI waits for it instead of looping on the spot.
@@ -131,7 +124,7 @@ public class EventTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
 		{
-			Start(game, "map5");
+			game.StartLevel("map5");
 			game.Run("wait 30");
 			Transform mountain = GameObject.Find("Mountain").transform;
 			// The townhall falls (as under the soldiers' blows, which other tests show).
@@ -156,7 +149,7 @@ public class EventTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":4}}"))
 		{
-			Start(game, "map4");
+			game.StartLevel("map4");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 8).ToArray());
 			game.Run("wait 3", "click btnAttack");
 			Transform smasher = GameObject.Find("Smasher").transform;
@@ -181,7 +174,7 @@ public class EventTests
 		foreach (int story in new[] { 1, 2 })
 			using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":3,\"Story\":" + story + "}}"))
 			{
-				Start(game, "map3");
+				game.StartLevel("map3");
 				string name = story == 1 ? "Reinforce(Clone)" : "ReinforceEnemy(Clone)";
 				for (int second = 0; second < 150 && !Active(name); second += 5)
 					game.Run("wait 5");
@@ -200,7 +193,7 @@ public class EventTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":8}}"))
 		{
-			Start(game, "map8");
+			game.StartLevel("map8");
 			Tower human = game.Find<Tower>("HumanTower1(Clone)"), orc = game.Find<Tower>("OrcTower1(Clone)");
 			Assert.Equal(new Vector3(-12f, 0f, 0f), human.transform.position);
 			Assert.True(human.built && orc.built);
@@ -210,7 +203,7 @@ public class EventTests
 		}
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":6}}"))
 		{
-			Start(game, "map6");
+			game.StartLevel("map6");
 			Tower tower = game.Find<Tower>("Tower2");
 			Assert.Equal("orcTower", tower.tag);
 			Assert.False(tower.humanTower);

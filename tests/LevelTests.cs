@@ -6,18 +6,6 @@ using Xunit;
 
 public class LevelTests
 {
-	// Map 1 through the splash into the level, past the opening dialog.
-	static string Start(TestGame game, string map = "map1")
-	{
-		Random.seed = 1;
-		return game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
-	}
-
-	static int Food(TestGame game)
-	{
-		return int.Parse(game.Text("lblFood"));
-	}
-
 	[Fact]
 	public void TheSplashLoadsTheLevelAndAClickStartsIt()
 	{
@@ -34,7 +22,7 @@ public class LevelTests
 			Assert.Null(GameObject.Find("Splash"));
 			game.Run("click btnStart", "wait 10");
 			Assert.Equal(1f, Time.timeScale);
-			Assert.Equal(1842 + 2 * 42, Food(game));
+			Assert.Equal(1842 + 2 * 42, game.Food);
 		}
 	}
 
@@ -68,9 +56,9 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower3 HumanSpot1", "wait 3", "drag btnTower3 HumanSpot2");
-			Assert.Equal(1842 - 700 - 700, Food(game));
+			Assert.Equal(1842 - 700 - 700, game.Food);
 			Assert.False(game.Find<dfSlicedSprite>("btnTower1").IsEnabled);
 			Assert.True(game.Find<dfSlicedSprite>("btnSoldier1").IsEnabled);
 			game.Run("wait 60");
@@ -83,21 +71,21 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot1", "wait 3");
 			Assert.True(Vector3.Distance(new Vector3(-15f, 0f, 3.5f), game.Find<Tower>("HumanTower1(Clone)").transform.position) < 0.01f);
-			Assert.Equal(1342, Food(game));
-			int food = Food(game);
+			Assert.Equal(1342, game.Food);
+			int food = game.Food;
 			game.Run("drag btnTower2 HumanSpot1");
-			Assert.Equal(food, Food(game));
+			Assert.Equal(food, game.Food);
 			game.Run("drag btnTower1 HumanSpot1");
-			Assert.Equal(food - 500, Food(game));
+			Assert.Equal(food - 500, game.Food);
 			game.Run("wait 3");
 			Assert.NotNull(Host.FindObject("HumanTower1Level2(Clone)"));
-			food = Food(game);
+			food = game.Food;
 			Assert.Contains("lblSell: Sell this tower for food:\n250", game.Run("tap HumanSpot1"));
 			game.Run("click btnYes");
-			Assert.Equal(food + 250, Food(game));
+			Assert.Equal(food + 250, game.Food);
 			game.Run("wait 3");
 			Assert.Null(Host.FindObject("HumanTower1Level2(Clone)"));
 			Assert.Equal(-1, game.Find<CSlotId>("HumanSpot1").PositionId);
@@ -109,10 +97,10 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			Assert.Contains("lblSoldier1: 1", game.Run("drag btnSoldier1 HumanBase/MainTower"));
 			game.Run("drag btnSoldier2 HumanBase/MainTower", "wait 3");
-			Assert.Equal(1842 - 100 - 175, Food(game));
+			Assert.Equal(1842 - 100 - 175, game.Food);
 			HumanCharacter footman = game.Find<HumanCharacter>("Footman(Clone)");
 			Assert.True(Vector3.Distance(footman.transform.position, new Vector3(-22f, 0f, 0f)) < 2f);
 			game.Run("click btnAttack", "wait 5");
@@ -127,7 +115,7 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("wait 60");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 22).ToArray());
 			Assert.Equal("20", game.Text("pnlUI/lblSoldier1"));
@@ -139,18 +127,18 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot3", "wait 3");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 5).ToArray());
 			game.Run("wait 40");
 			GameObject grunt = Host.FindObject("Grunt(Clone)");
 			game.Run("click btnAttack", "tap Grunt(Clone)");
 			Assert.Contains(Object.FindObjectsOfType<HumanCharacter>(), h => h.mydestination == grunt);
-			int before = Food(game);
+			int before = game.Food;
 			game.Run("wait 60");
 			DfManagerInGame manager = Object.FindObjectOfType<DfManagerInGame>();
 			Assert.True(manager.EnemyWasKilled > 0);
-			Assert.True(Food(game) >= before + 12 * 42 + 25 * manager.EnemyWasKilled);
+			Assert.True(game.Food >= before + 12 * 42 + 25 * manager.EnemyWasKilled);
 			Assert.Contains(EngineHost.AllObjects, g => g.name == "Projectile(Clone)");
 		}
 	}
@@ -160,7 +148,7 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1", "wait 34");
 			Assert.Contains(Object.FindObjectsOfType<OrcCharacter>(), o => o.transform.position.x < 10f);
 			game.Run("wait 120");
@@ -178,7 +166,7 @@ public class LevelTests
 		// Logged in, the victory also sends the kills to the score server (its stand-in here).
 		using (var game = new TestGame("{\"ints\":{\"LoggedIn\":1},\"strings\":{\"playerName\":\"ana\",\"userEmail\":\"ana@example.org\"}}"))
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot1");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
 			string end = game.Run("wait 5", "click btnAttack", "wait 90");
@@ -200,7 +188,7 @@ public class LevelTests
 	{
 		using (var game = new TestGame())
 		{
-			Start(game);
+			game.StartLevel();
 			string end = game.Run("wait 240");
 			Assert.Contains("defeat: Defeat", end);
 			Assert.False(game.Find<dfPanel>("pnlUI").IsVisible);

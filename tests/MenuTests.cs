@@ -6,18 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-	// A map (map 1 unless told) through the splash into the level, past the opening dialog.
-	static void Start(TestGame game, string map = "map1")
-	{
-		Random.seed = 1;
-		game.Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
-	}
-
-	static int Food(TestGame game)
-	{
-		return int.Parse(game.Text("lblFood"));
-	}
-
 	[Fact]
 	public void QuestsShowThePortraitGreyWhenDoneAndPayTheirStarsAtTheEnd()
 	{
@@ -25,7 +13,7 @@ public class MenuTests
 		// end of the match goes through the ads' stand-in and shows only what it shows without them.
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2,\"Coins\":450,\"EnableAds\":1}}"))
 		{
-			Start(game);
+			game.StartLevel();
 			Assert.Contains("lblQuest4: Upgrade 2 towers to the top level", game.Run("show"));
 			game.Run("click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
 			// Each counter that reaches its quest brings the side's portrait up with a quote, then down again.
@@ -64,18 +52,18 @@ public class MenuTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
 		{
-			Start(game);
+			game.StartLevel();
 			string pause = game.Run("click btnPause");
 			Assert.Contains("btnResume: Resume", pause);
 			Assert.Contains("btnSurrender: Surrender", pause);
 			Assert.Equal(0f, Time.timeScale);
-			int food = Food(game);
+			int food = game.Food;
 			game.Run("wait 10");
-			Assert.Equal(food, Food(game));
+			Assert.Equal(food, game.Food);
 			Assert.Contains("btnPause: Pause", game.Run("click btnResume"));
 			Assert.Equal(1f, Time.timeScale);
 			game.Run("wait 10");
-			Assert.True(Food(game) > food);
+			Assert.True(game.Food > food);
 
 			game.Run("click btnPause");
 			Assert.Contains("lblSurrender: Do you really want to surrender?", game.Run("click btnSurrender"));
@@ -93,8 +81,8 @@ public class MenuTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Coins\":500}}"))
 		{
-			Start(game);
-			int food = Food(game);
+			game.StartLevel();
+			int food = game.Food;
 			string shop = game.Run("click btnBreadShop");
 			Assert.Contains("lblTitleGems: Bread shop", shop);
 			Assert.Contains("lblCoins: 500", shop);
@@ -104,10 +92,10 @@ public class MenuTests
 			Assert.Contains("lblInfo: You got 2000 food.", bought);
 			Assert.Contains("lblCoins: 50", bought);
 			Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
-			Assert.Equal(food + 3000, Food(game));
+			Assert.Equal(food + 3000, game.Food);
 			Assert.Contains("lblInfo: You dont have enough coins \n to add bread!", game.Run("click btnBread3"));
 			Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
-			Assert.Equal(food + 3000, Food(game));
+			Assert.Equal(food + 3000, game.Food);
 			Assert.Contains("lblFood: " + (food + 3000), game.Run("click btnLeaveBreadShop"));
 			Assert.Equal(1f, Time.timeScale);
 		}
@@ -118,7 +106,7 @@ public class MenuTests
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
 		{
-			Start(game);
+			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot1", "wait 3");
 			Transform rig = GameObject.FindWithTag("cameraControl").transform;
 			Transform camera = Camera.main.transform;
@@ -176,7 +164,7 @@ public class MenuTests
 		// Map 3, whose ground's light flickers.
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":3}}"))
 		{
-			Start(game, "map3");
+			game.StartLevel("map3");
 			game.Run("drag btnTower3 HumanSpot3", "wait 3");
 			Material torch = game.Find<Renderer>("Torch").material;
 			Assert.Equal(new Vector2(0.25f, 0.25f), torch.GetTextureScale("_MainTex"));

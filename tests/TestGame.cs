@@ -50,6 +50,18 @@ public class TestGame : IDisposable
 		return Output.ToString();
 	}
 
+	/// <summary>A map (map 1 unless told) through the splash into its level, past the opening dialog; random numbers seeded.</summary>
+	public string StartLevel(string map = "map1", int seed = 1)
+	{
+		UnityEngine.Random.seed = seed;
+		return Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
+	}
+
+	public int Food
+	{
+		get { return int.Parse(Text("lblFood")); }
+	}
+
 	public T Find<T>(string name) where T : Component
 	{
 		return Host.FindObject(name).GetComponent<T>();
