@@ -442,9 +442,10 @@ public class DfManagerInGame : MonoBehaviour
 		}
 		set
 		{
+			if(value > soldier1)
+				createdSoldier1++;
 			soldier1 = value;
 			lblSoldier1.Text = soldier1.ToString();
-			createdSoldier1++;
 			CheckIfQuestIsCompleated();
 		}
 	}
@@ -456,9 +457,10 @@ public class DfManagerInGame : MonoBehaviour
 		}
 		set
 		{
+			if(value > soldier2)
+				createdSoldier2++;
 			soldier2 = value;
 			lblSoldier2.Text = soldier2.ToString();
-			createdSoldier2++;
 			CheckIfQuestIsCompleated();
 		}
 	}
@@ -470,9 +472,10 @@ public class DfManagerInGame : MonoBehaviour
 		}
 		set
 		{
+			if(value > soldier3)
+				createdSoldier3++;
 			soldier3 = value;
 			lblSoldier3.Text = soldier3.ToString();
-			createdSoldier3++;
 			CheckIfQuestIsCompleated();
 		}
 	}
@@ -1738,17 +1741,17 @@ public class DfManagerInGame : MonoBehaviour
 			}
 			else
 			{
-				if(TowerWasMaxUpgrade == 3 && TowerWasMaxUpgrade == 5 && false == girlsCalledArray[0])
+				if(TowerWasMaxUpgrade == 3 && false == girlsCalledArray[0])
 				{
 					girlsCalledArray[0] = true;
 					ShowQuestNotification();
 				}
-				if(EnemyWasKilled == 15 && TowerWasMaxUpgrade == 5 && false == girlsCalledArray[1])
+				if(EnemyWasKilled == 15 && false == girlsCalledArray[1])
 				{
 					girlsCalledArray[1] = true;
 					ShowQuestNotification();
 				}
-				if(createdSoldier1 == 5 && TowerWasMaxUpgrade == 5 && false == girlsCalledArray[2])
+				if(createdSoldier1 == 5 && false == girlsCalledArray[2])
 				{
 					girlsCalledArray[2] = true;
 					ShowQuestNotification();
@@ -1756,7 +1759,7 @@ public class DfManagerInGame : MonoBehaviour
 
 				if(Difficulty > 1)
 				{
-					if(createdSoldier3 == 8 && TowerWasMaxUpgrade == 5 && false == girlsCalledArray[3])
+					if(createdSoldier3 == 8 && false == girlsCalledArray[3])
 					{
 						girlsCalledArray[3] = true;
 						ShowQuestNotification();

@@ -48,6 +48,31 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AQuestNotificationComesWhenItsCountIsReached()
+	{
+		// Map 2's quest is five footmen: four trained and one fallen bring no notification, the fifth does.
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2}}"))
+		{
+			game.StartLevel("map2");
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 4).Concat(new[] { "wait 2" }).ToArray());
+			Object.FindObjectsOfType<HumanCharacter>().First().Hit(10000);
+			string fallen = game.Run("wait 2");
+			Assert.Contains("lblSoldier1: 3", fallen);
+			Assert.DoesNotContain("lblQuote", fallen);
+			Assert.Contains("lblQuote: ", game.Run("drag btnSoldier1 HumanBase/MainTower"));
+		}
+		// Orc map 6's first quest is three towers at the top level: the third brings the notification.
+		using (var game = new TestGame("{\"ints\":{\"Race\":0,\"UnlockedMapsOrc\":6,\"Coins\":450}}"))
+		{
+			game.StartLevel("map6");
+			game.Run("click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
+			string upgrades = game.Run(new[] { 3, 4, 1, 3, 4, 1, 3, 4 }.SelectMany(spot => new[] { "drag btnTower1 OrcSpot" + spot, "wait 3" }).ToArray());
+			Assert.DoesNotContain("lblQuote", upgrades);
+			Assert.Contains("lblQuote: ", game.Run("drag btnTower1 OrcSpot1", "wait 3"));
+		}
+	}
+
+	[Fact]
 	public void PauseStopsTimeAndASurrenderAskedTwiceGoesBackToTheMenu()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
