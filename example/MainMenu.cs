@@ -6,6 +6,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static readonly string[] languageButtons = { "srb", "eng", "ger", "fra", "ita", "esp" };
+	static readonly string[] languageNames = { "Srpski", "English", "Deutsch", "Français", "Italiano", "Español" };
 
 	public static void MainMenu()
 	{
@@ -41,10 +42,10 @@ public static partial class Scenes
 
 		// Language picker
 		dfPanel pnlLanguage = Kit.Ui<dfPanel>("pnlLanguage", root);
-		foreach (string code in languageButtons)
+		for (int i = 0; i < languageButtons.Length; i++)
 		{
-			string language = code;
-			Localized(Kit.Button(language, pnlLanguage.gameObject, language, () => manager.ChangeLanguage(language)));
+			string language = languageButtons[i];
+			Localized(Kit.Button(language, pnlLanguage.gameObject, languageNames[i], () => manager.ChangeLanguage(language)));
 		}
 
 		// Options: the two volume sliders and their resets
@@ -52,7 +53,7 @@ public static partial class Scenes
 		Localized(Kit.Ui<dfLabel>("lblTitleOptions", pnlOptions.gameObject, "Options"));
 		Localized(Kit.Ui<dfLabel>("lblSoundControl", pnlOptions.gameObject, "Sound"));
 		Localized(Kit.Ui<dfLabel>("lblBackground", pnlOptions.gameObject, "Music"));
-		Localized(Kit.Ui<dfLabel>("lblEffects", pnlOptions.gameObject, "Effects"));
+		Localized(Kit.Ui<dfLabel>("lblEffects", pnlOptions.gameObject, "Sound effects"));
 		foreach (bool background in new[] { true, false })
 		{
 			dfSlider slider = Kit.Ui<dfSlider>(background ? "sliderBackground" : "sliderEffects", pnlOptions.gameObject);

@@ -37,6 +37,13 @@ public class DfManager : MonoBehaviour {
 		foreach(UnlockedMap map in FindObjectsOfType(typeof(UnlockedMap)) as UnlockedMap[]){
 			map.CheckMap();
 		}
+		// The shops' setters only hide buy buttons: they are shown again before the side is loaded.
+		foreach(CharacterShop shop in FindObjectsOfType(typeof(CharacterShop)) as CharacterShop[]){
+			shop.ResetShopButton();
+		}
+		foreach(TowerShop shop in FindObjectsOfType(typeof(TowerShop)) as TowerShop[]){
+			shop.ResetShopButton();
+		}
 		foreach(CharacterInit soldiers in FindObjectsOfType(typeof(CharacterInit)) as CharacterInit[]){
 			soldiers.Awake();
 		}

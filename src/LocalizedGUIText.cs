@@ -12,6 +12,12 @@ public class LocalizedGUIText : MonoBehaviour
 		OnChangeLanguage(localizer); 
 	}
 
+	// The LanguageManager outlives the scene: a destroyed label no longer listens.
+	void OnDestroy()
+	{
+		LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+	}
+
 	private void OnChangeLanguage(LanguageManager thisLanguageManager)
 	{
 		// Needs a GUIText on this same GameObject.

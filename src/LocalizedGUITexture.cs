@@ -13,6 +13,12 @@ public class LocalizedGUITexture : MonoBehaviour
 		OnChangeLanguage(localizer); 
 	}
 
+	// The LanguageManager outlives the scene: a destroyed label no longer listens.
+	void OnDestroy()
+	{
+		LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+	}
+
 	private void OnChangeLanguage(LanguageManager thisLanguageManager)
 	{
 		// Needs a GUITexture on this same GameObject.

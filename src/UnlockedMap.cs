@@ -114,8 +114,10 @@ public class UnlockedMap : MonoBehaviour {
 		}
 	}
 	void ShowStar(object number){
-		// Values are compared as text, so both 2 and "2" match. Anything other than "1", "2" or
-		// "3", including null, hides all three stars.
+		// Values are compared as text, so both 2 and "2" match. Each check starts from no stars,
+		// so the stars of the other side do not stay on; anything other than "1", "2" or "3",
+		// including null, shows none.
+		star1.IsVisible = star2.IsVisible = star3.IsVisible = false;
 		switch (number == null ? string.Empty : number.ToString()) {
 			case "1":
 				star2.IsVisible = true;

@@ -11,7 +11,8 @@ public class MainMenuTests
 		{
 			string screen = game.Run("show");
 			Assert.Contains("btnCampaign: Campaign", screen);
-			Assert.Contains("srb: srb", screen);
+			Assert.Contains("srb: Srpski", screen);
+			Assert.Contains("lblEffects: Sound effects", screen);
 			Assert.NotNull(Object.FindObjectOfType(typeof(Shop)));
 			Assert.Equal("MainMenu", Camera.main.audio.clip.name);
 			Assert.True(Camera.main.audio.isPlaying);
@@ -37,11 +38,12 @@ public class MainMenuTests
 	[Fact]
 	public void OrcMapsAreTheLevelsInReverseWithTheirStars()
 	{
-		using (var game = new TestGame("{\"ints\":{\"Race\":1},\"strings\":{\"OrcStars\":\"{\\\"level10\\\":3}\"}}"))
+		using (var game = new TestGame("{\"ints\":{\"Race\":1},\"strings\":{\"HumanStars\":\"{\\\"level1\\\":3}\",\"OrcStars\":\"{\\\"level10\\\":2}\"}}"))
 		{
 			game.Run("click btnOrc");
 			Assert.Equal(0, PlayerPrefs.GetInt("Race"));
 			Assert.True(game.Find<dfSprite>("map1/star3").IsVisible);
+			Assert.False(game.Find<dfSprite>("map1/star2").IsVisible);
 			Assert.Equal("Damage: 2", game.Text("CharacterShop1/lblDamage"));
 			string screen = game.Run("click map1");
 			Assert.Contains("scene: Level10", screen);
@@ -50,11 +52,11 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void ThePickedLanguageIsShownAndSaved()
+	public void ThePickedLanguageIsShownAndSavedAfterTheMenuLoadsAgain()
 	{
 		using (var game = new TestGame())
 		{
-			game.Run("click ger");
+			game.Run("click btnMainMenu", "click ger");
 			Assert.Equal("de", PlayerPrefs.GetString("Language"));
 			Assert.Equal("Kampagne", game.Text("btnCampaign"));
 			Assert.StartsWith("Schaden", game.Text("CharacterShop1/lblDamage"));
@@ -79,6 +81,19 @@ public class MainMenuTests
 				Assert.Equal("Damage: 11", again.Text("CharacterShop2/lblDamage"));
 				Assert.False(again.Find<dfButton>("CharacterShop2/gemsDamageUpdate").IsVisible);
 			}
+		}
+	}
+
+	[Fact]
+	public void ASideSwitchShowsTheBuyButtonsOfTheNewSidesLevels()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Coins\":300,\"Gems\":100}}"))
+		{
+			game.Run("click CharacterShop1/btnMax", "click TowerShop1/btnMax", "click btnOrc");
+			Assert.True(game.Find<dfButton>("TowerShop1/gemsDamageUpdate").IsVisible);
+			game.Run("click CharacterShop1/coisDamageUpdate");
+			Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
+			Assert.Equal("Damage: 3", game.Text("CharacterShop1/lblDamage"));
 		}
 	}
 
