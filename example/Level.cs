@@ -80,6 +80,7 @@ public static partial class Scenes
 		Prefabs.Parts(home, new Vector3(2.5f, 4f, 2.5f), new UpgOptions { id = 10, damage = 15, maxhealth = 1000, radius = 5f, shootDelay = 1.5f });
 		Tower tower = home.AddComponent<Tower>();
 		tower.townhall = true;
+		tower.built = true;
 		tower.humanTower = human;
 		tower.maxHealth = 1000;
 		tower.projectile = prefabs.projectile;

@@ -99,10 +99,17 @@ public static partial class Scenes
 		GolemControl control = Kit.Obj("Mountain", place).AddComponent<GolemControl>();
 		place.transform.position = new Vector3(9f, 0f, 16f);
 		control.gGolem = GolemPrefab();
-		// The rider: its soldier carries the stats the event gives it.
-		control.eagle = EngineHost.CreatePrefab("EagleRider");
-		GameObject rider = Kit.Obj("Rider", control.eagle);
-		rider.AddComponent<HumanCharacter>().propertis = new CharacterPropertis { id = 1, damage = 199, speed = 0.9f, health = 3000 };
+		// The rider: a soldier carrying the stats the event gives it, its own clips and bar, which
+		// its start does not set up.
+		control.eagle = prefabs.Unit("EagleRider", true, false);
+		HumanCharacter rider = control.eagle.GetComponent<HumanCharacter>();
+		rider.propertis = new CharacterPropertis { id = 1, damage = 199, speed = 0.9f, health = 3000 };
+		rider.health = 3000;
+		rider.progress = Kit.Ui<dfProgressBar>("RiderBar", control.eagle);
+		rider.WalkAnim = prefabs.humanClip[8];
+		rider.AttackAnim = prefabs.humanClip[5];
+		rider.DefenseAnim = prefabs.humanClip[3];
+		rider.DieAnim = prefabs.humanClip[0];
 	}
 
 	static GameObject GolemPrefab()

@@ -1233,8 +1233,8 @@ public class AIHandler : MonoBehaviour
                                         // Finds the tower nearest to any ally. distanceTemp
                                         // restarts from the first ally and first tower for every
                                         // ally, so a tower is chosen only when it is strictly
-                                        // closer than that reference. obj stays null if none is.
-                                        for (int j = 0; j < humanAllies.Length; j++)
+                                        // closer than that reference. obj stays null if none is, or no tower is left.
+                                        for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
                                             float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
                                                 dfManager.allAliveTowers[0].transform.position);
@@ -1254,7 +1254,7 @@ public class AIHandler : MonoBehaviour
                                         Debug.Log("Target uzet");
                                         break;
                                     case 3:
-                                        for (int j = 0; j < humanAllies.Length; j++)
+                                        for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
                                             float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
                                                 dfManager.allAliveTowers[0].transform.position);
@@ -1295,7 +1295,7 @@ public class AIHandler : MonoBehaviour
                                         obj = dfManager.humanHome;
                                         break;
                                     case 2:
-                                        for (int j = 0; j < orcAllies.Length; j++)
+                                        for (int j = 0; j < orcAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
                                             float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
                                                 dfManager.allAliveTowers[0].transform.position);
@@ -1315,7 +1315,7 @@ public class AIHandler : MonoBehaviour
                                         Debug.Log("Target uzet");
                                         break;
                                     case 3:
-                                        for (int j = 0; j < orcAllies.Length; j++)
+                                        for (int j = 0; j < orcAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
                                             float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
                                                 dfManager.allAliveTowers[0].transform.position);

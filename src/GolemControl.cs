@@ -65,6 +65,7 @@ public class GolemControl : MonoBehaviour {
             humanCar.CharacterProper.speed = 0.9f;
 
             humanCar.gameObject.SetActive(true);
+            humanCar.StartOther();
         }
     }
 

@@ -86,9 +86,8 @@ public class PositionHandler : MonoBehaviour
     #region Public methods
 
     /// <summary>
-    /// Applies full level-5 bonuses to tower type id and sets its spell price. A new entry is
-    /// appended, so an id that already has saved upgrades ends up with two entries. SetSettings
-    /// takes the first entry.
+    /// Applies full level-5 bonuses to tower type id and sets its spell price. The new entry goes
+    /// first, so SetSettings, which takes the first entry for an id, takes it over saved upgrades.
     /// </summary>
     public void TowerLastOffer(int id)
     {
@@ -99,7 +98,7 @@ public class PositionHandler : MonoBehaviour
         tower.radius += GetValueLevelRadius(5);
         tower.shootDelay += GetValueLevelShootDelay(5);
 
-        towerUpdates.Add(tower);
+        towerUpdates.Insert(0, tower);
 
         // The spell price is the tower's cost change plus a flat base per type. At level 5 the
         // change is -100, so type 1 costs 400, type 2 costs 500 and type 3 costs 600.

@@ -138,7 +138,12 @@ public class EventTests
 			float x = golem.transform.position.x;
 			game.Run("wait 10");
 			Assert.True(golem.transform.position.x < x - 5f);
-			Assert.DoesNotContain("victory: Victory", game.Run("wait 1"));
+			Assert.DoesNotContain("victory: Victory", game.Run("wait 3"));
+			// The eagle rider, 10 s after the golem, comes down and fights it.
+			HumanCharacter rider = game.Find<HumanCharacter>("EagleRider(Clone)");
+			game.Run("wait 30");
+			Assert.True(Vector3.Distance(rider.transform.position, golem.transform.position) < 3f);
+			Assert.True(rider.HealthBar < 3000);
 			golem.Hit(3000);
 			Assert.Contains("victory: Victory", game.Run("wait 3"));
 		}

@@ -29,13 +29,18 @@ public class LevelTests
 	[Fact]
 	public void OneGemOnTheSplashGivesAFullyUpgradedTowerType()
 	{
-		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2,\"Gems\":1}}"))
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2,\"Gems\":1,\"Coins\":900}}"))
 		{
+			// Every tower type has one damage level bought; the offer's full upgrade replaces it.
+			game.Run("click TowerShop1/coisDamageUpdate", "click TowerShop2/coisDamageUpdate", "click TowerShop3/coisDamageUpdate");
 			Assert.Contains("btnBuyTower: 1 gem", game.Run("click map2", "wait 3"));
 			Assert.Contains("splashText: Tap to continue", game.Run("click btnBuyTower"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
 			TowerShopLastOffer offer = Object.FindObjectsOfType<TowerShopLastOffer>().First(o => o.GetComponent<dfPanel>().IsVisible);
 			Assert.Equal((400 + 100 * (offer.id - 1)).ToString(), game.Text("lblPriceTower" + offer.id));
+			game.Run("click SplashScreen", "wait 1", "click btnStart", "drag btnTower" + offer.id + " HumanSpot1", "wait 3");
+			Tower tower = game.Find<Tower>("HumanTower" + offer.id + "(Clone)");
+			Assert.Equal(new[] { 30, 11, 8 }[offer.id - 1] + 5, tower.upgrade.options[0].damage);
 		}
 	}
 
@@ -166,7 +171,7 @@ public class LevelTests
 		// Logged in, the victory also sends the kills to the score server (its stand-in here).
 		using (var game = new TestGame("{\"ints\":{\"LoggedIn\":1},\"strings\":{\"playerName\":\"ana\",\"userEmail\":\"ana@example.org\"}}"))
 		{
-			game.StartLevel();
+			game.StartLevel("map1", 2);
 			game.Run("drag btnTower1 HumanSpot1");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
 			string end = game.Run("wait 5", "click btnAttack", "wait 90");
@@ -186,11 +191,14 @@ public class LevelTests
 	[Fact]
 	public void DefeatShowsAndLeavesTheProgressAsItWas()
 	{
-		using (var game = new TestGame())
+		// On difficulty 2 the AI's soldiers look for the player's towers, and none is left.
+		using (var game = new TestGame("{\"ints\":{\"Difficulty\":2}}"))
 		{
-			game.StartLevel();
-			string end = game.Run("wait 240");
+			game.StartLevel("map1", 4);
+			string end = game.Run("wait 300");
 			Assert.Contains("defeat: Defeat", end);
+			// The townhall shot back before it fell.
+			Assert.Contains(EngineHost.AllObjects, g => g.name == "Projectile(Clone)");
 			Assert.False(game.Find<dfPanel>("pnlUI").IsVisible);
 			Assert.Equal(1, PlayerPrefs.GetInt("UnlockedMapsHuman"));
 			string menu = game.Run("click btnContinue", "wait 1");

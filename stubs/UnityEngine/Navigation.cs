@@ -45,7 +45,9 @@ namespace UnityEngine
 			if (left <= 1e-5f) return;
 			float step = Math.Min(m_Speed * dt, left);
 			Vector3 dir = d / d.magnitude;
-			transform.position = pos + dir * step;
+			// on the mesh: an agent placed above the ground (a flyer's spawn point) is set down on it
+			Vector3 next = pos + dir * step; next.y = dest.y;
+			transform.position = next;
 			if (m_UpdateRotation) transform.rotation = Quaternion.LookRotation(dir);
 		}
 	}
