@@ -1,5 +1,5 @@
 // The host: does Unity's part for a player. It registers the scenes, loads the first one, runs frames
-// and passes on the player's clicks, drags and taps, then prints what changed on screen.
+// and passes on the player's clicks, drags, taps and touches, then prints what changed on screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,6 +12,8 @@ public class Host
 	readonly TextWriter output;
 	Dictionary<dfControl, string> shown = new Dictionary<dfControl, string>();
 	readonly List<string> loadedScenes = new List<string>();
+	Camera lastCamera;
+	string lastView;
 
 	public Host(TextWriter output)
 	{
@@ -47,12 +49,20 @@ public class Host
 			case "tap":
 				if (Need(words, 2)) Tap(words[1]);
 				break;
+			case "swipe":
+				float dx, dy;
+				if (Need(words, 3) && Number(words[1], out dx) && Number(words[2], out dy))
+					Touch(new Vector2(dx, dy), 0f);
+				break;
+			case "pinch":
+				float spread;
+				if (Need(words, 2) && Number(words[1], out spread))
+					Touch(Vector2.zero, spread);
+				break;
 			case "wait":
 				float seconds;
-				if (Need(words, 2) && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+				if (Need(words, 2) && Number(words[1], out seconds))
 					EngineHost.Run(seconds);
-				else if (words.Length >= 2)
-					output.WriteLine("not a number of seconds: " + words[1]);
 				break;
 			case "show":
 				foreach (var pair in Visible())
@@ -74,11 +84,24 @@ public class Host
 		return true;
 	}
 
+	static readonly Dictionary<string, string> usages = new Dictionary<string, string>
+	{
+		{ "click", " NAME" }, { "tap", " NAME" }, { "drag", " NAME TARGET" }, { "wait", " SECONDS" }, { "swipe", " DX DY" }, { "pinch", " D" }
+	};
+
 	bool Need(string[] words, int count)
 	{
 		if (words.Length >= count)
 			return true;
-		output.WriteLine("usage: " + words[0] + (count == 3 ? " NAME TARGET" : words[0] == "wait" ? " SECONDS" : " NAME"));
+		output.WriteLine("usage: " + words[0] + usages[words[0]]);
+		return false;
+	}
+
+	bool Number(string word, out float value)
+	{
+		if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+			return true;
+		output.WriteLine("not a number: " + word);
 		return false;
 	}
 
@@ -164,7 +187,42 @@ public class Host
 		}
 	}
 
-	/// <summary>Every visible control with a text, in scene order.</summary>
+	/// <summary>
+	/// Fingers on the battlefield's camera surface, from the middle of the screen, 20 pixels a frame:
+	/// one moved by move, or, with a spread, two moving apart by it (together when negative); then lifted.
+	/// </summary>
+	void Touch(Vector2 move, float spread)
+	{
+		dfControl surface = FindControl("CameraControl");
+		if (surface == null)
+		{
+			output.WriteLine("nothing to touch in this scene");
+			return;
+		}
+		float x = Screen.width / 2f, y = Screen.height / 2f;
+		int frames = Math.Max(2, (int)Math.Ceiling(Math.Max(move.magnitude, Math.Abs(spread)) / 20f));
+		// two fingers start far enough apart to come together by the whole spread
+		float dx = move.x / frames, dy = move.y / frames, half = spread / 2f / frames, apart = 100f + Math.Max(0f, -spread / 2f);
+		Input.mousePosition = new Vector3(x, y, 0f);
+		dfInput.Press(surface);
+		for (int i = 0; i <= frames; i++)
+		{
+			TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+			if (spread == 0f)
+				Input.SetTouches(new[] { new Touch { position = new Vector2(x + dx * i, y + dy * i), deltaPosition = new Vector2(dx, dy), phase = phase } });
+			else
+				Input.SetTouches(new[]
+				{
+					new Touch { fingerId = 0, position = new Vector2(x - apart - half * i, y), deltaPosition = new Vector2(-half, 0f), phase = phase },
+					new Touch { fingerId = 1, position = new Vector2(x + apart + half * i, y), deltaPosition = new Vector2(half, 0f), phase = phase }
+				});
+			EngineHost.Step();
+		}
+		Input.SetTouches(null);
+		dfInput.Release(surface);
+	}
+
+	/// <summary>Every control with a text that a player sees, in scene order; a partly transparent one is marked.</summary>
 	public static List<KeyValuePair<dfControl, string>> Visible()
 	{
 		var list = new List<KeyValuePair<dfControl, string>>();
@@ -172,8 +230,13 @@ public class Host
 		{
 			dfControl control = go.GetComponent<dfControl>();
 			string text = TextOf(control);
-			if (control != null && control.IsVisible && !string.IsNullOrEmpty(text))
-				list.Add(new KeyValuePair<dfControl, string>(control, text));
+			if (control == null || !control.IsVisible || string.IsNullOrEmpty(text))
+				continue;
+			float opacity = 1f;
+			for (dfControl c = control; c != null; c = c.Parent)
+				opacity = Math.Min(opacity, c.Opacity);
+			if (opacity > 0f)
+				list.Add(new KeyValuePair<dfControl, string>(control, opacity < 1f ? text + " (greyed)" : text));
 		}
 		return list;
 	}
@@ -202,5 +265,13 @@ public class Host
 				output.WriteLine(pair.Key.gameObject.name + ": " + pair.Value);
 		}
 		shown = now;
+		Camera camera = Camera.main;
+		if (camera == null)
+			return;
+		string view = "camera @ " + Coord(camera.transform.position.x) + "," + Coord(camera.transform.position.z) + " zoom " + Coord(-camera.transform.localPosition.z);
+		if (camera == lastCamera && view != lastView)
+			output.WriteLine(view);
+		lastCamera = camera;
+		lastView = view;
 	}
 }

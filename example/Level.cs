@@ -16,7 +16,8 @@ public static partial class Scenes
 		GameObject root = Kit.Obj("UI Root", (Transform)null, "gui");
 		root.AddComponent<dfPanel>();
 		Kit.Ui<dfPanel>("CameraControl", root);
-		Kit.Ui<dfPanel>("pnlConstruction", root).gameObject.AddComponent<dfTweenFloat>();
+		// The construction panel and the sell dialog fade in; announcements fade out.
+		Kit.Ui<dfPanel>("pnlConstruction", root).gameObject.AddComponent<dfTweenFloat>().EndValue = 1f;
 		dfTextureSprite questPicoka = Kit.Ui<dfTextureSprite>("QuestPicoka", root);
 		Kit.Ui<dfLabel>("lblQuote", questPicoka.gameObject);
 
@@ -26,8 +27,9 @@ public static partial class Scenes
 		manager.ai = Kit.Obj("AIHandler").AddComponent<AIHandler>();
 		manager.questPicoka = questPicoka;
 		manager.dustGO = Resources.Load("Efekti/Prasina") as GameObject;
-		manager.picokaShow = questPicoka.gameObject.AddComponent<dfTweenVector3>();
-		manager.picokaHide = questPicoka.gameObject.AddComponent<dfTweenVector3>();
+		// The portrait's two tweens, up and down; the manager sets their positions for the player's side.
+		questPicoka.gameObject.AddComponent<dfTweenVector3>();
+		questPicoka.gameObject.AddComponent<dfTweenVector3>();
 		manager.progressBars = new[] { prefabs.unitBar, prefabs.towerBar };
 		manager.humanClip = prefabs.humanClip;
 		manager.orcClip = prefabs.orcClip;
@@ -55,6 +57,8 @@ public static partial class Scenes
 		LevelEvents(root, manager, prefabs);
 		LevelMenus(root, manager);
 		Kit.Fill(manager);
+		// The scene leaves the portrait's tweens empty: the manager takes them from the portrait.
+		manager.picokaShow = manager.picokaHide = null;
 	}
 
 	/// <summary>The rig the camera control pans (tagged for the earthquake), looking down, with the camera 12 units back along it (its zoom), its music and effects.</summary>
@@ -106,7 +110,9 @@ public static partial class Scenes
 		dfPanel pnlUI = Kit.Ui<dfPanel>("pnlUI", root);
 		manager.pnlUI = pnlUI;
 		manager.lblAnouncement = Kit.Ui<dfLabel>("lblAnouncement", pnlUI.gameObject);
-		manager.lblAnouncement.gameObject.AddComponent<dfTweenFloat>();
+		dfTweenFloat announce = manager.lblAnouncement.gameObject.AddComponent<dfTweenFloat>();
+		announce.StartValue = 1f;
+		announce.Length = 5f;
 		dfPanel pnlFood = Kit.Ui<dfPanel>("pnlFood", pnlUI.gameObject);
 		Kit.Ui<dfSprite>("sprFood", pnlFood.gameObject);
 		manager.lblFood = Kit.Ui<dfLabel>("lblFood", pnlFood.gameObject);
@@ -146,7 +152,7 @@ public static partial class Scenes
 		// Selling a tower: the question with its refund, yes and no.
 		dfPanel pnlSell = Kit.Ui<dfPanel>("pnlSell", root);
 		pnlSell.IsVisible = false;
-		pnlSell.gameObject.AddComponent<dfTweenFloat>();
+		pnlSell.gameObject.AddComponent<dfTweenFloat>().EndValue = 1f;
 		manager.pnlSell = pnlSell;
 		manager.lblSell = Kit.Ui<dfLabel>("lblSell", pnlSell.gameObject);
 		Localized(Kit.Button("btnYes", pnlSell.gameObject, "Yes", manager.SellTower));

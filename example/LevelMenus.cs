@@ -64,18 +64,13 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The quest portrait waits below the screen; its first tween brings it up, the second takes it back
-	/// down when the first ends. The quest panel fades in and out by its own tween, set by the manager.
+	/// The quest portrait's first tween brings it up, and the second takes it back down when the first
+	/// ends. The quest panel fades in and out by its own tween, set by the manager.
 	/// </summary>
 	static void QuestPortrait(DfManagerInGame manager)
 	{
-		Vector3 hidden = new Vector3(51f, -753f, 0f), shown = new Vector3(51f, -373f, 0f);
-		manager.questPicoka.Position = hidden;
-		dfTweenVector3 show = manager.picokaShow, hide = manager.picokaHide;
-		show.StartValue = hide.EndValue = hidden;
-		show.EndValue = hide.StartValue = shown;
-		show.Length = hide.Length = 2f;
-		show.TweenCompleted += tween => hide.Play();
+		dfTweenVector3[] tweens = manager.questPicoka.GetComponents<dfTweenVector3>();
+		tweens[0].TweenCompleted += tween => tweens[1].Play();
 	}
 
 	/// <summary>

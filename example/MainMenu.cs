@@ -31,7 +31,9 @@ public static partial class Scenes
 		for (int n = 1; n <= 10; n++)
 		{
 			dfButton map = Kit.Ui<dfButton>("map" + n, pnlCampaign.gameObject, "Map " + n);
-			map.gameObject.AddComponent<dfTweenFloat>();
+			// The newest map's pulse, which keeps the button fully seen.
+			dfTweenFloat pulse = map.gameObject.AddComponent<dfTweenFloat>();
+			pulse.StartValue = pulse.EndValue = 1f;
 			UnlockedMap unlocked = map.gameObject.AddComponent<UnlockedMap>();
 			unlocked.mapNumberHuman = n;
 			unlocked.mapNumberOrc = n;

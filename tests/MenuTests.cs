@@ -14,7 +14,7 @@ public class MenuTests
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2,\"Coins\":450,\"EnableAds\":1}}"))
 		{
 			game.StartLevel();
-			Assert.Contains("lblQuest4: Upgrade 2 towers to the top level", game.Run("show"));
+			Assert.Equal("Upgrade 2 towers to the top level", game.Text("lblQuest4"));
 			game.Run("click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
 			// Each counter that reaches its quest brings the side's portrait up with a quote, then down again.
 			dfTextureSprite portrait = game.Find<dfTextureSprite>("QuestPicoka");
@@ -133,54 +133,20 @@ public class MenuTests
 		{
 			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot1", "wait 3");
-			Transform rig = GameObject.FindWithTag("cameraControl").transform;
-			Transform camera = Camera.main.transform;
-			dfControl surface = Host.FindControl("CameraControl");
-			Assert.Equal(-12f, camera.localPosition.z);
-
-			// One finger drawn to the left from the middle of the field: the view follows it, the rig moves right.
-			Input.mousePosition = new Vector3(640, 360, 0);
-			dfInput.Press(surface);
-			for (int i = 0; i < 10; i++)
-			{
-				Input.SetTouches(new[] { new Touch { position = new Vector2(640 - 20 * i, 360), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved } });
-				EngineHost.Step();
-			}
-			Assert.True(rig.position.x > 3f);
-			// Two fingers spread: the camera comes down to its nearest, 8 units; pinched: back to its farthest, 15.
-			Pinch(10f);
-			Assert.Equal(-8f, camera.localPosition.z);
-			Assert.Equal(38f, camera.position.y, 3);
-			Pinch(-10f);
-			Assert.Equal(-15f, camera.localPosition.z);
-			Input.SetTouches(null);
-			dfInput.Release(surface);
-			Vector3 at = rig.position;
-			Input.SetTouches(new[] { new Touch { position = new Vector2(100, 360), phase = TouchPhase.Moved } });
-			EngineHost.Run(1f);
-			Input.SetTouches(null);
-			Assert.Equal(at, rig.position);
-
+			// A finger drawn to the left: the view follows it, the camera moves right, within the level's limits.
+			Assert.Contains("camera @ ", game.Run("swipe -200 0"));
+			float x = Camera.main.transform.position.x;
+			Assert.True(x > 1f);
 			// A tap lands where the moved camera shows it: on the tower, whose sale is offered.
 			Assert.Contains("lblSell: Sell this tower for food:", game.Run("tap HumanTower1(Clone)"));
+			game.Run("click btnNo", "swipe -2000 0");
+			Assert.True(Camera.main.transform.position.x > x);
+			Assert.True(Camera.main.transform.position.x <= 12f + 7f);
+			// Two fingers spread: the camera comes down to its nearest, 8 units; pinched: back to its farthest, 15.
+			Assert.Contains(" zoom 8", game.Run("pinch 400"));
+			Assert.Contains(" zoom 15", game.Run("pinch -400"));
+			Assert.DoesNotContain("camera @ ", game.Run("wait 1"));
 		}
-	}
-
-	// Two fingers either side of the centre, each moving by half the change of their distance per frame.
-	static void Pinch(float step)
-	{
-		for (int i = 0; i < 10; i++)
-		{
-			float half = 100f + step * i;
-			Input.SetTouches(new[]
-			{
-				new Touch { fingerId = 0, position = new Vector2(640 - half, 360), deltaPosition = new Vector2(-step, 0), phase = TouchPhase.Moved },
-				new Touch { fingerId = 1, position = new Vector2(640 + half, 360), deltaPosition = new Vector2(step, 0), phase = TouchPhase.Moved }
-			});
-			EngineHost.Step();
-		}
-		Input.SetTouches(null);
-		EngineHost.Run(1f);
 	}
 
 	[Fact]

@@ -23,7 +23,8 @@ namespace UnityEngine
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+		// as in Unity, it applies at once to a clip that is playing
+		public bool loop { get { return m_Loop; } set { bool playing = isPlaying; m_Loop = value; if (playing) looping = value; } }
 		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 		public bool isPlaying { get { return !paused && (looping || Time.unscaledTime < playEnd); } }
 
