@@ -112,7 +112,6 @@ public static partial class Scenes
 		body.isTrigger = true;
 		body.radius = 1f;
 		body.center = new Vector3(0f, 1f, 0f);
-		golem.AddComponent<Rigidbody>().isKinematic = true;
 		golem.AddComponent<NavMeshAgent>();
 		GameObject model = Kit.Obj("Model", golem);
 		Animation anim = model.AddComponent<Animation>();

@@ -88,7 +88,6 @@ public static partial class Scenes
 		dfPanel pnlWarning = Kit.Ui<dfPanel>("pnlWarning", root);
 		pnlWarning.IsVisible = false;
 		dfTweenFloat fade = pnlWarning.gameObject.AddComponent<dfTweenFloat>();
-		fade.Target = new dfComponentMemberInfo { Component = pnlWarning, MemberName = "Opacity" };
 		fade.StartValue = 1f;
 		fade.EndValue = 1f;
 		dfLabel lblWarning = Kit.Ui<dfLabel>("lblWarning", pnlWarning.gameObject);

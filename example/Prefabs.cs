@@ -147,7 +147,6 @@ public class Prefabs
 		SphereCollider body = unit.AddComponent<SphereCollider>();
 		body.isTrigger = true;
 		body.center = new Vector3(0f, 0.5f, 0f);
-		unit.AddComponent<Rigidbody>().isKinematic = true;
 		unit.AddComponent<NavMeshAgent>();
 		GameObject model = Kit.Obj("Model", unit);
 		Animation anim = model.AddComponent<Animation>();

@@ -2,9 +2,9 @@
 using System;
 using UnityEngine;
 
-public abstract class dfControl : MonoBehaviour, IDFControlHost
+public abstract class dfControl : MonoBehaviour
 {
-	// Inspector state, as a scene or prefab sets it (public so the host can set it, as Unity's inspector does).
+	// Inspector state, as a scene or prefab sets it (public fields are serialized: Instantiate copies them into a clone).
 	public bool isVisible = true;
 	public bool isEnabled = true;
 	public bool isInteractive = true;
@@ -167,24 +167,6 @@ public abstract class dfControl : MonoBehaviour, IDFControlHost
 	}
 
 	public void Focus() { }
-
-	// IDFControlHost: children are child GameObjects carrying a control.
-	public T AddControl<T>() where T : dfControl
-	{
-		return (T)AddControl(typeof(T));
-	}
-
-	public dfControl AddControl(Type controlType)
-	{
-		GameObject go = new GameObject(controlType.Name);
-		go.transform.parent = transform;
-		return (dfControl)go.AddComponent(controlType);
-	}
-
-	public void AddControl(dfControl child)
-	{
-		child.transform.parent = transform;
-	}
 
 	public dfControl AddPrefab(GameObject prefab)
 	{

@@ -1,26 +1,26 @@
-// Stand-in for the pool manager: PoolManager.Pools["Name"] gives a SpawnPool (made on first use) that reuses despawned clones of a prefab.
+// Stand-in for the pool manager: PoolManager.Pools["Name"] gives a pool (made on first use) that reuses despawned clones of a prefab.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class PoolManager
 {
-	public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
+	public static readonly PoolTable Pools = new PoolTable();
 }
 
-public class SpawnPoolsDict
+public class PoolTable
 {
-	readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
+	readonly Dictionary<string, Pool> pools = new Dictionary<string, Pool>();
 
 	// A pool whose GameObject went with a scene load is made anew.
-	public SpawnPool this[string name]
+	public Pool this[string name]
 	{
 		get
 		{
-			SpawnPool pool;
+			Pool pool;
 			if (!pools.TryGetValue(name, out pool) || pool == null)
 			{
-				pool = new GameObject("Pool_" + name).AddComponent<SpawnPool>();
+				pool = new GameObject("Pool_" + name).AddComponent<Pool>();
 				pool.poolName = name;
 				pools[name] = pool;
 			}
@@ -29,7 +29,7 @@ public class SpawnPoolsDict
 	}
 }
 
-public class SpawnPool : MonoBehaviour
+public class Pool : MonoBehaviour
 {
 	public string poolName;
 	readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();   // clone -> its prefab
@@ -37,11 +37,6 @@ public class SpawnPool : MonoBehaviour
 	readonly HashSet<GameObject> spawned = new HashSet<GameObject>();
 
 	public GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot)
-	{
-		return Spawn(prefab, pos, rot, null);
-	}
-
-	public GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent)
 	{
 		if (prefab == null) throw new System.ArgumentNullException("prefab", "Pool " + poolName + ": Spawn of a missing prefab");
 		GameObject inst = null;
@@ -53,7 +48,7 @@ public class SpawnPool : MonoBehaviour
 		}
 		if (inst != null)
 		{
-			inst.transform.parent = parent;
+			inst.transform.parent = null;   // at the scene's root, as a new clone
 			inst.transform.position = pos;
 			inst.transform.rotation = rot;
 			inst.SetActive(true);
@@ -61,7 +56,6 @@ public class SpawnPool : MonoBehaviour
 		else
 		{
 			inst = (GameObject)Object.Instantiate(prefab, pos, rot);
-			if (parent != null) inst.transform.parent = parent;
 			if (!inst.activeSelf) inst.SetActive(true);
 			prefabOf[inst] = prefab;
 		}

@@ -7,7 +7,7 @@ using System.Security;
 using System.Text;
 using System.Threading;
 
-public class ScoreService : IDisposable
+public class ScoreService
 {
 	readonly HttpListener listener = new HttpListener();
 	readonly Dictionary<string, int> scores = new Dictionary<string, int>();
@@ -93,10 +93,5 @@ public class ScoreService : IDisposable
 	static string Xml(string value)
 	{
 		return "<?xml version=\"1.0\" encoding=\"utf-8\"?><string>" + SecurityElement.Escape(value) + "</string>";
-	}
-
-	public void Dispose()
-	{
-		listener.Close();
 	}
 }

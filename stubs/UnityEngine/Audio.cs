@@ -15,33 +15,28 @@ namespace UnityEngine
 	{
 		[SerializeField] AudioClip m_Clip;
 		[SerializeField] float m_Volume = 1f;
-		[SerializeField] float m_Pitch = 1f;
 		[SerializeField] bool m_Loop;
 		[SerializeField] bool m_PlayOnAwake = true;
-		bool looping, paused;
+		bool looping;
 		float playEnd = float.NegativeInfinity;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
-		public bool isPlaying { get { return !paused && (looping || Time.unscaledTime < playEnd); } }
+		public bool isPlaying { get { return looping || Time.unscaledTime < playEnd; } }
 
-		float Len(AudioClip c) { return c == null ? 0f : c.length / Math.Max(0.01f, Math.Abs(m_Pitch)); }
 		public void Play()
 		{
-			paused = false;
 			if (m_Clip == null) { looping = false; return; }
 			looping = m_Loop;
-			playEnd = Time.unscaledTime + Len(m_Clip);
+			playEnd = Time.unscaledTime + m_Clip.length;
 		}
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip == null) return;
-			playEnd = Math.Max(playEnd, Time.unscaledTime + Len(clip));
+			playEnd = Math.Max(playEnd, Time.unscaledTime + clip.length);
 		}
-		public void Stop() { looping = false; paused = false; playEnd = float.NegativeInfinity; }
-		public void Pause() { paused = true; }
+		public void Stop() { looping = false; playEnd = float.NegativeInfinity; }
 	}
 }

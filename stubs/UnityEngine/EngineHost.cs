@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		/// <summary>Exceptions thrown by scripts (messages, coroutines, Invoke): logged, kept here, and the frame goes on, as in Unity.</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
-		/// <summary>Set by Application.Quit().</summary>
+		/// <summary>Raised with the scene's name once a scene has loaded (after OnLevelWasLoaded).</summary>
 		public static event Action<string> SceneLoaded;
 
 		public static void RegisterScene(string name, int buildIndex, Action build)
@@ -82,14 +82,13 @@ namespace UnityEngine
 				if (!mb.started && mb.awoken && mb.enabledFlag && !mb.destroyed && mb.go.activeInHierarchy) { mb.started = true; Messages.Send(mb, "Start"); }
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.enabledFlag && !mb.destroyed && mb.go.activeInHierarchy) Messages.Send(mb, "Update");
-			Coroutines.Run(false);
+			Coroutines.Run();
 			Coroutines.RunInvokes();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.enabledFlag && !mb.destroyed && mb.go.activeInHierarchy) Messages.Send(mb, "LateUpdate");
 			foreach (NavMeshAgent a in ActiveComponents<NavMeshAgent>()) a.Move(Time.deltaTime);
 			foreach (Animation a in ActiveComponents<Animation>()) a.Advance(Time.deltaTime);
 			Physics.StepTriggers();
-			Coroutines.Run(true);
 			RunDestroys();
 			if (pendingLoad != null)
 			{
@@ -98,7 +97,6 @@ namespace UnityEngine
 				DoLoad(s);
 				if (op != null) { op.progress = 1f; op.isDone = true; }
 			}
-			Input.EndFrame();
 			Compact();
 		}
 
@@ -208,9 +206,6 @@ namespace UnityEngine
 				return null;
 			}
 			if (type == typeof(Transform)) return go.tr;
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if ((object)t != null && go.GetComponent(t) == null && !t.IsAbstract) AddComponent(go, t);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			if (c is MonoBehaviour) EmptyLists(c);
 			c.go = go;
@@ -251,7 +246,6 @@ namespace UnityEngine
 				if (!mb.awoken) { mb.awoken = true; Messages.Send(mb, "Awake"); }
 				if (mb.enabledFlag && !mb.live && !mb.destroyed && mb.go.activeInHierarchy) { mb.live = true; Messages.Send(mb, "OnEnable"); }
 			}
-			else if (c is Animation && ((Animation)c).enabledFlag) ((Animation)c).AutoPlay();
 			else if (c is AudioSource && ((AudioSource)c).enabledFlag && ((AudioSource)c).playOnAwake && ((AudioSource)c).clip != null) ((AudioSource)c).Play();
 		}
 
@@ -274,7 +268,6 @@ namespace UnityEngine
 				if (mb.enabledFlag && !mb.live) { mb.live = true; Messages.Send(mb, "OnEnable"); }
 				else if (!mb.enabledFlag && mb.live) { mb.live = false; Messages.Send(mb, "OnDisable"); }
 			}
-			else if (b is Animation && b.enabledFlag) ((Animation)b).AutoPlay();
 			else if (b is NavMeshAgent && !b.enabledFlag) ((NavMeshAgent)b).Disabled();
 		}
 

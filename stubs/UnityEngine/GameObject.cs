@@ -32,7 +32,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && ((object)tr.parentTr == null || tr.parentTr.go.activeInHierarchy); } }
 		public void SetActive(bool value) { EngineHost.SetActive(this, value); }
@@ -58,10 +57,9 @@ namespace UnityEngine
 			Type t = Lookup.FindType(type);
 			return (object)t == null ? null : GetComponent(t);
 		}
-		public T[] GetComponents<T>() { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), false, true, false)); }
+		public T[] GetComponents<T>() { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), false, true)); }
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component GetComponentInChildren(Type type) { return Lookup.Components(this, type, true, false, false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Lookup.Cast<T>(Lookup.Components(this, typeof(T), true, includeInactive, false)); }
+		public Component GetComponentInChildren(Type type) { return Lookup.Components(this, type, true, false).FirstOrDefault(); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -125,7 +123,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static IEnumerable<Component> Components(GameObject go, Type type, bool children, bool includeInactive, bool parents)
+		public static IEnumerable<Component> Components(GameObject go, Type type, bool children, bool includeInactive)
 		{
 			if (go.destroyed) yield break;
 			if (includeInactive || go.activeInHierarchy)
@@ -133,9 +131,7 @@ namespace UnityEngine
 					if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
 			if (children)
 				foreach (Transform ch in go.tr.children.ToArray())
-					foreach (Component c in Components(ch.go, type, true, includeInactive, false)) yield return c;
-			if (parents && (object)go.tr.parentTr != null)
-				foreach (Component c in Components(go.tr.parentTr.go, type, false, includeInactive, true)) yield return c;
+					foreach (Component c in Components(ch.go, type, true, includeInactive)) yield return c;
 		}
 
 		public static T[] Cast<T>(IEnumerable<Component> list) { return list.Cast<object>().Select(o => (T)o).ToArray(); }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine, Unity 4): Input (mouse and touches as set by the host; axes and named buttons unset); Touch, TouchPhase, KeyCode.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -19,8 +18,6 @@ namespace UnityEngine
 	{
 		static Vector3 mouse;
 		static Touch[] touchList = new Touch[0];
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static readonly HashSet<string> buttons = new HashSet<string>();
 
 		static Input() { Reset(); }
 
@@ -32,20 +29,15 @@ namespace UnityEngine
 		public static void SetTouches(Touch[] t) { touchList = t == null ? new Touch[0] : (Touch[])t.Clone(); }
 
 		/// <summary>Axes ("Horizontal", "Vertical", "Mouse ScrollWheel", ...) are 0: nothing sets them.</summary>
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
-		/// <summary>A named button is down when it was set (nothing sets one here), or when its axis is not 0.</summary>
-		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName) || GetAxis(buttonName) != 0f; }
+		public static float GetAxis(string axisName) { return 0f; }
+		public static float GetAxisRaw(string axisName) { return 0f; }
+		/// <summary>No named button is down: nothing presses one.</summary>
+		public static bool GetButton(string buttonName) { return false; }
 
-		internal static void EndFrame()
-		{
-		}
 		internal static void Reset()
 		{
 			mouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-			EndFrame();
 			touchList = new Touch[0];
-			axes.Clear(); buttons.Clear();
 		}
 	}
 

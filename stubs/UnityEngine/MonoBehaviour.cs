@@ -38,7 +38,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
-		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, -1f); }
+		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time); }
 	}
 
 	public class YieldInstruction { }
@@ -61,7 +61,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public static class Time
 	{
@@ -147,7 +146,7 @@ namespace UnityEngine
 	internal static class Coroutines
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
-		class Pending { public MonoBehaviour owner; public string name; public double at; public float repeat; }
+		class Pending { public MonoBehaviour owner; public string name; public double at; }
 		static readonly List<Pending> invokes = new List<Pending>();
 
 		public static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
@@ -184,11 +183,9 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
 			object w = c.wait;
-			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			if (w is WWW) return ((WWW)w).isDone && Time.frameCount > c.waitFrame;
@@ -196,13 +193,13 @@ namespace UnityEngine
 			return Time.frameCount > c.waitFrame;
 		}
 
-		public static void Run(bool endOfFrame)
+		public static void Run()
 		{
 			foreach (Coroutine c in running.ToArray())
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { Kill(c); continue; }
-				if (Ready(c, endOfFrame)) Advance(c);
+				if (Ready(c)) Advance(c);
 			}
 			running.RemoveAll(c => c.done);
 		}
@@ -219,9 +216,9 @@ namespace UnityEngine
 				if (c.owner == (object)owner && !c.done && c.nestedParent == null && which(c)) Kill(c);
 		}
 
-		public static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
+		public static void AddInvoke(MonoBehaviour owner, string name, float delay)
 		{
-			invokes.Add(new Pending { owner = owner, name = name, at = Time.now + delay, repeat = repeat });
+			invokes.Add(new Pending { owner = owner, name = name, at = Time.now + delay });
 		}
 		public static void CancelInvoke(MonoBehaviour owner, string name) { invokes.RemoveAll(p => p.owner == (object)owner && (name == null || p.name == name)); }
 
@@ -231,7 +228,7 @@ namespace UnityEngine
 			{
 				if (p.owner.destroyed) { invokes.Remove(p); continue; }
 				if (Time.now + Time.Eps < p.at || !invokes.Contains(p)) continue;
-				if (p.repeat > 0) p.at += p.repeat; else invokes.Remove(p);
+				invokes.Remove(p);
 				MethodInfo m = Messages.Methods(p.owner.GetType(), p.name).FirstOrDefault(x => x.GetParameters().Length == 0);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.name + " couldn't be called.");
 				else Messages.Call(p.owner, m, new object[0]);

@@ -30,7 +30,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
 
 		// disabling or deactivating the agent drops its path
 		internal void Disabled() { hasDest = false; stopped = false; }

@@ -77,10 +77,6 @@ namespace UnityEngine
 	// ---- attributes (no effect here, except SerializeField marks a field for Instantiate's copy)
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-	}
 
 	public static class Debug
 	{
@@ -132,7 +128,7 @@ namespace UnityEngine
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made)
 		{
 			GameObject g = new GameObject(src.name, false);
-			g.tag = src.tag; g.layer = src.layer; g.isStatic = src.isStatic; g.activeSelfFlag = src.activeSelfFlag;
+			g.tag = src.tag; g.layer = src.layer; g.activeSelfFlag = src.activeSelfFlag;
 			map[src] = g; map[src.tr] = g.tr;
 			g.tr.localPos = src.tr.localPos; g.tr.localRot = src.tr.localRot; g.tr.localScl = src.tr.localScl;
 			if (parent != null) { g.tr.parentTr = parent; parent.children.Add(g.tr); }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine, Unity 4): colliders with world bounds, Rigidbody (plain), Physics.Raycast, and trigger enter/exit messages.
+// Stand-in for Unity's engine (UnityEngine, Unity 4): colliders with world bounds, Physics.Raycast, and trigger enter/exit messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,17 +82,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic { get; set; }
-	}
-
 	public static class Physics
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		/// <summary>Raycasts hit trigger colliders (Unity 4's default); set false to skip them.</summary>
-		public static bool queriesHitTriggers = true;
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
@@ -108,7 +101,7 @@ namespace UnityEngine
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in EngineHost.ActiveComponents<Collider>())
 			{
-				if (!c.InPlay || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+				if (!c.InPlay || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float d;
 				if (c.RayDistance(ray, out d) && d <= maxDistance) hits.Add(MakeHit(c, ray, d));
 			}

@@ -74,8 +74,6 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "#scale", Vector2.one); }
 	}
 
-	public enum TextureFormat { ARGB32 = 5 }
-
 	public class Texture : Object
 	{
 	}
@@ -83,21 +81,13 @@ namespace UnityEngine
 	/// <summary>Keeps nothing: no size, no pixels.</summary>
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-		}
+		public Texture2D(int width, int height) { }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public void Play() { Play(true); }
-		public void Play(bool withChildren) { if (withChildren) foreach (ParticleSystem p in Children()) p.Play(false); }
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false); }
-		public void Pause() { }
-		public void Pause(bool withChildren) { }
-		IEnumerable<ParticleSystem> Children() { return go.GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this); }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public sealed class LightmapData
@@ -124,11 +114,10 @@ namespace UnityEngine
 	}
 
 	public enum FullScreenMovieControlMode { Full = 0 }
-	public enum FullScreenMovieScalingMode { AspectFit = 1 }
 	public static class Handheld
 	{
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit); }
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
+		/// <summary>Nothing is played here: false.</summary>
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return false; }
 	}
 
 	public static class SystemInfo

@@ -12,14 +12,11 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Placeholder type for Load(path) without a type, by the path's first folders (as the scripts cast them):
-		/// "Audio/" → AudioClip, "Prefabs/Characters/HumanBossAnimacije/" and ".../OrcBossAnimacije/" → AnimationClip,
-		/// "Texture/" and "ShopTextures/" → Texture2D. Other paths (prefabs) give null unless registered.
+		/// "Audio/" → AudioClip, "Texture/" and "ShopTextures/" → Texture2D. Other paths (prefabs, the boss clips) give null unless registered.
 		/// </summary>
-		public static readonly Dictionary<string, Type> PlaceholderFolders = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
+		static readonly Dictionary<string, Type> PlaceholderFolders = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
 		{
 			{ "Audio/", typeof(AudioClip) },
-			{ "Prefabs/Characters/HumanBossAnimacije/", typeof(AnimationClip) },
-			{ "Prefabs/Characters/OrcBossAnimacije/", typeof(AnimationClip) },
 			{ "Texture/", typeof(Texture2D) },
 			{ "ShopTextures/", typeof(Texture2D) },
 		};
