@@ -180,11 +180,7 @@ public class Host
 
 	public static string TextOf(dfControl control)
 	{
-		if (control is dfLabel)
-			return ((dfLabel)control).Text;
-		if (control is dfButton)
-			return ((dfButton)control).Text;
-		return null;
+		return control is TextControl ? ((TextControl)control).Text : null;
 	}
 
 	/// <summary>Prints the scenes loaded since the last command and each visible control whose text or visibility changed.</summary>

@@ -25,11 +25,8 @@ public static class Kit
 	public static T Ui<T>(string name, GameObject parent, string text = null) where T : dfControl
 	{
 		T control = Obj(name, parent).AddComponent<T>();
-		if (text != null)
-		{
-			if (control is dfLabel) (control as dfLabel).Text = text;
-			if (control is dfButton) (control as dfButton).Text = text;
-		}
+		if (text != null && control is TextControl)
+			(control as TextControl).Text = text;
 		return control;
 	}
 

@@ -1,12 +1,11 @@
 // Stand-in for Daikon Forge GUI input: the host's clicks, presses and drags on a control, delivered as the library would (events, then messages by name to the components on its GameObject).
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public static class dfInput
 {
 	// A player can press only what is visible, enabled and interactive.
-	public static bool CanPress(dfControl c)
+	static bool CanPress(dfControl c)
 	{
 		return c != null && c.IsVisible && c.IsEnabled && c.IsInteractive;
 	}
@@ -16,7 +15,8 @@ public static class dfInput
 		if (!CanPress(c)) return;
 		Vector2 at = c.ScreenCenter;
 		var args = new dfMouseEventArgs(c) { Position = at };
-		Raise(() => c.RaiseClick(args));
+		try { c.RaiseClick(args); }
+		catch (Exception e) { EngineHost.Report(e); }   // logged and kept, and input goes on, as in Unity
 		Send(c, "OnClick", at);
 	}
 
@@ -65,67 +65,16 @@ public static class dfInput
 		Send(c, "OnMouseMove", c.ScreenCenter);
 	}
 
-	// Mouse messages: args of whichever dfMouseEventArgs type each method declares.
+	// Mouse messages carry a touch's args, as on the device the game is made for (a touch is a mouse event there).
 	static void Send(dfControl c, string message, Vector2 at)
 	{
-		Deliver(c, message, type =>
-		{
-			if (!typeof(dfMouseEventArgs).IsAssignableFrom(type) && type != typeof(dfControlEventArgs)) return null;
-			Type make = type == typeof(dfControlEventArgs) ? typeof(dfMouseEventArgs) : type;
-			var a = (dfMouseEventArgs)Activator.CreateInstance(make, new object[] { c });
-			a.Position = at;
-			return a;
-		});
+		Send(c, message, new dfTouchEventArgs(c) { Position = at });
 	}
 
-	static void Send(dfControl c, string message, dfDragEventArgs args)
+	// To each script on the control's object, by the engine's message dispatch: (control, args) where the method takes them, else ().
+	static void Send(dfControl c, string message, dfControlEventArgs args)
 	{
-		Deliver(c, message, type => type.IsAssignableFrom(typeof(dfDragEventArgs)) ? args : null);
-	}
-
-	// Calls on each component of the GameObject one method of that name (private ok): (dfControl, args) if it fits, else ().
-	static void Deliver(dfControl c, string message, Func<Type, object> makeArgs)
-	{
-		foreach (Component comp in c.gameObject.GetComponents<Component>())
-		{
-			if (comp == null) continue;
-			MethodInfo none = null;
-			bool called = false;
-			for (Type t = comp.GetType(); t != null && !called; t = t.BaseType)
-			{
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (m.Name != message) continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0) { if (none == null) none = m; continue; }
-					if (ps.Length != 2 || !ps[0].ParameterType.IsAssignableFrom(c.GetType())) continue;
-					object a = makeArgs(ps[1].ParameterType);
-					if (a == null) continue;
-					Call(m, comp, new object[] { c, a });
-					called = true;
-					break;
-				}
-			}
-			if (!called && none != null) Call(none, comp, null);
-		}
-	}
-
-	// As in Unity, what a handler throws is logged and kept in EngineHost.Exceptions, and input goes on.
-	static void Call(MethodInfo m, object target, object[] args)
-	{
-		try { m.Invoke(target, args); }
-		catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
-	}
-
-	static void Raise(Action raise)
-	{
-		try { raise(); }
-		catch (Exception e) { Report(e); }
-	}
-
-	static void Report(Exception e)
-	{
-		EngineHost.Exceptions.Add(e);
-		Debug.LogException(e);
+		foreach (MonoBehaviour script in c.gameObject.GetComponents<MonoBehaviour>())
+			Messages.Send(script, message, c, args);
 	}
 }

@@ -1,32 +1,18 @@
 // Stand-in for Daikon Forge GUI: dfLabel and dfButton, controls that hold a text.
 using UnityEngine;
 
-public class dfLabel : dfControl
+// The text both controls hold.
+public abstract class TextControl : dfControl
 {
 	public string text = "";
 
-	public string Text
-	{
-		get { return text; }
-		set
-		{
-			if (text == value) return;
-			text = value;
-		}
-	}
+	public string Text { get { return text; } set { text = value; } }
 }
 
-public class dfButton : dfControl
+public class dfLabel : TextControl
 {
-	public string text = "";
+}
 
-	public string Text
-	{
-		get { return text; }
-		set
-		{
-			if (text == value) return;
-			text = value;
-		}
-	}
+public class dfButton : TextControl
+{
 }

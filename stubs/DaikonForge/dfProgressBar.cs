@@ -1,23 +1,19 @@
-// Stand-in for Daikon Forge GUI: dfProgressBar, a value between minValue and maxValue.
+// Stand-in for Daikon Forge GUI: dfProgressBar, a value between 0 and maxValue, and the value code it shares with dfSlider.
 using UnityEngine;
 
-public class dfProgressBar : dfControl
+// A value kept between 0 and maxValue (the library's default range, 0 to 100, unless the scene or prefab sets its own).
+public abstract class RangeControl : dfControl
 {
-	public float minValue = 0f;
-	public float maxValue = 100f;   // the game writes percentages (health) and levels 0..5; a prefab may set its own range
+	public float maxValue = 100f;
 	public float currentValue;
-	public Color progressColor = Color.white;
 
-	public float Value
-	{
-		get { return currentValue; }
-		set
-		{
-			float v = Mathf.Clamp(value, minValue, maxValue);
-			if (v == currentValue) return;
-			currentValue = v;
-		}
-	}
+	public float Value { get { return currentValue; } set { currentValue = Mathf.Clamp(value, 0f, maxValue); } }
+}
+
+// The game writes percentages (health) and levels 0..5.
+public class dfProgressBar : RangeControl
+{
+	public Color progressColor = Color.white;
 
 	public Color ProgressColor { get { return progressColor; } set { progressColor = value; } }
 }

@@ -1,22 +1,5 @@
-// Stand-in for Daikon Forge GUI: dfSlider, a value between minValue and MaxValue.
-using UnityEngine;
-
-public class dfSlider : dfControl
+// Stand-in for Daikon Forge GUI: dfSlider, a value between 0 and MaxValue.
+public class dfSlider : RangeControl
 {
-	public float minValue = 0f;
-	public float maxValue = 1f;
-	public float currentValue;
-
 	public float MaxValue { get { return maxValue; } set { maxValue = value; Value = currentValue; } }
-
-	public float Value
-	{
-		get { return currentValue; }
-		set
-		{
-			float v = Mathf.Clamp(value, minValue, maxValue);
-			if (v == currentValue) return;
-			currentValue = v;
-		}
-	}
 }
