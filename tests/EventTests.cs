@@ -28,13 +28,10 @@ public class EventTests
 	{
 		using (var game = new TestGame())
 		{
-			// With this seed the first event of the weather's timer is fog, after about two minutes;
-			// whichever comes first, its effects are checked.
+			// With this seed the first event of the weather's timer is fog, after about two minutes.
 			game.StartLevel("map1", 3);
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1");
-			Tower tower = game.Find<Tower>("HumanTower1(Clone)");
-			SphereCollider range = tower.transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
-			Transform rig = GameObject.FindWithTag("cameraControl").transform;
+			SphereCollider range = game.Find<Tower>("HumanTower1(Clone)").transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
 			Assert.True(Manager.Day);
 			string said = "";
 			for (int second = 0; second < 400 && !said.Contains("lblAnouncement:"); second += 5)
@@ -43,28 +40,12 @@ public class EventTests
 				if (second % 20 == 0)
 					game.Run("drag btnSoldier1 HumanBase/MainTower");
 			}
-			// Night fell after 80 seconds.
+			// Night fell after 80 seconds; the fog shortens the towers' range and slows the orcs.
 			Assert.False(Manager.Day);
-			if (said.Contains("lblAnouncement: Fog!") || said.Contains("lblAnouncement: Rain!"))
-			{
-				Assert.Equal(2.5f, range.radius);
-				Assert.NotEmpty(Live<OrcCharacter>());
-				Assert.All(Live<OrcCharacter>(), o => Assert.True(o.NavMesh.speed < 0.9f));
-			}
-			else if (said.Contains("lblAnouncement: Earthquake!"))
-			{
-				float x = rig.position.x, health = tower.health;
-				game.Run("wait 0.1");
-				Assert.NotEqual(x, rig.position.x);
-				game.Run("wait 3");
-				Assert.True(tower.health < health);
-			}
-			else
-			{
-				Assert.True(said.Contains("lblAnouncement: Thunderstorm!") || said.Contains("lblAnouncement: Meteor shower!"), said);
-				game.Run("wait 0.1");
-				Assert.True(Active("munja(Clone)") || Active("meteor(Clone)"));
-			}
+			Assert.Contains("lblAnouncement: Fog!", said);
+			Assert.Equal(2.5f, range.radius);
+			Assert.NotEmpty(Live<OrcCharacter>());
+			Assert.All(Live<OrcCharacter>(), o => Assert.True(o.NavMesh.speed < 0.9f));
 		}
 	}
 

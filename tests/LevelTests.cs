@@ -155,7 +155,6 @@ public class LevelTests
 			Assert.NotNull(Host.FindObject("OrcTower1(Clone)"));
 			for (int i = 0; i < 64 && Host.FindObject("OrcTower1Level2(Clone)") == null; i++)
 				game.Run("wait 10", "drag btnSoldier1 HumanBase/MainTower");
-			System.IO.File.WriteAllText("/tmp/ai.txt", game.Run("show", "look") + DfManagerInGame.gameOver);
 			Assert.NotNull(Host.FindObject("OrcTower1Level2(Clone)"));
 		}
 	}

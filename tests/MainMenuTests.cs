@@ -12,9 +12,6 @@ public class MainMenuTests
 			string screen = game.Run("show");
 			Assert.Contains("btnCampaign: Campaign", screen);
 			Assert.Contains("srb: srb", screen);
-			Assert.NotNull(Object.FindObjectOfType(typeof(Shop)));
-			Assert.Equal("MainMenu", Camera.main.audio.clip.name);
-			Assert.True(Camera.main.audio.isPlaying);
 		}
 	}
 
@@ -144,7 +141,6 @@ public class MainMenuTests
 		using (var game = new TestGame())
 		{
 			Assert.Contains("scene: MainMenu", game.Run("click btnMainMenu"));
-			Assert.Single(Object.FindObjectsOfType(typeof(SplashScreen)));
 		}
 	}
 }

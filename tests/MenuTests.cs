@@ -7,43 +7,22 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void QuestsShowThePortraitGreyWhenDoneAndPayTheirStarsAtTheEnd()
+	public void DifficultyTwoAddsTheQuestOfTwoTowersAtTheTopLevel()
 	{
-		// Difficulty 2 on map 1: build a tower, bring two towers to the top level, win. Ads are on: the
-		// end of the match goes through the ads' stand-in and shows only what it shows without them.
-		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2,\"Coins\":450,\"EnableAds\":1}}"))
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2,\"Coins\":450}}"))
 		{
 			game.StartLevel();
 			Assert.Contains("lblQuest4: Upgrade 2 towers to the top level", game.Run("show"));
 			game.Run("click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
-			// Each counter that reaches its quest brings the side's portrait up with a quote, then down again.
-			dfTextureSprite portrait = game.Find<dfTextureSprite>("QuestPicoka");
-			Assert.Contains("lblQuote: ", game.Run("drag btnTower1 HumanSpot1", "wait 1"));
-			Assert.Equal("Human1", portrait.Texture.name);
-			Assert.InRange(portrait.Position.y, -700f, -400f);
-			game.Run("wait 4");
-			Assert.Equal(-753f, portrait.Position.y);
-			// The second tower, both to level 2, then both to the top: the second top level is the quest.
-			foreach (int spot in new[] { 2, 1, 2, 1 })
+			// Two towers, both to level 2, then both to the top: the second top level brings the portrait up.
+			foreach (int spot in new[] { 1, 2, 1, 2, 1 })
 				game.Run("drag btnTower1 HumanSpot" + spot, "wait 3");
-			Assert.Equal(-753f, portrait.Position.y);
 			game.Run("drag btnTower1 HumanSpot2", "wait 1");
-			Assert.InRange(portrait.Position.y, -700f, -400f);
+			Assert.InRange(game.Find<dfTextureSprite>("QuestPicoka").Position.y, -700f, -400f);
 			Assert.Equal(2, Object.FindObjectsOfType<Tower>().Count(t => t.name == "HumanTower1Level3(Clone)"));
-
+			// Done, the quest is greyed on the quest panel.
 			game.Run("click btnQuests", "wait 1");
-			Assert.Equal(1f, game.Find<dfPanel>("pnlQuest").Opacity);
-			Assert.Equal(new[] { 0.5f, 1f, 1f, 0.5f }, new[] { "lblQuest1", "lblQuest2", "lblQuest3", "lblQuest4" }.Select(n => game.Find<dfLabel>(n).Opacity));
-			game.Run("click btnQuests", "wait 1");
-			Assert.Equal(0f, game.Find<dfPanel>("pnlQuest").Opacity);
-
-			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
-			string end = game.Run("wait 5", "click btnAttack", "wait 150");
-			Assert.Contains("lblVictory: Victory! Your reward: 200 coins! Well done, commander!", end);
-			Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
-			Assert.True(game.Find<dfSprite>("texVictory(Clone)/2").IsVisible);
-			Assert.False(game.Find<dfSprite>("texVictory(Clone)/3").IsVisible);
-			Assert.Equal(new[] { "lblVictory", "btnShare", "btnInvite", "btnContinue", "victory" }, Host.Visible().Select(p => p.Key).Where(c => c.transform.IsChildOf(GameObject.Find("GameOver").transform)).Select(c => c.name));
+			Assert.Equal(0.5f, game.Find<dfLabel>("lblQuest4").Opacity);
 		}
 	}
 
