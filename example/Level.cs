@@ -33,7 +33,6 @@ public static partial class Scenes
 		manager.orcClip = prefabs.orcClip;
 		manager.constructionSpot = prefabs.constructionSpot;
 		manager.soldierSpot = prefabs.soldierSpot;
-		manager.decal8Materials = new Material[0];
 		manager.pnlCameraControl = GameObject.Find("CameraControl");
 		handler.skela = prefabs.skela;
 		handler.humanPrefabTowers = prefabs.humanTowers;
@@ -76,27 +75,23 @@ public static partial class Scenes
 	static Transform Home(string name, bool human, Vector3 position, Prefabs prefabs)
 	{
 		GameObject holder = Kit.Obj(name);
-		GameObject home = Kit.Obj("MainTower", holder, human ? "humanTower" : "orcTower");
-		Prefabs.Parts(home, new Vector3(2.5f, 4f, 2.5f), new UpgOptions { id = 10, damage = 15, maxhealth = 1000, radius = 5f, shootDelay = 1.5f });
-		Tower tower = home.AddComponent<Tower>();
+		GameObject home = Kit.Obj("MainTower", holder);
+		Tower tower = prefabs.TowerOn(home, human, new Vector3(2.5f, 4f, 2.5f), new UpgOptions { id = 10, damage = 15, maxhealth = 1000, radius = 5f, shootDelay = 1.5f });
 		tower.townhall = true;
-		tower.humanTower = human;
 		tower.maxHealth = 1000;
-		tower.projectile = prefabs.projectile;
-		tower.shotPos = Kit.Obj("ShotPos", home).transform;
-		tower.shotPos.localPosition = new Vector3(0f, 4f, 0f);
 		home.AddComponent<HomeControl>().human = human;
 		holder.transform.position = position;
 		return home.transform;
 	}
 
-	static void BuildSpot(string name, string tag, Vector3 position, GameObject spots)
+	static GameObject BuildSpot(string name, string tag, Vector3 position, GameObject spots)
 	{
 		GameObject spot = Kit.Obj(name, spots, tag);
 		spot.transform.position = position;
 		spot.AddComponent<MeshRenderer>();
 		spot.AddComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 2f);
 		spot.AddComponent<CSlotId>();
+		return spot;
 	}
 
 	/// <summary>The match's HUD and dialogs, with the buttons bound to the manager's public methods.</summary>

@@ -82,7 +82,7 @@ public static partial class Scenes
 		smasher.transform.localPosition = new Vector3(0f, 6f, 0f);
 		extra.anim = smasher.AddComponent<Animation>();
 		smasher.AddComponent<ExtraAnimEvent>();
-		AnimationClip clip = EventClip(extra.anim, clipName, 2.4f, WrapMode.Once, "SmashEnemies", 1.2f);
+		AnimationClip clip = Prefabs.Clip(extra.anim, clipName, 2.4f, WrapMode.Once, new[] { "SmashEnemies" }, 1.2f);
 		clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 6f), new Keyframe(1f, 6f),
 			new Keyframe(1.2f, 0f), new Keyframe(1.6f, 0f), new Keyframe(2.4f, 6f)));
 		Prefabs.Range(smasher, "SmashZone", 2f).AddComponent<ExtraSmashEnemy>();
@@ -119,10 +119,10 @@ public static partial class Scenes
 		GolemCharacter character = golem.AddComponent<GolemCharacter>();
 		character.anim = anim;
 		character.propertis = new CharacterPropertis { id = 4, damage = 199, speed = 0.9f, health = 3000 };
-		character.walkAnim = EventClip(anim, "golem_walk", 1.5f, WrapMode.Loop, null, 0f);
-		character.defenseAnim = EventClip(anim, "golem_idle", 2f, WrapMode.Loop, null, 0f);
-		character.attackAnim = EventClip(anim, "golem_attack", 1.5f, WrapMode.Loop, "MakeDamage", 0.9f);
-		character.dieAnim = EventClip(anim, "golem_die", 2f, WrapMode.Once, null, 0f);
+		character.walkAnim = Prefabs.Clip(anim, "golem_walk", 1.5f, WrapMode.Loop);
+		character.defenseAnim = Prefabs.Clip(anim, "golem_idle", 2f, WrapMode.Loop);
+		character.attackAnim = Prefabs.Clip(anim, "golem_attack", 1.5f, WrapMode.Loop, new[] { "MakeDamage" }, 0.9f);
+		character.dieAnim = Prefabs.Clip(anim, "golem_die", 2f, WrapMode.Once);
 		return golem;
 	}
 
@@ -139,15 +139,10 @@ public static partial class Scenes
 
 	static GameObject CapturableTower(string name, Vector3 position, Prefabs prefabs)
 	{
-		GameObject go = Kit.Obj(name, (Transform)null, "orcTower");
-		Prefabs.Parts(go, new Vector3(2f, 3f, 2f), new UpgOptions { id = 1, damage = 20, maxhealth = 600, radius = 4f, shootDelay = 1.6f });
-		Tower tower = go.AddComponent<Tower>();
+		GameObject go = Kit.Obj(name);
+		Tower tower = prefabs.TowerOn(go, false, new Vector3(2f, 3f, 2f), new UpgOptions { id = 1, damage = 20, maxhealth = 600, radius = 4f, shootDelay = 1.6f });
 		tower.winningTheTower = true;
 		tower.built = true;
-		tower.humanTower = false;
-		tower.projectile = prefabs.projectile;
-		tower.shotPos = Kit.Obj("ShotPos", go).transform;
-		tower.shotPos.localPosition = new Vector3(0f, 3f, 0f);
 		go.transform.position = position;
 		return go;
 	}
@@ -165,12 +160,8 @@ public static partial class Scenes
 
 	static void PreplacedSpot(string name, string tag, Vector3 position, GameObject tower, DfManagerInGame manager, GameObject spots)
 	{
-		GameObject spot = Kit.Obj(name, spots, tag);
-		spot.transform.position = position;
-		spot.AddComponent<MeshRenderer>();
-		spot.AddComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 2f);
+		GameObject spot = BuildSpot(name, tag, position, spots);
 		spot.GetComponent<BoxCollider>().enabled = false;
-		spot.AddComponent<CSlotId>();
 		InitialBuildTower initial = spot.AddComponent<InitialBuildTower>();
 		initial.instalObject = tower;
 		// Its place among its side's spots (the fifth), as the AI counts them.
@@ -210,25 +201,15 @@ public static partial class Scenes
 		bird.anim = model.AddComponent<Animation>();
 		model.AddComponent<EagleAnim>();
 		string prefix = name.ToLowerInvariant() + "_";
-		bird.flyAnim = EventClip(bird.anim, prefix + "fly", 1f, WrapMode.Loop, null, 0f);
-		bird.defenseAnim = EventClip(bird.anim, prefix + "defense", 1f, WrapMode.Loop, null, 0f);
-		bird.attackAnim = EventClip(bird.anim, prefix + "attack", 1f, WrapMode.Loop, "MakeDamage", 0.5f);
-		bird.dieAnim = EventClip(bird.anim, prefix + "die", 1f, WrapMode.Once, null, 0f);
+		bird.flyAnim = Prefabs.Clip(bird.anim, prefix + "fly", 1f, WrapMode.Loop);
+		bird.defenseAnim = Prefabs.Clip(bird.anim, prefix + "defense", 1f, WrapMode.Loop);
+		bird.attackAnim = Prefabs.Clip(bird.anim, prefix + "attack", 1f, WrapMode.Loop, new[] { "MakeDamage" }, 0.5f);
+		bird.dieAnim = Prefabs.Clip(bird.anim, prefix + "die", 1f, WrapMode.Once);
 		bird.head = Kit.Obj("Head", model).transform;
 		if (dragon)
 			bird.dragonBreath = Kit.Obj("DragonBreath", bird.head).AddComponent<ParticleSystem>();
 		Prefabs.Range(model, "colliderLarge", 6f).AddComponent<BirdCollider>();
 		Prefabs.Range(model, "colliderSmall", 3f).AddComponent<BirdColliderSmall>();
 		return flyer;
-	}
-
-	/// <summary>A clip on anim with at most one event, as the model's clip assets are.</summary>
-	static AnimationClip EventClip(Animation anim, string name, float length, WrapMode wrap, string functionName, float time)
-	{
-		AnimationClip clip = new AnimationClip { name = name, length = length, wrapMode = wrap };
-		if (functionName != null)
-			clip.AddEvent(new AnimationEvent { functionName = functionName, time = time });
-		anim.AddClip(clip, name);
-		return clip;
 	}
 }

@@ -1,6 +1,7 @@
 // The MainMenu scene (build index 0), built as its scene file would be: the camera with the game's
 // audio, the managers, and the GUI the menu scripts look up by name, with their inspector fields and
 // the buttons bound to the public methods they call.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -73,9 +74,7 @@ public static partial class Scenes
 		flag.AddComponent<LocalizedGUITexture>().localizedKey = "Texture/flag";
 
 		Shops(root);
-		// The splash is kept across loads: a menu loaded again finds the one it made before.
-		if (Object.FindObjectOfType(typeof(SplashScreen)) == null)
-			Splash();
+		Splash();
 		// The story of the chosen map is told on the splash, while its level loads.
 		manager.pnlStory = GameObject.Find("pnlStory").GetComponent<dfPanel>();
 		manager.lblStory = GameObject.Find("lblStory").GetComponent<dfLabel>();
@@ -91,49 +90,16 @@ public static partial class Scenes
 		fade.StartValue = 1f;
 		fade.EndValue = 1f;
 		dfLabel lblWarning = Kit.Ui<dfLabel>("lblWarning", pnlWarning.gameObject);
-		Kit.Button("btnCloseWarning", pnlWarning.gameObject, "OK", () => pnlWarning.IsVisible = false);
+		Kit.Button("btnCloseWarning", pnlWarning.gameObject, "OK", pnlWarning.Hide);
 
 		for (int id = 1; id <= 3; id++)
 		{
 			CharacterShop soldiers = Kit.Obj("CharacterShop" + id, pnlShop.gameObject).AddComponent<CharacterShop>();
-			soldiers.gameObject.AddComponent<dfPanel>();
-			soldiers.id = id;
-			soldiers.pnlWarning = pnlWarning;
-			soldiers.lblWarning = lblWarning;
-			Kit.Fill(soldiers);
-			Bind(soldiers.coisDamageUpdate, soldiers.PlusDamageCoins);
-			Bind(soldiers.gemsDamageUpdate, soldiers.PlusDamageGems);
-			Bind(soldiers.coisPriceUpdate, soldiers.MinusPriceCoins);
-			Bind(soldiers.gemsPriceUpdate, soldiers.MinusPriceGems);
-			Bind(soldiers.coisSpeedUpdate, soldiers.PlusSpeedCoins);
-			Bind(soldiers.gemsSpeedUpdate, soldiers.PlusSpeedGems);
-			Bind(soldiers.coisHealthUpdate, soldiers.MinusTimeCoins);
-			Bind(soldiers.gemsHealthUpdate, soldiers.MinusTimeGems);
-			Kit.Button("btnMax", soldiers.gameObject, "Max", soldiers.CharacterMax);
-			Kit.Button("tabDamage", soldiers.gameObject, "Damage", soldiers.ShowTabDamage);
-			Kit.Button("tabSpeed", soldiers.gameObject, "Speed", soldiers.ShowTabRadius);
-			Kit.Button("tabHealth", soldiers.gameObject, "Health", soldiers.ShowTabShotDelay);
-			Kit.Button("tabPrice", soldiers.gameObject, "Price", soldiers.ShowTabPrice);
-
+			Shop(soldiers, id, pnlWarning, lblWarning, "CharacterMax", new[] { "coisSpeedUpdate", "PlusSpeedCoins", "gemsSpeedUpdate", "PlusSpeedGems",
+				"coisHealthUpdate", "MinusTimeCoins", "gemsHealthUpdate", "MinusTimeGems" }, "tabSpeed", "Speed", "tabHealth", "Health");
 			TowerShop towers = Kit.Obj("TowerShop" + id, pnlShop.gameObject).AddComponent<TowerShop>();
-			towers.gameObject.AddComponent<dfPanel>();
-			towers.id = id;
-			towers.pnlWarning = pnlWarning;
-			towers.lblWarning = lblWarning;
-			Kit.Fill(towers);
-			Bind(towers.coisDamageUpdate, towers.PlusDamageCoins);
-			Bind(towers.gemsDamageUpdate, towers.PlusDamageGems);
-			Bind(towers.coisPriceUpdate, towers.MinusPriceCoins);
-			Bind(towers.gemsPriceUpdate, towers.MinusPriceGems);
-			Bind(towers.coisRadiusUpdate, towers.PlusRadiusCoins);
-			Bind(towers.gemsRadiusUpdate, towers.PlusRadiusGems);
-			Bind(towers.coisShootUpdate, towers.MinusShootDelayCoins);
-			Bind(towers.gemsShootUpdate, towers.MinusShootDelayGems);
-			Kit.Button("btnMax", towers.gameObject, "Max", towers.TowerMax);
-			Kit.Button("tabDamage", towers.gameObject, "Damage", towers.ShowTabDamage);
-			Kit.Button("tabRadius", towers.gameObject, "Radius", towers.ShowTabRadius);
-			Kit.Button("tabShotDelay", towers.gameObject, "Shot delay", towers.ShowTabShotDelay);
-			Kit.Button("tabPrice", towers.gameObject, "Price", towers.ShowTabPrice);
+			Shop(towers, id, pnlWarning, lblWarning, "TowerMax", new[] { "coisRadiusUpdate", "PlusRadiusCoins", "gemsRadiusUpdate", "PlusRadiusGems",
+				"coisShootUpdate", "MinusShootDelayCoins", "gemsShootUpdate", "MinusShootDelayGems" }, "tabRadius", "Radius", "tabShotDelay", "Shot delay");
 		}
 		Kit.Obj("CharacterInit", pnlShop.gameObject).AddComponent<CharacterInit>();
 		Kit.Obj("TowerInit", pnlShop.gameObject).AddComponent<TowerInit>();
@@ -195,11 +161,10 @@ public static partial class Scenes
 		GameObject camera = Kit.Obj("Main Camera", (Transform)null, "MainCamera");
 		camera.transform.position = new Vector3(0f, 30f, 0f);
 		camera.AddComponent<Camera>();
-		// The menu's music plays from the start.
+		// The menu's music plays from the start (play on awake).
 		AudioSource music = camera.AddComponent<AudioSource>();
 		music.clip = Resources.Load("Audio/MainMenu") as AudioClip;
 		music.loop = true;
-		music.Play();
 		Kit.Obj("SoundEffect", camera).AddComponent<AudioSource>();
 		camera.AddComponent<CameraAudio>();
 	}
@@ -212,5 +177,35 @@ public static partial class Scenes
 	static void Bind(dfButton button, System.Action action)
 	{
 		button.Click += (control, args) => action();
+	}
+
+	/// <summary>
+	/// A shop of either kind, as its scene names its parts: its panel, its inspector fields (its id, the
+	/// warning, then its unset controls), and its buttons bound by name to its public methods: each upgrade
+	/// button (a field of the shop) to its purchase, damage and price for both kinds of shop, then the
+	/// shop's own two upgrades; Max; the four tabs, of which the middle two (name, text) are the shop's own.
+	/// </summary>
+	static void Shop(MonoBehaviour shop, int id, dfPanel pnlWarning, dfLabel lblWarning, string max, string[] ownUpgrades, params string[] ownTabs)
+	{
+		shop.gameObject.AddComponent<dfPanel>();
+		System.Type type = shop.GetType();
+		type.GetField("id").SetValue(shop, id);
+		type.GetField("pnlWarning").SetValue(shop, pnlWarning);
+		type.GetField("lblWarning").SetValue(shop, lblWarning);
+		Kit.Fill(shop);
+		string[] upgrades = new[] { "coisDamageUpdate", "PlusDamageCoins", "gemsDamageUpdate", "PlusDamageGems",
+			"coisPriceUpdate", "MinusPriceCoins", "gemsPriceUpdate", "MinusPriceGems" }.Concat(ownUpgrades).ToArray();
+		for (int i = 0; i < upgrades.Length; i += 2)
+			Bind((dfButton)type.GetField(upgrades[i]).GetValue(shop), Method(shop, upgrades[i + 1]));
+		Kit.Button("btnMax", shop.gameObject, "Max", Method(shop, max));
+		string[] tabs = { "tabDamage", "Damage", ownTabs[0], ownTabs[1], ownTabs[2], ownTabs[3], "tabPrice", "Price" };
+		string[] shows = { "ShowTabDamage", "ShowTabRadius", "ShowTabShotDelay", "ShowTabPrice" };
+		for (int i = 0; i < shows.Length; i++)
+			Kit.Button(tabs[2 * i], shop.gameObject, tabs[2 * i + 1], Method(shop, shows[i]));
+	}
+
+	static System.Action Method(MonoBehaviour target, string name)
+	{
+		return (System.Action)System.Delegate.CreateDelegate(typeof(System.Action), target, name);
 	}
 }

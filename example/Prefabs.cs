@@ -92,32 +92,31 @@ public class Prefabs
 		return first;
 	}
 
-	/// <summary>A tower: its collider for taps and drops, the range triggers (layer 2, skipped by the raycasts) and the range indicator.</summary>
+	/// <summary>A tower prefab of a palette slot's tier; on the archers' slot, their shot's animation and effect.</summary>
 	GameObject Tower(string name, bool human, int towerId, UpgOptions option, bool archers)
 	{
 		GameObject tower = EngineHost.CreatePrefab(name);
-		tower.tag = human ? "humanTower" : "orcTower";
-		Parts(tower, new Vector3(2f, 3f, 2f), option);
-		Tower script = tower.AddComponent<Tower>();
-		script.humanTower = human;
+		Tower script = TowerOn(tower, human, new Vector3(2f, 3f, 2f), option);
 		script.towerID = towerId;
-		script.projectile = projectile;
-		script.shotPos = Kit.Obj("ShotPos", tower).transform;
-		script.shotPos.localPosition = new Vector3(0f, 3f, 0f);
 		if (archers)
 		{
 			// The archers draw, loose (the effect shows) and the arrow flies when the effect hides.
 			script.shotEffect = Kit.Obj("ShotEffect", tower);
 			script.shotEffect.SetActive(false);
 			script.shootAnim = tower.AddComponent<Animation>();
-			script.shootAnim.AddClip(Clip("shoot", 0.5f, WrapMode.Once, new[] { "ShowEffect", "HideEffect" }, new[] { 0.2f, 0.3f }), "shoot");
+			Clip(script.shootAnim, "shoot", 0.5f, WrapMode.Once, new[] { "ShowEffect", "HideEffect" }, 0.2f, 0.3f);
 		}
 		return tower;
 	}
 
-	/// <summary>What every tower and townhall carries: collider, renderer, upgrade options and the range children.</summary>
-	public static void Parts(GameObject tower, Vector3 size, UpgOptions option)
+	/// <summary>
+	/// What every tower and townhall carries: its side's tag, the collider for taps and drops, the renderer,
+	/// the upgrade options, the range triggers (layer 2, skipped by the raycasts), the range indicator, and the
+	/// Tower script with its projectile, shooting from the top.
+	/// </summary>
+	public Tower TowerOn(GameObject tower, bool human, Vector3 size, UpgOptions option)
 	{
+		tower.tag = human ? "humanTower" : "orcTower";
 		BoxCollider box = tower.AddComponent<BoxCollider>();
 		box.size = size;
 		box.center = new Vector3(0f, size.y / 2f, 0f);
@@ -127,6 +126,12 @@ public class Prefabs
 		Range(tower, "TowerTriggerOut", option.radius + 0.5f).AddComponent<TowerTriggerOut>();
 		GameObject indicator = Kit.Obj("RangeIndicator", tower);
 		indicator.AddComponent<MeshRenderer>().enabled = false;
+		Tower script = tower.AddComponent<Tower>();
+		script.humanTower = human;
+		script.projectile = projectile;
+		script.shotPos = Kit.Obj("ShotPos", tower).transform;
+		script.shotPos.localPosition = new Vector3(0f, size.y, 0f);
+		return script;
 	}
 
 	/// <summary>A trigger sphere on the Ignore Raycast layer, so taps and drops pass through it.</summary>
@@ -168,9 +173,7 @@ public class Prefabs
 		{
 			bool attack = clipName.Contains("attack") || clipName.Contains("swing") || clipName.Contains("Udarac");
 			bool once = clipName.Contains("Dying") || clipName.Contains("Death") || clipName.Contains("sword_out") || clipName.Contains("salute");
-			AnimationClip clip = Clip(clipName, attack ? 1.2f : 1f, once ? WrapMode.Once : WrapMode.Loop, attack ? new[] { "MakeDamage" } : null, new[] { 0.6f });
-			Resources.Register(folder + clipName, clip);
-			anim.AddClip(clip, clipName);
+			Resources.Register(folder + clipName, Clip(anim, clipName, attack ? 1.2f : 1f, once ? WrapMode.Once : WrapMode.Loop, attack ? new[] { "MakeDamage" } : null, 0.6f));
 		}
 		if (human)
 			unit.AddComponent<HumanBossCharacter>().anim = anim;
@@ -186,23 +189,26 @@ public class Prefabs
 		for (int i = 0; i < 11; i++)
 		{
 			if (i < 3)
-				clips[i] = Clip(side + "_die" + (i + 1), 1.5f, WrapMode.Once, null, null);
+				clips[i] = Clip(null, side + "_die" + (i + 1), 1.5f, WrapMode.Once);
 			else if (i < 5)
-				clips[i] = Clip(side + "_defend" + (i - 2), 2f, WrapMode.Loop, null, null);
+				clips[i] = Clip(null, side + "_defend" + (i - 2), 2f, WrapMode.Loop);
 			else if (i < 8)
-				clips[i] = Clip(side + "_attack" + (i - 4), 1f, WrapMode.Loop, new[] { "MakeDamage" }, new[] { 0.5f });
+				clips[i] = Clip(null, side + "_attack" + (i - 4), 1f, WrapMode.Loop, new[] { "MakeDamage" }, 0.5f);
 			else
-				clips[i] = Clip(side + "_walk" + (i - 7), 1f, WrapMode.Loop, null, null);
+				clips[i] = Clip(null, side + "_walk" + (i - 7), 1f, WrapMode.Loop);
 		}
 		return clips;
 	}
 
-	static AnimationClip Clip(string name, float length, WrapMode wrap, string[] events, float[] times)
+	/// <summary>A clip with its events (a method name at each time), added to anim under its name when given, as the models' clip assets are.</summary>
+	public static AnimationClip Clip(Animation anim, string name, float length, WrapMode wrap, string[] events = null, params float[] times)
 	{
 		AnimationClip clip = new AnimationClip { name = name, length = length, wrapMode = wrap };
 		if (events != null)
 			for (int i = 0; i < events.Length; i++)
 				clip.AddEvent(new AnimationEvent { functionName = events[i], time = times[i] });
+		if (anim != null)
+			anim.AddClip(clip, name);
 		return clip;
 	}
 

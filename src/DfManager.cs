@@ -17,7 +17,7 @@ public class DfManager : MonoBehaviour {
 
 	public dfPanel pnlStory;
 	public dfLabel lblStory;
-	public SplashScreen splash;
+	SplashScreen splash;
 
 	// The player's side: PlayerPrefs "Race", 1 = human.
 	public bool Human {
