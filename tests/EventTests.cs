@@ -101,6 +101,23 @@ public class EventTests
 	}
 
 	[Fact]
+	public void TheAIsDragonSummonedAgainStillStrikesTheHumans()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+		{
+			game.StartLevel();
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 3).ToArray());
+			// The AI's dragon falls and is summoned again: the same dragon, enabled again from its pool.
+			Manager.TrumpetAI();
+			game.Run("wait 1");
+			game.Find<FlyBird>("Dragon(Clone)").KillMe();
+			Manager.TrumpetAI();
+			game.Run("wait 30");
+			Assert.True(Live<HumanCharacter>().Count() <= 1);
+		}
+	}
+
+	[Fact]
 	public void OnLevelFiveTheFallenOrcTownhallBringsTheGolemAndItsDeathWins()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
@@ -122,6 +139,24 @@ public class EventTests
 			Assert.DoesNotContain("victory: Victory", game.Run("wait 1"));
 			golem.Hit(3000);
 			Assert.Contains("victory: Victory", game.Run("wait 3"));
+		}
+	}
+
+	[Fact]
+	public void TheGolemLeavesAnOrcThatHasFallenAlreadyAsItIs()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
+		{
+			game.StartLevel("map5");
+			game.Run("wait 30");
+			OrcCharacter[] orcs = Live<OrcCharacter>().ToArray();
+			Assert.True(orcs.Length >= 2);
+			// One orc falls; while its body lies there, the townhall falls (500 food) and the golem comes:
+			// each orc still standing falls and pays its 25 food, the fallen one nothing more.
+			orcs[0].Hit(10000);
+			int food = game.Food;
+			game.Find<Tower>("OrcBase/MainTower").Hit(1000);
+			Assert.Equal(food + 500 + 25 * (orcs.Length - 1), game.Food);
 		}
 	}
 

@@ -40,6 +40,17 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void TheOfferBoughtAfterTheLevelLoadsClicksOnTheLevelsCamera()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2,\"Gems\":1}}"))
+		{
+			Assert.Contains("scene: Level2", game.Run("click map2", "wait 3"));
+			game.Run("click btnBuyTower");
+			Assert.Equal("Click", game.Find<AudioSource>("Main Camera/SoundEffect").clip.name);
+		}
+	}
+
+	[Fact]
 	public void WithoutGemsTheOfferShowsTheWarningAndTheGemsShop()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2}}"))
