@@ -95,10 +95,10 @@ public static partial class Scenes
 		for (int id = 1; id <= 3; id++)
 		{
 			CharacterShop soldiers = Kit.Obj("CharacterShop" + id, pnlShop.gameObject).AddComponent<CharacterShop>();
-			Shop(soldiers, id, pnlWarning, lblWarning, "CharacterMax", new[] { "coisSpeedUpdate", "PlusSpeedCoins", "gemsSpeedUpdate", "PlusSpeedGems",
+			WireShop(soldiers, id, pnlWarning, lblWarning, "CharacterMax", new[] { "coisSpeedUpdate", "PlusSpeedCoins", "gemsSpeedUpdate", "PlusSpeedGems",
 				"coisHealthUpdate", "MinusTimeCoins", "gemsHealthUpdate", "MinusTimeGems" }, "tabSpeed", "Speed", "tabHealth", "Health");
 			TowerShop towers = Kit.Obj("TowerShop" + id, pnlShop.gameObject).AddComponent<TowerShop>();
-			Shop(towers, id, pnlWarning, lblWarning, "TowerMax", new[] { "coisRadiusUpdate", "PlusRadiusCoins", "gemsRadiusUpdate", "PlusRadiusGems",
+			WireShop(towers, id, pnlWarning, lblWarning, "TowerMax", new[] { "coisRadiusUpdate", "PlusRadiusCoins", "gemsRadiusUpdate", "PlusRadiusGems",
 				"coisShootUpdate", "MinusShootDelayCoins", "gemsShootUpdate", "MinusShootDelayGems" }, "tabRadius", "Radius", "tabShotDelay", "Shot delay");
 		}
 		Kit.Obj("CharacterInit", pnlShop.gameObject).AddComponent<CharacterInit>();
@@ -185,7 +185,7 @@ public static partial class Scenes
 	/// button (a field of the shop) to its purchase, damage and price for both kinds of shop, then the
 	/// shop's own two upgrades; Max; the four tabs, of which the middle two (name, text) are the shop's own.
 	/// </summary>
-	static void Shop(MonoBehaviour shop, int id, dfPanel pnlWarning, dfLabel lblWarning, string max, string[] ownUpgrades, params string[] ownTabs)
+	static void WireShop(MonoBehaviour shop, int id, dfPanel pnlWarning, dfLabel lblWarning, string max, string[] ownUpgrades, params string[] ownTabs)
 	{
 		shop.gameObject.AddComponent<dfPanel>();
 		System.Type type = shop.GetType();
