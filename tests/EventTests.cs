@@ -28,13 +28,10 @@ public class EventTests
 	{
 		using (var game = new TestGame())
 		{
-			// With this seed the first event of the weather's timer is fog, after about two minutes;
-			// whichever comes first, its effects are checked.
+			// With this seed the first event of the weather's timer is fog, after about two minutes.
 			game.StartLevel("map1", 3);
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1");
-			Tower tower = game.Find<Tower>("HumanTower1(Clone)");
-			SphereCollider range = tower.transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
-			Transform rig = GameObject.FindWithTag("cameraControl").transform;
+			SphereCollider range = game.Find<Tower>("HumanTower1(Clone)").transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
 			Assert.True(Manager.Day);
 			string said = "";
 			for (int second = 0; second < 400 && !said.Contains("lblAnouncement:"); second += 5)
@@ -43,28 +40,12 @@ public class EventTests
 				if (second % 20 == 0)
 					game.Run("drag btnSoldier1 HumanBase/MainTower");
 			}
-			// Night fell after 80 seconds.
+			// Night fell after 80 seconds; the fog shortens the towers' range and slows the orcs.
 			Assert.False(Manager.Day);
-			if (said.Contains("lblAnouncement: Fog!") || said.Contains("lblAnouncement: Rain!"))
-			{
-				Assert.Equal(2.5f, range.radius);
-				Assert.NotEmpty(Live<OrcCharacter>());
-				Assert.All(Live<OrcCharacter>(), o => Assert.True(o.NavMesh.speed < 0.9f));
-			}
-			else if (said.Contains("lblAnouncement: Earthquake!"))
-			{
-				float x = rig.position.x, health = tower.health;
-				game.Run("wait 0.1");
-				Assert.NotEqual(x, rig.position.x);
-				game.Run("wait 3");
-				Assert.True(tower.health < health);
-			}
-			else
-			{
-				Assert.True(said.Contains("lblAnouncement: Thunderstorm!") || said.Contains("lblAnouncement: Meteor shower!"), said);
-				game.Run("wait 0.1");
-				Assert.True(Active("munja(Clone)") || Active("meteor(Clone)"));
-			}
+			Assert.Contains("lblAnouncement: Fog!", said);
+			Assert.Equal(2.5f, range.radius);
+			Assert.NotEmpty(Live<OrcCharacter>());
+			Assert.All(Live<OrcCharacter>(), o => Assert.True(o.NavMesh.speed < 0.9f));
 		}
 	}
 
@@ -120,6 +101,23 @@ public class EventTests
 	}
 
 	[Fact]
+	public void TheAIsDragonSummonedAgainStillStrikesTheHumans()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+		{
+			game.StartLevel();
+			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 3).ToArray());
+			// The AI's dragon falls and is summoned again: the same dragon, enabled again from its pool.
+			Manager.TrumpetAI();
+			game.Run("wait 1");
+			game.Find<FlyBird>("Dragon(Clone)").KillMe();
+			Manager.TrumpetAI();
+			game.Run("wait 30");
+			Assert.True(Live<HumanCharacter>().Count() <= 1);
+		}
+	}
+
+	[Fact]
 	public void OnLevelFiveTheFallenOrcTownhallBringsTheGolemAndItsDeathWins()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
@@ -146,6 +144,24 @@ public class EventTests
 			Assert.True(rider.HealthBar < 3000);
 			golem.Hit(3000);
 			Assert.Contains("victory: Victory", game.Run("wait 3"));
+		}
+	}
+
+	[Fact]
+	public void TheGolemLeavesAnOrcThatHasFallenAlreadyAsItIs()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
+		{
+			game.StartLevel("map5");
+			game.Run("wait 30");
+			OrcCharacter[] orcs = Live<OrcCharacter>().ToArray();
+			Assert.True(orcs.Length >= 2);
+			// One orc falls; while its body lies there, the townhall falls (500 food) and the golem comes:
+			// each orc still standing falls and pays its 25 food, the fallen one nothing more.
+			orcs[0].Hit(10000);
+			int food = game.Food;
+			game.Find<Tower>("OrcBase/MainTower").Hit(1000);
+			Assert.Equal(food + 500 + 25 * (orcs.Length - 1), game.Food);
 		}
 	}
 

@@ -45,6 +45,17 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void TheOfferBoughtAfterTheLevelLoadsClicksOnTheLevelsCamera()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2,\"Gems\":1}}"))
+		{
+			Assert.Contains("scene: Level2", game.Run("click map2", "wait 3"));
+			game.Run("click btnBuyTower");
+			Assert.Equal("Click", game.Find<AudioSource>("Main Camera/SoundEffect").clip.name);
+		}
+	}
+
+	[Fact]
 	public void WithoutGemsTheOfferShowsTheWarningAndTheGemsShop()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":2}}"))
@@ -160,7 +171,6 @@ public class LevelTests
 			Assert.NotNull(Host.FindObject("OrcTower1(Clone)"));
 			for (int i = 0; i < 64 && Host.FindObject("OrcTower1Level2(Clone)") == null; i++)
 				game.Run("wait 10", "drag btnSoldier1 HumanBase/MainTower");
-			System.IO.File.WriteAllText("/tmp/ai.txt", game.Run("show", "look") + DfManagerInGame.gameOver);
 			Assert.NotNull(Host.FindObject("OrcTower1Level2(Clone)"));
 		}
 	}

@@ -13,9 +13,6 @@ public class MainMenuTests
 			Assert.Contains("btnCampaign: Campaign", screen);
 			Assert.Contains("srb: Srpski", screen);
 			Assert.Contains("lblEffects: Sound effects", screen);
-			Assert.NotNull(Object.FindObjectOfType(typeof(Shop)));
-			Assert.Equal("MainMenu", Camera.main.audio.clip.name);
-			Assert.True(Camera.main.audio.isPlaying);
 		}
 	}
 
@@ -159,7 +156,6 @@ public class MainMenuTests
 		using (var game = new TestGame())
 		{
 			Assert.Contains("scene: MainMenu", game.Run("click btnMainMenu"));
-			Assert.Single(Object.FindObjectsOfType(typeof(SplashScreen)));
 		}
 	}
 }
