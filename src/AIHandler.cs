@@ -439,7 +439,7 @@ public class AIHandler : MonoBehaviour
                                             float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance < distanceTemp)
+                                            if (distance <= distanceTemp)
                                             {
                                                 distanceTemp = distance;
                                                 attackTarget = dfManager.allAliveTowers[i].transform;
@@ -466,7 +466,7 @@ public class AIHandler : MonoBehaviour
                                             float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance < distanceTemp)
+                                            if (distance <= distanceTemp)
                                             {
                                                 distanceTemp = distance;
                                                 attackTargetS = dfManager.allAliveTowers[i].transform;
@@ -518,7 +518,7 @@ public class AIHandler : MonoBehaviour
                                             float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance < distanceTemp)
+                                            if (distance <= distanceTemp)
                                             {
                                                 distanceTemp = distance;
                                                 attackTarget = dfManager.allAliveTowers[i].transform;
@@ -545,7 +545,7 @@ public class AIHandler : MonoBehaviour
                                             float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance < distanceTemp)
+                                            if (distance <= distanceTemp)
                                             {
                                                 distanceTemp = distance;
                                                 attackTargetS = dfManager.allAliveTowers[i].transform;
@@ -1232,8 +1232,7 @@ public class AIHandler : MonoBehaviour
                                     case 2:
                                         // Finds the tower nearest to any ally. distanceTemp
                                         // restarts from the first ally and first tower for every
-                                        // ally, so a tower is chosen only when it is strictly
-                                        // closer than that reference. obj stays null if none is, or no tower is left.
+                                        // ally. obj stays null if no ally or no tower is left.
                                         for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
                                             float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
@@ -1244,7 +1243,7 @@ public class AIHandler : MonoBehaviour
                                                 float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance < distanceTemp)
+                                                if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;
@@ -1264,7 +1263,7 @@ public class AIHandler : MonoBehaviour
                                                 float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance < distanceTemp)
+                                                if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;
@@ -1305,7 +1304,7 @@ public class AIHandler : MonoBehaviour
                                                 float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance < distanceTemp)
+                                                if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;
@@ -1325,7 +1324,7 @@ public class AIHandler : MonoBehaviour
                                                 float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance < distanceTemp)
+                                                if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;

@@ -201,10 +201,10 @@ public class LevelTests
 	[Fact]
 	public void DefeatShowsAndLeavesTheProgressAsItWas()
 	{
-		// On difficulty 2 the AI's soldiers look for the player's towers, and none is left.
+		// On difficulty 2 the AI's soldiers go for the tower nearest them; here only the townhall stands.
 		using (var game = new TestGame("{\"ints\":{\"Difficulty\":2}}"))
 		{
-			game.StartLevel("map1", 4);
+			game.StartLevel("map1", 2);
 			string end = game.Run("wait 300");
 			Assert.Contains("defeat: Defeat", end);
 			// The townhall shot back before it fell.
