@@ -65,15 +65,15 @@ public class CameraAudio : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clips are cached by name; a miss loads "Audio/&lt;name&gt;" from Resources and adds it, even
-	/// if the load returns null.
+	/// Clips are cached by name; a miss loads "Audio/&lt;name&gt;" from Resources and adds it, unless
+	/// the load returns null.
 	/// </summary>
 	public void PlayBackgroundEffect(string clipPlay){
 		AudioClip ac = clips.Find( delegate(AudioClip c){ return c.name == clipPlay; } );
 		
 		if(ac == null){
 			ac = Resources.Load("Audio/" + clipPlay) as AudioClip;
-			clips.Add(ac);
+			if(ac != null) clips.Add(ac);
 		}
 
 		// Restarts only when the clip differs, so asking again for the current track does not
@@ -101,7 +101,7 @@ public class CameraAudio : MonoBehaviour {
 
 			if(ac == null){
 				ac = Resources.Load("Audio/" + clipPlay) as AudioClip;
-				clips.Add(ac);
+				if(ac != null) clips.Add(ac);
 			}
 
 			if(!effectSource.isPlaying){
@@ -118,7 +118,7 @@ public class CameraAudio : MonoBehaviour {
 			AudioClip ac = clips.Find( delegate(AudioClip c){ return c.name == clipPlay; } );
 			if(ac == null){
 				ac = Resources.Load("Audio/" + clipPlay) as AudioClip;
-				clips.Add(ac);
+				if(ac != null) clips.Add(ac);
 			}
 
 			StartCoroutine(PlaySound(position, ac));
@@ -137,7 +137,7 @@ public class CameraAudio : MonoBehaviour {
 			if(au == null) au = gObject.AddComponent<AudioSource>();
 
             // Only these two clips are tracked so StopGameEffect can cut them off early.
-            if (clip.name == "Ljudi juris" || clip.name == "Orci juris")
+            if (clip != null && (clip.name == "Ljudi juris" || clip.name == "Orci juris"))
             {
                 gSources.Add(gObject.GetComponent<AudioSource>());
             }
@@ -151,6 +151,7 @@ public class CameraAudio : MonoBehaviour {
 			if( au.clip != null ) fcliptime = au.clip.length;		
 			
 			yield return new WaitForSeconds(fcliptime);
+			gSources.Remove(au);
 			au.clip = null;
 			
 		}
@@ -193,7 +194,7 @@ public class CameraAudio : MonoBehaviour {
             if (ac == null)
             {
                 ac = Resources.Load("Audio/" + clipPlay) as AudioClip;
-                clips.Add(ac);
+                if (ac != null) clips.Add(ac);
             }
 
             StartCoroutine(PlayMeteoSound(position, ac));
@@ -230,11 +231,11 @@ public class CameraAudio : MonoBehaviour {
     }
 	public void UnLoadMusicInBackground(){
 		audio.Stop();
-		background = null;
-		effect = null;
-
 		Resources.UnloadAsset(background);
 		Resources.UnloadAsset(effect);
+
+		background = null;
+		effect = null;
 	}
 
 	public void PlayShopMelody(){

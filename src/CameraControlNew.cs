@@ -236,9 +236,9 @@ public class CameraControlNew : MonoBehaviour {
 				RaycastHit hitInfo;
 				rCast = Physics.Raycast(thisT.position, direction, out hitInfo, distance);
 				
-				// If the ray hits nothing, hitInfo.point is the zero vector, so the distance is
-				// measured to the world origin.
-				distance = Vector3.Distance(hitInfo.point,thisT.position)*0.85f;
+				// Only a hit brings the camera in front of what it hit; else it keeps the full zoom.
+				if(rCast)
+					distance = Vector3.Distance(hitInfo.point,thisT.position)*0.85f;
 				
 				
 				z = Mathf.Lerp(camT.localPosition.z, -distance, Time.deltaTime*50);

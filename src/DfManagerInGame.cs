@@ -161,6 +161,7 @@ public class DfManagerInGame : MonoBehaviour
 		set
 		{
 			enableAds = value;
+			PlayerPrefs.SetInt("EnableAds", value ? 1 : 0);
 		}
 	}
 
@@ -3248,7 +3249,7 @@ public class DfManagerInGame : MonoBehaviour
 		{
 			if(allAliveTowers[0].enemyesInRange.Count>0)
 			{
-				ret = allAliveTowers[0].enemyesInRange[ UnityEngine.Random.Range(0, allAliveTowers[0].enemyesInRange.Count-1) ].transform;
+				ret = allAliveTowers[0].enemyesInRange[ UnityEngine.Random.Range(0, allAliveTowers[0].enemyesInRange.Count) ].transform;
 				isEnemy = true;
 			}else
 			{
@@ -3257,7 +3258,7 @@ public class DfManagerInGame : MonoBehaviour
 				{
 					if(towerContainingEnemy != null)
 					{
-						ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count-1) ].transform;
+						ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count) ].transform;
 						isEnemy = true;
 					}else
 					{
@@ -3292,12 +3293,12 @@ public class DfManagerInGame : MonoBehaviour
 					{
 						if(towerContainingEnemy.winningTheTower)
 						{
-							ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count-1) ].transform;
+							ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count) ].transform;
 							isEnemy = true; 
 							AttackOtherTarget(ret);
 						}else
 						{
-							ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count-1) ].transform;
+							ret = towerContainingEnemy.enemyesInRange[ UnityEngine.Random.Range(0, towerContainingEnemy.enemyesInRange.Count) ].transform;
 							isEnemy = true;
 						}
 					}else
@@ -3827,7 +3828,7 @@ public class DfManagerInGame : MonoBehaviour
 				switch (Difficulty)
 				{
 				case 1:
-					if(TowerWasBuilt>=2 && createdSoldier1 >= 5 && EnemyWasKilled >= 1)
+					if(TowerWasBuilt>=2 && createdSoldier1 >= 5 && EnemyWasKilled >= 10)
 					{
 						onlyOneStarDone = 1;
 						ShopCoins += 100;
@@ -5184,7 +5185,8 @@ public class DfManagerInGame : MonoBehaviour
 
 	#region Score
 	// The score server's address: the setting SCORE_SERVICE_URL (environment), else the game's own server.
-	private static readonly string SCORE_SERVICE_URL = System.Environment.GetEnvironmentVariable("SCORE_SERVICE_URL") ?? "http://scores.example:11148/";
+	// The player's data travels in the request's body, not in the address.
+	private static readonly string SCORE_SERVICE_URL = System.Environment.GetEnvironmentVariable("SCORE_SERVICE_URL") ?? "https://scores.example:11148/";
 	private const int SCORE_APP_ID = 0;
 
 	private IEnumerator SendScore()
@@ -5195,7 +5197,9 @@ public class DfManagerInGame : MonoBehaviour
 		ht.Add ("score", playerScore);
 		ht.Add ("appid", SCORE_APP_ID);
 		ht.Add ("UDID", SystemInfo.deviceUniqueIdentifier);
-		WWW www = new WWW (SCORE_SERVICE_URL + "Service/UserService/SetScore?ht=" + WWW.EscapeURL(MiniJsonExtensions.dictionaryToJsonMiniJSON (ht)));
+		WWWForm form = new WWWForm();
+		form.AddField("ht", MiniJsonExtensions.dictionaryToJsonMiniJSON (ht));
+		WWW www = new WWW (SCORE_SERVICE_URL + "Service/UserService/SetScore", form);
 		yield return www;
 		ht.Clear ();
 		string response = GetStringForResponse (www.text);
@@ -5221,13 +5225,16 @@ public class DfManagerInGame : MonoBehaviour
 		ht.Add ("nickname", PlayerPrefs.GetString("playerName"));
 		ht.Add ("email", PlayerPrefs.GetString("userEmail"));
 		ht.Add ("appid", SCORE_APP_ID);
-		WWW www = new WWW (SCORE_SERVICE_URL + "Service/UserService/GetPlayerScore?ht=" + WWW.EscapeURL (MiniJsonExtensions.dictionaryToJsonMiniJSON (ht)));
+		WWWForm form = new WWWForm();
+		form.AddField("ht", MiniJsonExtensions.dictionaryToJsonMiniJSON (ht));
+		WWW www = new WWW (SCORE_SERVICE_URL + "Service/UserService/GetPlayerScore", form);
 		yield return www;
 		ht.Clear ();
 		string response = GetStringForResponse (www.text);
-		if(response != null && response != string.Empty)
+		int score;
+		if(int.TryParse(response, out score))
 		{
-			playerScore = int.Parse(response);	
+			playerScore = score;	
 		}
 	}
 	

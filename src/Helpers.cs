@@ -3,16 +3,17 @@ using System;
 
 public static class Helpers 
 {
+    // One generator for every call: new ones made close together would share a time seed.
+    static System.Random r = new System.Random();
+
     public static int RandomNumber(int min, int max)
     {
-        System.Random r = new System.Random();
         return r.Next(min, max);
     }
 
     public static float RandomNumber(float min, float max)
     {
-        System.Random r = new System.Random();
-        return r.Next((int)min, (int)max);
+        return min + (float)r.NextDouble() * (max - min);
     }
 
     public static Vector3 PointOnCircleOrc(float radius, Vector3 centerPos)

@@ -110,7 +110,8 @@ public class SplashScreen : MonoBehaviour {
         {
 			if (DfManagerInGame.gameLevel > 0)
 				{
-					ContinueLevel = true;
+					// Clicks wait for StartAsync's short delay.
+					ContinueLevel = false;
 					Constants.LEVEL_MAIN = false;
 				}
 		}
@@ -133,9 +134,8 @@ public class SplashScreen : MonoBehaviour {
 
     private void PickOffer()
     {
-        // The upper bound is exclusive and already reduced by one, so the last panel in the array
-        // is never picked; with six panels, cases 0 to 4 are reached.
-        int num = Random.Range(0, (pnlSpecialOffers.Length - 1));
+        // The upper bound is exclusive: with six panels, cases 0 to 5 are reached.
+        int num = Random.Range(0, (pnlSpecialOffers.Length));
         switch (num)
         {
             case 0:

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Like SpriteLoop, but it plays once and destroys its GameObject after frame 35. It needs at least
-/// 36 frames, such as 6x6; otherwise frame 35 is never reached and it keeps looping.
+/// Like SpriteLoop, but it plays once and destroys its GameObject after frame 35, which is shown even
+/// when a slow frame passes over it. It needs at least 36 frames, such as 6x6; otherwise frame 35 is
+/// never reached and the object stays.
 /// </summary>
 public class SpriteSheet : MonoBehaviour {
 	
@@ -32,9 +33,9 @@ public class SpriteSheet : MonoBehaviour {
 	
 	void Update()
 	{
-		// Calculate current index
-		index = (int)((Time.timeSinceLevelLoad-lastKnownTime)* _fps % (_uvTieX*_uvTieY));
-		// Repeat when exhausting all frames
+		// Calculate current index; it stops at frame 35, so it never wraps past the last frame
+		index = (int)(Mathf.Min((Time.timeSinceLevelLoad-lastKnownTime)* _fps, 35) % (_uvTieX*_uvTieY));
+		// Show each new frame until frame 35 has been shown
 		if(index != _lastIndex && _lastIndex != 35){
 			// Split into horizontal and vertical index
 			int uIndex = index % _uvTieX;

@@ -29,7 +29,7 @@ public class EventTests
 		using (var game = new TestGame())
 		{
 			// With this seed the first event of the weather's timer is fog, after about two minutes.
-			game.StartLevel("map1", 3);
+			game.StartLevel("map1", 2);
 			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4", "wait 3", "drag btnTower1 HumanSpot1");
 			SphereCollider range = game.Find<Tower>("HumanTower1(Clone)").transform.Find("TowerTriggerIn").GetComponent<SphereCollider>();
 			Assert.True(Manager.Day);

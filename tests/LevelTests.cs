@@ -178,7 +178,8 @@ public class LevelTests
 	[Fact]
 	public void VictoryPaysUnlocksTheNextMapAndShowsItsStarInTheMenu()
 	{
-		// Logged in, the victory also sends the kills to the score server (its stand-in here).
+		// Logged in, the victory also sends the kills to the score server (its stand-in here), in the
+		// request's body, where the stand-in reads them.
 		using (var game = new TestGame("{\"ints\":{\"LoggedIn\":1},\"strings\":{\"playerName\":\"ana\",\"userEmail\":\"ana@example.org\"}}"))
 		{
 			game.StartLevel("map1", 2);

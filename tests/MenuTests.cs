@@ -112,6 +112,11 @@ public class MenuTests
 		{
 			game.StartLevel();
 			game.Run("drag btnTower1 HumanSpot1", "wait 3");
+			// Avoiding clipping, with nothing under the camera, it keeps its zoom.
+			CameraControlNew control = game.Find<CameraControlNew>("CameraRig");
+			control.avoidClipping = true;
+			Assert.Contains(" zoom 12", game.Run("swipe 0 100"));
+			control.avoidClipping = false;
 			// A finger drawn to the left: the view follows it, the camera moves right, within the level's limits.
 			Assert.Contains("camera @ ", game.Run("swipe -200 0"));
 			float x = Camera.main.transform.position.x;
@@ -148,6 +153,13 @@ public class MenuTests
 			Assert.InRange(game.Find<SpriteSheet>("Smoke").index, 1, 34);
 			game.Run("wait 12");
 			Assert.Null(Host.FindObject("Smoke"));
+			// Played faster than the frames come, it passes over frame 35 and still ends.
+			SpriteSheet fast = new GameObject("FastSmoke").AddComponent<SpriteSheet>();
+			fast.gameObject.AddComponent<MeshRenderer>();
+			fast._uvTieX = fast._uvTieY = 6;
+			fast._fps = 46;
+			game.Run("wait 1.2");
+			Assert.Null(Host.FindObject("FastSmoke"));
 
 			// The pointer over a tower shows its range; away from it, the range hides.
 			Tower archers = game.Find<Tower>("HumanTower3(Clone)");
@@ -172,5 +184,12 @@ public class MenuTests
 			Assert.True(Quaternion.Angle(rest, archer.rotation) > 10f);
 			Assert.True(Quaternion.Angle(archer.rotation, away) < Quaternion.Angle(rest, away));
 		}
+	}
+
+	[Fact]
+	public void TheRandomNumberOfAFractionalRangeIsAFraction()
+	{
+		float value = Helpers.RandomNumber(0f, 1f);
+		Assert.True(value > 0f && value < 1f);
 	}
 }

@@ -2,10 +2,12 @@
 // HTTP listener on 127.0.0.1 that keeps each player's score in memory for the run.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Security;
 using System.Text;
 using System.Threading;
+using System.Web;
 
 public class ScoreService
 {
@@ -55,7 +57,9 @@ public class ScoreService
 			catch (Exception) { return; }
 			string answer;
 			int status = 200;
-			var ht = MiniJSON.Json.Deserialize(context.Request.QueryString["ht"] ?? "") as Dictionary<string, object>;
+			// The game posts its ht as a form field in the request's body.
+			string form = new StreamReader(context.Request.InputStream).ReadToEnd();
+			var ht = MiniJSON.Json.Deserialize(HttpUtility.ParseQueryString(form)["ht"] ?? "") as Dictionary<string, object>;
 			string path = context.Request.Url.AbsolutePath;
 			if (ht == null)
 			{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine, Unity 4): Application (level loading through EngineHost), AsyncOperation and an offline WWW.
+// Stand-in for Unity's engine (UnityEngine, Unity 4): Application (level loading through EngineHost), AsyncOperation and WWW with its form.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,21 +24,34 @@ namespace UnityEngine
 		internal AsyncOperation() { }
 	}
 
-	/// <summary>A GET request. The stand-in waits for the answer when it is made, so runs do not depend on the network's pace.</summary>
+	/// <summary>A POST of a form. The stand-in waits for the answer when it is made, so runs do not depend on the network's pace.</summary>
 	public sealed class WWW
 	{
 		static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly System.Threading.Tasks.Task<string> request;
 
-		public WWW(string url)
+		public WWW(string url, WWWForm form)
 		{
-			request = client.GetStringAsync(url);
+			request = Post(url, form);
 			try { request.Wait(); }
 			catch (AggregateException) { }
 		}
 
+		static async System.Threading.Tasks.Task<string> Post(string url, WWWForm form)
+		{
+			System.Net.Http.HttpResponseMessage response = await client.PostAsync(url, new System.Net.Http.FormUrlEncodedContent(form.fields)).ConfigureAwait(false);
+			return await response.EnsureSuccessStatusCode().Content.ReadAsStringAsync().ConfigureAwait(false);
+		}
+
 		public bool isDone { get { return request.IsCompleted; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
-		public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
+	}
+
+	/// <summary>The fields of a form, sent url-encoded in the request's body.</summary>
+	public sealed class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 	}
 }
