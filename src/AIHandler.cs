@@ -427,13 +427,11 @@ public class AIHandler : MonoBehaviour
                                     Transform attackTarget = null;
 
                                     // Picks the alive tower nearest to any human ally. With no
-                                    // allies found, attackTarget stays null and listeners receive
-                                    // null.
+                                    // allies or towers found, attackTarget stays null and
+                                    // listeners receive null.
+                                    float distanceTemp = Mathf.Infinity;
                                     for (int j = 0; j < humanAllies.Length; j++)
                                     {
-                                        float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
-                                            dfManager.allAliveTowers[0].transform.position);
-
                                         for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                         {
                                             float distance = Vector3.Distance(humanAllies[j].transform.position,
@@ -456,19 +454,17 @@ public class AIHandler : MonoBehaviour
                                     dfManager.CameraAudio.PlayGameEffect("BubnjeviOrci", dfManager.humanHome.position);
                                     Transform attackTargetS = null;
 
+                                    float distanceTempS = Mathf.Infinity;
                                     for (int j = 0; j < humanAllies.Length; j++)
                                     {
-                                        float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
-                                            dfManager.allAliveTowers[0].transform.position);
-
                                         for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                         {
                                             float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance <= distanceTemp)
+                                            if (distance <= distanceTempS)
                                             {
-                                                distanceTemp = distance;
+                                                distanceTempS = distance;
                                                 attackTargetS = dfManager.allAliveTowers[i].transform;
                                             }
                                         }
@@ -508,11 +504,9 @@ public class AIHandler : MonoBehaviour
                                     dfManager.CameraAudio.PlayGameEffect("BubnjeviOrci", dfManager.humanHome.position);
                                     Transform attackTarget = null;
 
+                                    float distanceTemp = Mathf.Infinity;
                                     for (int j = 0; j < orcAllies.Length; j++)
                                     {
-                                        float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
-                                            dfManager.allAliveTowers[0].transform.position);
-
                                         for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                         {
                                             float distance = Vector3.Distance(orcAllies[j].transform.position,
@@ -535,19 +529,17 @@ public class AIHandler : MonoBehaviour
                                     dfManager.CameraAudio.PlayGameEffect("BubnjeviOrci", dfManager.humanHome.position);
                                     Transform attackTargetS = null;
 
+                                    float distanceTempS = Mathf.Infinity;
                                     for (int j = 0; j < orcAllies.Length; j++)
                                     {
-                                        float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
-                                            dfManager.allAliveTowers[0].transform.position);
-
                                         for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                         {
                                             float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                 dfManager.allAliveTowers[i].transform.position);
 
-                                            if (distance <= distanceTemp)
+                                            if (distance <= distanceTempS)
                                             {
-                                                distanceTemp = distance;
+                                                distanceTempS = distance;
                                                 attackTargetS = dfManager.allAliveTowers[i].transform;
                                             }
                                         }
@@ -593,9 +585,9 @@ public class AIHandler : MonoBehaviour
 
     void PositionInit()
     {
-        // This only runs while aiTowers is unset or empty. A filled inspector array skips the tag
-        // lookup, which also leaves towers unassigned.
-        if (aiTowers == null || aiTowers.Length == 0)
+        // The slots are looked up once. aiTowers is made here only when the inspector left it unset
+        // or empty, so a filled array keeps its towers.
+        if (towers == null)
         {
             if (DfManagerInGame.Human == false)
             {
@@ -607,11 +599,12 @@ public class AIHandler : MonoBehaviour
             }
 
             // towerModuo becomes the number of terrain slots found for the AI side. It is the
-            // modulus for every towerId step and the size of aiTowers, so the two stay the same
-            // length.
+            // modulus for every towerId step and the size of a new aiTowers, so the two stay the
+            // same length.
             if (towers != null)
                 towerModuo = towers.Length;
-            aiTowers = new Tower[towerModuo];
+            if (aiTowers == null || aiTowers.Length == 0)
+                aiTowers = new Tower[towerModuo];
         }
     }
     public void AddToAITowers(int index, Tower tow)
@@ -1180,9 +1173,9 @@ public class AIHandler : MonoBehaviour
 			// Enemies near it are answered first.
 			if (listTower[0].enemyesInRange.Count > 0)
 			{			
-				// The integer Random.Range excludes its upper bound, so this picks from indices 0
-				// to Count - 2. When Count is 1 the pick is index 0.
-				obj = listTower[0].enemyesInRange[Random.Range(0, listTower[0].enemyesInRange.Count-1)].transform;
+				// The integer Random.Range excludes its upper bound, so this picks any index from 0
+				// to Count - 1.
+				obj = listTower[0].enemyesInRange[Random.Range(0, listTower[0].enemyesInRange.Count)].transform;
 				isEnemy = true;
 			}
 			else
@@ -1196,7 +1189,7 @@ public class AIHandler : MonoBehaviour
 				{
 					if (t != null)
 					{
-						obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count-1)].transform;
+						obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
 						isEnemy = true;
 					}
 					else
@@ -1230,14 +1223,11 @@ public class AIHandler : MonoBehaviour
                                         obj = dfManager.orcHome;
                                         break;
                                     case 2:
-                                        // Finds the tower nearest to any ally. distanceTemp
-                                        // restarts from the first ally and first tower for every
-                                        // ally. obj stays null if no ally or no tower is left.
+                                        // Finds the tower nearest to any ally. obj stays null if
+                                        // no ally or no tower is left.
+                                        float distanceTemp = Mathf.Infinity;
                                         for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
-                                            float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
-                                                dfManager.allAliveTowers[0].transform.position);
-
                                             for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                             {
                                                 float distance = Vector3.Distance(humanAllies[j].transform.position,
@@ -1253,19 +1243,17 @@ public class AIHandler : MonoBehaviour
                                         Debug.Log("Target uzet");
                                         break;
                                     case 3:
+                                        float distanceTempS = Mathf.Infinity;
                                         for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
-                                            float distanceTemp = Vector3.Distance(humanAllies[0].transform.position,
-                                                dfManager.allAliveTowers[0].transform.position);
-
                                             for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                             {
                                                 float distance = Vector3.Distance(humanAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance <= distanceTemp)
+                                                if (distance <= distanceTempS)
                                                 {
-                                                    distanceTemp = distance;
+                                                    distanceTempS = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
@@ -1294,11 +1282,9 @@ public class AIHandler : MonoBehaviour
                                         obj = dfManager.humanHome;
                                         break;
                                     case 2:
+                                        float distanceTemp = Mathf.Infinity;
                                         for (int j = 0; j < orcAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
-                                            float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
-                                                dfManager.allAliveTowers[0].transform.position);
-
                                             for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                             {
                                                 float distance = Vector3.Distance(orcAllies[j].transform.position,
@@ -1314,19 +1300,17 @@ public class AIHandler : MonoBehaviour
                                         Debug.Log("Target uzet");
                                         break;
                                     case 3:
+                                        float distanceTempS = Mathf.Infinity;
                                         for (int j = 0; j < orcAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
                                         {
-                                            float distanceTemp = Vector3.Distance(orcAllies[0].transform.position,
-                                                dfManager.allAliveTowers[0].transform.position);
-
                                             for (int i = 0; i < dfManager.allAliveTowers.Count; i++)
                                             {
                                                 float distance = Vector3.Distance(orcAllies[j].transform.position,
                                                     dfManager.allAliveTowers[i].transform.position);
 
-                                                if (distance <= distanceTemp)
+                                                if (distance <= distanceTempS)
                                                 {
-                                                    distanceTemp = distance;
+                                                    distanceTempS = distance;
                                                     obj = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
@@ -1353,7 +1337,7 @@ public class AIHandler : MonoBehaviour
 						// stays false.
 						if (!t.winningTheTower)
 						{
-							obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count - 1)].transform;
+							obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
 							isEnemy = true;
 						}
 						else

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +42,7 @@ public class CharacterInit : MonoBehaviour
 						// it rather than casting.
 						charProp.damage = System.Convert.ToInt32 (dictCha ["damage"]);
 						charProp.price = System.Convert.ToInt32 (dictCha ["price"]);
-						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"]);
+						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"], CultureInfo.InvariantCulture);
 						charProp.health = (float)System.Convert.ToDouble (dictCha ["health"]);
 
 						shopItem.CharacterInit = charProp;
@@ -68,7 +69,7 @@ public class CharacterInit : MonoBehaviour
 						charProp.id = id;
 						charProp.damage = System.Convert.ToInt32 (dictCha ["damage"]);
 						charProp.price = System.Convert.ToInt32 (dictCha ["price"]);
-						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"]);
+						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"], CultureInfo.InvariantCulture);
 						charProp.health = (float)System.Convert.ToDouble (dictCha ["health"]);
 
 						shopItem.CharacterInit = charProp;
@@ -93,7 +94,7 @@ public class CharacterInit : MonoBehaviour
 						charProp.id = id;
 						charProp.damage = System.Convert.ToInt32 (dictCha ["damage"]);
 						charProp.price = System.Convert.ToInt32 (dictCha ["price"]);
-						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"]);
+						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"], CultureInfo.InvariantCulture);
 						charProp.health = (float)System.Convert.ToDouble (dictCha ["health"]);
 
 						shopItem.CharacterInit = charProp;
@@ -119,7 +120,7 @@ public class CharacterInit : MonoBehaviour
 						charProp.id = id;
 						charProp.damage = System.Convert.ToInt32 (dictCha ["damage"]);
 						charProp.price = System.Convert.ToInt32 (dictCha ["price"]);
-						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"]);
+						charProp.speed = (float)System.Convert.ToDouble (dictCha ["speed"], CultureInfo.InvariantCulture);
 						charProp.health = (float)System.Convert.ToDouble (dictCha ["health"]);
 
 						shopItem.CharacterInit = charProp;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using MiniJSON;
 using System.Linq;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One base per side. The human flag picks the human or orc stat table and spawn arc.
@@ -107,7 +108,7 @@ public class HomeControl : MonoBehaviour
                     {
                         chara.damage = Convert.ToInt32(hS["damage"]);
                         chara.price = Convert.ToInt32(hS["price"]);
-                        chara.speed = (float)Convert.ToDouble(hS["speed"]);
+                        chara.speed = (float)Convert.ToDouble(hS["speed"], CultureInfo.InvariantCulture);
                         chara.health = (float)Convert.ToDouble(hS["health"]);
 
 						chara.damage += GetValueLevelDamage(5);
@@ -141,7 +142,7 @@ public class HomeControl : MonoBehaviour
                     {
                         chara.damage = Convert.ToInt32(oS["damage"]);
                         chara.price = Convert.ToInt32(oS["price"]);
-                        chara.speed = (float)Convert.ToDouble(oS["speed"]);
+                        chara.speed = (float)Convert.ToDouble(oS["speed"], CultureInfo.InvariantCulture);
                         chara.health = (float)Convert.ToDouble(oS["health"]);
 
 						chara.damage += GetValueLevelDamage(5);
@@ -183,7 +184,7 @@ public class HomeControl : MonoBehaviour
                 cp.id = Convert.ToInt32(hS["id"]);
                 cp.damage = Convert.ToInt32(hS["damage"]);
                 cp.price = Convert.ToInt32(hS["price"]);
-                cp.speed = (float)Convert.ToDouble(hS["speed"]);
+                cp.speed = (float)Convert.ToDouble(hS["speed"], CultureInfo.InvariantCulture);
                 cp.health = (float)Convert.ToDouble(hS["health"]);
 
                 // Saved levels come from "HumanSoldier<id>"; a missing key leaves base stats.
@@ -222,7 +223,7 @@ public class HomeControl : MonoBehaviour
                 cp.id = Convert.ToInt32(oS["id"]);
                 cp.damage = Convert.ToInt32(oS["damage"]);
                 cp.price = Convert.ToInt32(oS["price"]);
-                cp.speed = (float)Convert.ToDouble(oS["speed"]);
+                cp.speed = (float)Convert.ToDouble(oS["speed"], CultureInfo.InvariantCulture);
                 cp.health = (float)Convert.ToDouble(oS["health"]);
 
                 // Same rule as the human branch, reading "OrcSoldier<id>" keys.
@@ -498,7 +499,9 @@ public class HomeControl : MonoBehaviour
 
     public void StopHome()
     {
-        StopCoroutine("BurnSoldier");
+        // BurnSoldier is started with its enumerator, which a stop by name does not reach; it is
+        // the only coroutine here.
+        StopAllCoroutines();
     }
 
     public string InitialHumanSoldier()

@@ -463,9 +463,9 @@ public class PositionHandler : MonoBehaviour
 
                     case "orcTower":
                         // The condition always holds when the raycast hit something, so this
-                        // branch behaves the same as the human upgrade case. The orc version does
-                        // not check built; in its place the outer isBuilding test stops upgrades
-                        // while any tower is rising.
+                        // branch behaves the same as the human upgrade case: built refuses an
+                        // upgrade while the tower is still rising, and the outer isBuilding test
+                        // while a new tower is.
                         if (hit.transform.gameObject != null)    // ako postoji game object to je kula
                         {
                             if (slotNumber < Constants.CHARACTER_INDEX_ON_GUI)  // broja manji od 3 prozvao je build kula na terenu
@@ -480,6 +480,8 @@ public class PositionHandler : MonoBehaviour
                                         orcTower.TowerScript.towerID % 3 == slotNumber - 1
                                         &&
                                         orcTower.TowerScript.enemyesInRange.Count == 0            // nema neprijatelja u dometu
+                                        &&
+                                        orcTower.TowerScript.built == true
                                         &&
                                         orcTower.options[0].swapModel != null
                                         && !isBuilding
@@ -742,6 +744,10 @@ public class PositionHandler : MonoBehaviour
 
         if (newTower != null)
         {
+            // A tower taken again from the pool is still marked built from its last use; while it
+            // rises it is not, so it cannot be upgraded again before it stands.
+            newTower.built = false;
+
             // Float equality is used on purpose. The tower was spawned at the spot's own
             // coordinates, so the values match exactly. Any rounding would leave the spot without
             // an id.
@@ -793,6 +799,8 @@ public class PositionHandler : MonoBehaviour
 
         if (newTower != null)
         {
+            newTower.built = false;
+
             GameObject pozicija = GameObject.FindGameObjectsWithTag("orcTeren")
                 .Where(ht => ht.transform.position.x == hitPos.x && ht.transform.position.z == hitPos.z)
                 .FirstOrDefault();

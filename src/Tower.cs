@@ -436,7 +436,7 @@ public class Tower : MonoBehaviour
 				if (built && enemyesInRange.Count > 0)
 				{
 					InstantiateProjectile (target);
-					ShotEffect ();
+					ShotEffect (target.position);
 				}
 				startShoot = false;
 			}
@@ -568,7 +568,7 @@ public class Tower : MonoBehaviour
 	#endregion
 	#region tower shot effect
 	
-	void ShotEffect()
+	void ShotEffect(Vector3 targetPos)
 	{
 		// IDs divisible by 3 (3, 6, 9) play okidanjeStrele, all others okidanjeTopa.
 		if(towerID % 3 == 0)
@@ -577,7 +577,7 @@ public class Tower : MonoBehaviour
 			dfManager.CameraAudio.PlayGameEffect("okidanjeTopa", transform.position);
 		if(shotEffect)
 		{
-			Vector3 dir=currentTarget.position-shotPos.position;
+			Vector3 dir=targetPos-shotPos.position;
 			Quaternion rotationDir = Quaternion.LookRotation(dir);
 			PoolManager.Pools["Particles"].Spawn(shotEffect,shotPos.position,rotationDir);
 		}
@@ -616,7 +616,7 @@ public class Tower : MonoBehaviour
 				InstantiateProjectile(targetPos + directionFromCenterTargetToTower*projSpacing*(i+1));
 			}
 		}
-		ShotEffect();
+		ShotEffect(targetPos);
 
 	}
 	#endregion
@@ -723,7 +723,6 @@ public class Tower : MonoBehaviour
 			// StartCoroutine needs an active object.
 			if(transform.gameObject.activeSelf)
 			{
-				dfManager.OnCharDied(this.gameObject);
 				StartCoroutine(DestroyTower());
 			}
 		}
@@ -795,6 +794,7 @@ public class Tower : MonoBehaviour
 		dfManager.onDayNight -= DayNightControl;
 		dfManager.onCharDied-=CheckIfMyEnemyDead;
 		dfManager.onTimeOrAstral-=TimeAstralEvents;
+		dfManager.onGameOver-=DeActivateProgresBar;
 		if (progress != null)
 		{
 			progress.IsEnabled = false;
@@ -828,7 +828,7 @@ public class Tower : MonoBehaviour
 		shotEffect.SetActive(false);
 		shootbar.Value = 0;
 		InstantiateProjectile (currentTarget);
-		ShotEffect ();
+		ShotEffect (currentTarget.position);
 	}
 	#endregion
 	#region events

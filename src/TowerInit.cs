@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MiniJSON;
 using System.Linq;
 using System;
+using System.Globalization;
 using System.Text;
 
 /// <summary>
@@ -39,8 +40,8 @@ public class TowerInit : MonoBehaviour {
 							damage = Convert.ToInt32 (tower ["damage"]),
 							maxhealth = Convert.ToInt32 (tower ["maxhealth"]),
 							cost = Convert.ToInt32 (tower ["cost"]),
-							radius = (float)Convert.ToDouble(tower["radius"]),
-							shootDelay = (float)Convert.ToDouble(tower["shootDelay"]),
+							radius = (float)Convert.ToDouble(tower["radius"], CultureInfo.InvariantCulture),
+							shootDelay = (float)Convert.ToDouble(tower["shootDelay"], CultureInfo.InvariantCulture),
 						};
 					}
 
@@ -64,8 +65,8 @@ public class TowerInit : MonoBehaviour {
 							damage = Convert.ToInt32 (tower ["damage"]),
 							maxhealth = Convert.ToInt32 (tower ["maxhealth"]),
 							cost = Convert.ToInt32 (tower ["cost"]),
-							radius = (float)Convert.ToDouble(tower["radius"]),
-							shootDelay = (float)Convert.ToDouble(tower["shootDelay"])
+							radius = (float)Convert.ToDouble(tower["radius"], CultureInfo.InvariantCulture),
+							shootDelay = (float)Convert.ToDouble(tower["shootDelay"], CultureInfo.InvariantCulture)
 						};
 					}
 
@@ -87,8 +88,8 @@ public class TowerInit : MonoBehaviour {
 							damage = Convert.ToInt32 (tower ["damage"]),
 							maxhealth = Convert.ToInt32 (tower ["maxhealth"]),
 							cost = Convert.ToInt32 (tower ["cost"]),
-							radius = (float)Convert.ToDouble(tower["radius"]),
-							shootDelay = (float)Convert.ToDouble(tower["shootDelay"]),
+							radius = (float)Convert.ToDouble(tower["radius"], CultureInfo.InvariantCulture),
+							shootDelay = (float)Convert.ToDouble(tower["shootDelay"], CultureInfo.InvariantCulture),
 						};
 					}
 
@@ -110,8 +111,8 @@ public class TowerInit : MonoBehaviour {
 							damage = Convert.ToInt32 (tower ["damage"]),
 							maxhealth = Convert.ToInt32 (tower ["maxhealth"]),
 							cost = Convert.ToInt32 (tower ["cost"]),
-							radius = (float)Convert.ToDouble(tower["radius"]),
-							shootDelay = (float)Convert.ToDouble(tower["shootDelay"])
+							radius = (float)Convert.ToDouble(tower["radius"], CultureInfo.InvariantCulture),
+							shootDelay = (float)Convert.ToDouble(tower["shootDelay"], CultureInfo.InvariantCulture)
 						};
 					}
 

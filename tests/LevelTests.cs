@@ -1,5 +1,6 @@
 // A level's jobs, driven through the host's commands: from the map button through the splash to the
 // end of the match and back to the menu.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -109,6 +110,28 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AnOrcTowerRisingFromItsUpgradeIsNotUpgradedAgain()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":0,\"Coins\":450}}"))
+		{
+			game.StartLevel();
+			game.Run("drag btnTower1 OrcSpot1", "wait 3", "drag btnTower1 OrcSpot1");
+			int food = game.Food;
+			game.Run("drag btnTower1 OrcSpot1");
+			Assert.Equal(food, game.Food);
+			game.Run("wait 3");
+			Assert.NotNull(Host.FindObject("OrcTower1Level2(Clone)"));
+			Assert.Null(Host.FindObject("OrcTower1Level3(Clone)"));
+			// The second tier's tower goes back to the pool; the next upgrade to it rises in that same tower.
+			game.Run("drag btnTower1 OrcSpot1", "wait 3", "click btnBreadShop", "click btnBread3", "click btnLeaveBreadShop");
+			game.Run("drag btnTower1 OrcSpot4", "wait 3", "drag btnTower1 OrcSpot4");
+			food = game.Food;
+			game.Run("drag btnTower1 OrcSpot4");
+			Assert.Equal(food, game.Food);
+		}
+	}
+
+	[Fact]
 	public void SoldiersAreRecruitedAtHomeAndSentToAttack()
 	{
 		using (var game = new TestGame())
@@ -123,6 +146,27 @@ public class LevelTests
 			Assert.True(footman.transform.position.x > -18f);
 			game.Run("click btnAttack", "wait 10");
 			Assert.True(Vector3.Distance(footman.transform.position, new Vector3(-22f, 0f, 0f)) < 3f);
+		}
+	}
+
+	[Fact]
+	public void OnADeviceWithCommaDecimalsSoldiersWalkAtTheirTablesSpeed()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+			{
+				game.StartLevel();
+				game.Run("drag btnSoldier1 HumanBase/MainTower", "wait 3");
+				Assert.Equal(1.2f, game.Find<HumanCharacter>("Footman(Clone)").NavMesh.speed, 3);
+				Assert.Equal(1.2f, game.Find<OrcCharacter>("Grunt(Clone)").NavMesh.speed, 3);
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 
@@ -176,12 +220,49 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void TheAIBuildsItsTowersWhenTheSceneGivesItsTowerSlots()
+	{
+		using (var game = new TestGame())
+		{
+			// The scene fills the AI's tower array in the inspector, one place for each of its build spots.
+			game.Run("click map1", "wait 3");
+			game.Find<AIHandler>("AIHandler").aiTowers = new Tower[4];
+			game.Run("click SplashScreen", "wait 1", "click btnStart", "wait 160");
+			Assert.NotNull(Object.FindObjectsOfType<Tower>().FirstOrDefault(t => !t.humanTower && !t.townhall));
+		}
+	}
+
+	[Fact]
+	public void OnDifficultyTwoTheAIsWaveGoesForThePlayersTowerNearestToIt()
+	{
+		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"Difficulty\":2}}"))
+		{
+			// Two towers as far from the orcs' home; the wave takes the one nearest to any orc, whichever orc that is.
+			game.StartLevel("map1", 3);
+			game.Run("drag btnTower1 HumanSpot3", "wait 3", "drag btnTower1 HumanSpot4");
+			DfManagerInGame manager = Object.FindObjectOfType<DfManagerInGame>();
+			Transform target = null, nearest = null;
+			manager.ai.onDefenceAttackChanged += t =>
+			{
+				if (!manager.ai.Attack || target != null)
+					return;
+				target = t;
+				GameObject[] orcs = GameObject.FindGameObjectsWithTag("orc");
+				nearest = manager.allAliveTowers.OrderBy(tw => orcs.Min(o => Vector3.Distance(o.transform.position, tw.transform.position))).First().transform;
+			};
+			game.Run("wait 40");
+			Assert.NotNull(target);
+			Assert.Same(nearest, target);
+		}
+	}
+
+	[Fact]
 	public void VictoryPaysUnlocksTheNextMapAndShowsItsStarInTheMenu()
 	{
 		// Logged in, the victory also sends the kills to the score server (its stand-in here).
 		using (var game = new TestGame("{\"ints\":{\"LoggedIn\":1},\"strings\":{\"playerName\":\"ana\",\"userEmail\":\"ana@example.org\"}}"))
 		{
-			game.StartLevel("map1", 2);
+			game.StartLevel("map1", 5);
 			game.Run("drag btnTower1 HumanSpot1");
 			game.Run(Enumerable.Repeat("drag btnSoldier1 HumanBase/MainTower", 12).ToArray());
 			string end = game.Run("wait 5", "click btnAttack", "wait 90");

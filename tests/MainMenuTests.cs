@@ -1,4 +1,5 @@
 // The main menu's jobs, driven through the host's commands.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,35 @@ public class MainMenuTests
 				Assert.Equal("Damage: 11", again.Text("CharacterShop2/lblDamage"));
 				Assert.False(again.Find<dfButton>("CharacterShop2/gemsDamageUpdate").IsVisible);
 			}
+		}
+	}
+
+	[Fact]
+	public void OnADeviceWithCommaDecimalsTheShopsShowTheStatsOfTheTables()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			// The first start writes the default tables, the next reads them back, the side switch writes the orcs'.
+			using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
+			{
+				Assert.Equal("Speed: 1,2", game.Text("CharacterShop1/lblSpeed"));
+				Assert.Equal("Range: 3,5", game.Text("TowerShop2/lblRadius"));
+				using (var again = game.Restart())
+				{
+					Assert.Equal("Speed: 1,2", again.Text("CharacterShop1/lblSpeed"));
+					Assert.Equal("Range: 3,5", again.Text("TowerShop2/lblRadius"));
+					Assert.Equal("Shot delay: 1,55", again.Text("TowerShop1/lblShootDelay"));
+					again.Run("click btnOrc");
+					Assert.Equal("Speed: 0,8", again.Text("CharacterShop3/lblSpeed"));
+					Assert.Equal("Shot delay: 1,8", again.Text("TowerShop2/lblShootDelay"));
+				}
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 
