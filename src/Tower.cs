@@ -723,6 +723,7 @@ public class Tower : MonoBehaviour
 			// StartCoroutine needs an active object.
 			if(transform.gameObject.activeSelf)
 			{
+				dfManager.OnCharDied(this.gameObject);
 				StartCoroutine(DestroyTower());
 			}
 		}
