@@ -121,9 +121,9 @@ public class Tower : MonoBehaviour
 			if(towerID == 2 || towerID == 5 || towerID == 8)
 			{
 				if(transform.tag == "humanTower")
-					transform.localRotation = Quaternion.Euler(transform.localRotation.x,273,transform.localRotation.z);
+					transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x,273,transform.localRotation.eulerAngles.z);
 				else
-					transform.localRotation = Quaternion.Euler(transform.localRotation.x,-273,transform.localRotation.z);
+					transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x,-273,transform.localRotation.eulerAngles.z);
 			}
 			dfManager.onCharDied+=CheckIfMyEnemyDead;
 			if(DfManagerInGame.Human == humanTower) dfManager.AddTowerToAlive(this);
