@@ -9,8 +9,8 @@ public class ExtraSmashEnemy : MonoBehaviour {
     {
         switch (other.tag)
         {
-            // Both character components are checked because one object may carry either a soldier
-            // or a boss script.
+            // Every character component of the side is checked because one object may carry a
+            // soldier, a boss or (for orcs) the golem script.
             case "orc":
                 OrcCharacter orc = null;
                 OrcBossCharacter orcBoss = null;
@@ -23,6 +23,9 @@ public class ExtraSmashEnemy : MonoBehaviour {
                 if (other.transform.GetComponent<OrcBossCharacter>() != null) {
                     orcBoss = other.transform.GetComponent<OrcBossCharacter>();
                     orcBoss.Hit(1000);
+                }
+                if (other.transform.GetComponent<GolemCharacter>() != null) {
+                    other.transform.GetComponent<GolemCharacter>().Hit(1000);
                 }
                 break;
             case "human":

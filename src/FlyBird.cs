@@ -348,7 +348,8 @@ public class FlyBird : MonoBehaviour {
 	/// <summary>
 	/// Returns true when the attack should start. The first flying enemy in the list decides the
 	/// result at once: it becomes the target, and the result is whether it is closer than 1.5
-	/// units. Null entries are pruned from the list.
+	/// units. Otherwise the nearest ground enemy becomes the target and the result is true. Null
+	/// entries are pruned from the list.
 	/// </summary>
 	private bool SortEnemyes()
 	{
@@ -371,7 +372,7 @@ public class FlyBird : MonoBehaviour {
 				{
 					if (temp < closestEnemy)
 					 {
-						
+						closestEnemy = temp;
 						closest = enemyCharacter;
 					}
 				}
@@ -390,7 +391,7 @@ public class FlyBird : MonoBehaviour {
 				}
 			}
 		}
-		if(enemyes.Count==0)
+		if(enemyes.Count>0)
 		{
 			end=true;
 			if(closest!=null)

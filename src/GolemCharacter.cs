@@ -245,7 +245,7 @@ public class GolemCharacter : MonoBehaviour {
                 if (pera != null)
                 {
                     mydestination = pera;
-                    StartCoroutine(DestinationReached());
+                    StartCoroutine("DestinationReached");
                 }
                 else
                 {			
@@ -533,14 +533,14 @@ public class GolemCharacter : MonoBehaviour {
                 {
                     enemyesInRange.Insert(0, transf.gameObject);
                     mydestination = transf.gameObject;
-                    StartCoroutine(DestinationReached());
+                    StartCoroutine("DestinationReached");
                 }
                 else
                 {
                     enemyesInRange.RemoveAt(enemyesInRange.IndexOf(transf.gameObject));
                     enemyesInRange.Insert(0, transf.gameObject);
 					mydestination = transf.gameObject;
-					StartCoroutine(DestinationReached());
+					StartCoroutine("DestinationReached");
                 }
 				
 				
@@ -712,7 +712,7 @@ public class GolemCharacter : MonoBehaviour {
 			return;
 		}
 		
-		float mojTrenutni=navMesh.speed;
+		float mojTrenutni=this.propertis.speed;
         if (navMesh.speed >= mojTrenutni * slowFactor)
         {
             
@@ -807,6 +807,10 @@ public class GolemCharacter : MonoBehaviour {
             navMesh.Stop();
         }
         this.enemyesInRange.Clear();
+        dfManager.onDayNight -= DayNightControl;
+        dfManager.onCharDied -= CheckIfMyTargetDead;
+        dfManager.onTimeOrAstral -= TimeAstralEvents;
+        dfManager.onGameOver -= this.GameOverVictory;
         PoolManager.Pools["Characters"].Despawn(this.gameObject);
         if (this.progress != null && progress.transform.gameObject.activeSelf)
         {

@@ -258,8 +258,8 @@ public class HumanBossCharacter : MonoBehaviour {
         #endregion
         this.navMesh.speed = 1.0f;
         #region EVENTS
-        // Subscribed on every StartHuman. RemoveCharacter unsubscribes both handlers, so a pooled
-        // object does not collect duplicate handlers across spawns.
+        // Subscribed on every StartHuman. RemoveCharacter and DeActivated unsubscribe both handlers,
+        // so a pooled object does not collect duplicate handlers across spawns.
         this.dfManager.onGameOver += this.OnDeath;
         this.dfManager.onCharDied += this.CheckIfMyTargetDead;
         #endregion
@@ -367,7 +367,7 @@ public class HumanBossCharacter : MonoBehaviour {
                 if (this.enemyesInRange.Count > 0) {
 
                     this.mydestination = this.enemyesInRange[0];
-                    this.StartCoroutine(this.DestinationReached());
+                    this.StartCoroutine("DestinationReached");
                 }
                 else {
 
@@ -475,7 +475,7 @@ public class HumanBossCharacter : MonoBehaviour {
                     this.isDestReacherActive = false;
                     this.navMesh.Stop();
                 }
-                if (transf.tag == "humanTower") {
+                if (transf.tag == "humanTower" || transf == this.transform) {
                     this.transform.rotation = this.dfManager.orcHome.rotation;
                     this.anim.Play(this.defenseAnim.name);
                 } else {
@@ -506,7 +506,7 @@ public class HumanBossCharacter : MonoBehaviour {
                             // stalls.
                             this.posTargeta = this.navMesh.destination;
                             this.isDestReacherActive = true;
-                            this.StartCoroutine (this.DoRepathOnMesh ());
+                            this.StartCoroutine ("DoRepathOnMesh");
                         }
                         this.transform.LookAt (this.navMesh.destination);
                     }
@@ -563,12 +563,12 @@ public class HumanBossCharacter : MonoBehaviour {
                 if (!this.enemyesInRange.Contains(transf.gameObject)) {
                     this.enemyesInRange.Insert(0, transf.gameObject);
                     this.mydestination = transf.gameObject;
-                    this.StartCoroutine(this.DestinationReached());
+                    this.StartCoroutine("DestinationReached");
                 } else {
                     this.enemyesInRange.RemoveAt(this.enemyesInRange.IndexOf(transf.gameObject));
                     this.enemyesInRange.Insert(0, transf.gameObject);
                     this.mydestination = transf.gameObject;
-                    this.StartCoroutine(this.DestinationReached());
+                    this.StartCoroutine("DestinationReached");
                 }
 
                 this.anim.Play(this.walkAnim.name);
@@ -700,8 +700,8 @@ public class HumanBossCharacter : MonoBehaviour {
 
     private void OnDeath() {
         this.gameObject.tag = "Untagged";
-        // only stop courutine if we are active
-        if (this.gameObject.activeSelf) {
+        // only stop courutine if we are active and not dead already (the collider is off then)
+        if (this.gameObject.activeSelf && this.collider.enabled) {
 
             // With the collider off, OnTriggerEnter and the bounds checks of others no longer find
             // this character.
@@ -734,8 +734,8 @@ public class HumanBossCharacter : MonoBehaviour {
             this.StartCoroutine("RemoveCharacter");
 
             // kad ubijes covek broda zlato
-            if (DfManagerInGame.Human) {
-                // Reward given only when DfManagerInGame.Human is set.
+            if (!DfManagerInGame.Human) {
+                // Reward given only for the AI's knight, when DfManagerInGame.Human is not set.
                 this.dfManager.Food += 25;
             }
         }
@@ -751,6 +751,8 @@ public class HumanBossCharacter : MonoBehaviour {
 
         // cliar enemy list
         this.enemyesInRange.Clear();
+        this.dfManager.onCharDied -= this.CheckIfMyTargetDead;
+        this.dfManager.onGameOver -= this.OnDeath;
 
 
 
@@ -888,7 +890,7 @@ public class HumanBossCharacter : MonoBehaviour {
                     distance = distanceNew;
                     target =  item.transform;
                 }
-                else {
+                else if (target == null) {
                     target =  item.transform;
                 }
             }
@@ -917,7 +919,7 @@ public class HumanBossCharacter : MonoBehaviour {
                     distance = distanceNew;
                     target =  item.transform;
                 }
-                else {
+                else if (target == null) {
                     target =  item.transform;
                 }
                 // The AI variant also fills the range list with every tower, so index 0 becomes

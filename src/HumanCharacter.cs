@@ -227,7 +227,7 @@ public class HumanCharacter : MonoBehaviour
                 if (enemyesInRange.Count > 0)
                 {
                     mydestination = enemyesInRange[0];
-                    StartCoroutine(DestinationReached());
+                    StartCoroutine("DestinationReached");
                 }
                 else if(!isGenerate)
                 {
@@ -359,7 +359,7 @@ public class HumanCharacter : MonoBehaviour
                             anim[walkAnim.name].time = UnityEngine.Random.Range(0, 17);
                             anim.Play(walkAnim.name);
                             mydestination = tower.gameObject;
-                            StartCoroutine(DestinationReached());
+                            StartCoroutine("DestinationReached");
                         }
                     }
                 }
@@ -631,7 +631,7 @@ public class HumanCharacter : MonoBehaviour
                             // unit gets stuck.
                             posTargeta = navMesh.destination;
                             isDestReacherActive = true;
-                            StartCoroutine(DoRepathOnMesh());
+                            StartCoroutine("DoRepathOnMesh");
                         }
                         else if (transf.tag == "humanTower")
                         {
@@ -641,7 +641,7 @@ public class HumanCharacter : MonoBehaviour
                                 navMesh.destination = Helpers.PointOnCircleHuman(0.5f, transf.position);
                             posTargeta = navMesh.destination;
                             isDestReacherActive = true;
-                            StartCoroutine(DoRepathOnMesh());
+                            StartCoroutine("DoRepathOnMesh");
                         }
                         transform.LookAt(navMesh.destination);
                     }
@@ -708,14 +708,14 @@ public class HumanCharacter : MonoBehaviour
                 {
                     enemyesInRange.Insert(0, transf.gameObject);
                     mydestination = transf.gameObject;
-                    StartCoroutine(DestinationReached());
+                    StartCoroutine("DestinationReached");
                 }
                 else
                 {
                     enemyesInRange.RemoveAt(enemyesInRange.IndexOf(transf.gameObject));
                     enemyesInRange.Insert(0, transf.gameObject);
                     mydestination = transf.gameObject;
-                    StartCoroutine(DestinationReached());
+                    StartCoroutine("DestinationReached");
                 }
                 this.anim[walkAnim.name].time = UnityEngine.Random.Range(0, 17);
                 this.anim.Play(walkAnim.name);
@@ -885,13 +885,13 @@ public class HumanCharacter : MonoBehaviour
     /// <summary>
     /// Also used as the onGameOver handler, so it runs whether or not health reached zero. The tag
     /// change comes first so that other units' DirectMe drops this one. The collider is disabled to
-    /// stop further triggers.
+    /// stop further triggers, so a unit already dead is not taken through its death again.
     /// </summary>
     void OnDeath()
     {
 
         this.gameObject.tag = "Untagged";
-        if (gameObject.activeSelf)
+        if (gameObject.activeSelf && collider.enabled)
         {
             collider.enabled = false;
             enemyesInRange.Clear();
@@ -912,8 +912,9 @@ public class HumanCharacter : MonoBehaviour
     }
 
     /// <summary>
-    /// Immediate removal without animation. It unsubscribes only from the strategy events and sends
-    /// the unit and its bar back to their pools.
+    /// Immediate removal without animation. It unsubscribes from every event, which StartHuman,
+    /// StartSoldier and StartOther subscribe again, and sends the unit and its bar back to their
+    /// pools.
     /// </summary>
     public void DeActivated()
     {
@@ -929,6 +930,10 @@ public class HumanCharacter : MonoBehaviour
             dfManager.onDefenceAttackChanged -= new DfManagerInGame.StrategyChangedDelegate(StartControl);
             dfManager.onAttackObject -= new DfManagerInGame.StrategyChangedDelegate(StartControlPosition);
         }
+        dfManager.onDayNight -= new DfManagerInGame.DayNightDelegate(DayNightControl);
+        dfManager.onCharDied -= new DfManagerInGame.CharacterDiedDelegate(CheckIfMyTargetDead);
+        dfManager.onTimeOrAstral -= new DfManagerInGame.TimeAndAstralDelegate(TimeAstralEvents);
+        dfManager.onGameOver -= new DfManagerInGame.GameOverDelegate(OnDeath);
         enemyesInRange.Clear();
         PoolManager.Pools["Characters"].Despawn(this.gameObject);
         if (progress != null && progress.transform.gameObject.activeSelf)
@@ -983,12 +988,16 @@ public class HumanCharacter : MonoBehaviour
                 yield return new WaitForSeconds(defenseAnim != null ? defenseAnim.length : 1);
             }
         }
-        PoolManager.Pools["ProgressBars"].Despawn(progress.transform.gameObject);
-        dfFollowObject fObject = progress.transform.GetComponent<dfFollowObject>();
-        if (fObject != null)
+        // StartOther sets up no bar, so a unit it started may have none.
+        if (progress != null)
         {
-            fObject.attach = null;
-            fObject.transform.parent = PoolManager.Pools["ProgressBars"].transform;
+            PoolManager.Pools["ProgressBars"].Despawn(progress.transform.gameObject);
+            dfFollowObject fObject = progress.transform.GetComponent<dfFollowObject>();
+            if (fObject != null)
+            {
+                fObject.attach = null;
+                fObject.transform.parent = PoolManager.Pools["ProgressBars"].transform;
+            }
         }
         progress = null;
         dfManager.onDayNight -= new DfManagerInGame.DayNightDelegate(DayNightControl);
@@ -1114,20 +1123,20 @@ public class HumanCharacter : MonoBehaviour
             {
                 isDestReacherActiveSliding = false;
                 isDestReacherActive = true;
-                StartCoroutine(DoRepathOnMesh());
+                StartCoroutine("DoRepathOnMesh");
             }
             DirectMe();
         }
     }
     /// <summary>
-    /// Scales the current agent speed by slowFactor and restarts the coroutine named "Slow" with
-    /// slowTime. Dead or dying units are skipped.
+    /// Sets the agent speed to propertis.speed scaled by slowFactor, unless it is slower already, and
+    /// restarts the coroutine named "Slow" with slowTime. Dead or dying units are skipped.
     /// </summary>
     public void Slow(float slowTime, float slowFactor)
     {
         if (health <= 0 || !gameObject.activeSelf || (dieAnim && anim.IsPlaying(dieAnim.name)))
             return;
-        float originalSpeed = navMesh.speed;
+        float originalSpeed = propertis.speed;
         if (navMesh.speed >= originalSpeed * slowFactor)
         {
             navMesh.speed = originalSpeed * slowFactor;

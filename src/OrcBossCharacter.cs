@@ -148,7 +148,7 @@ public class OrcBossCharacter : MonoBehaviour
 
 		/// <summary>
 		/// Runs once for each spawn from the pool. The handlers added here are removed in
-		/// RemoveCharacter, which keeps them from piling up across reuses.
+		/// RemoveCharacter or DeActivated, which keeps them from piling up across reuses.
 		/// </summary>
 		public void StartOrc()
 		{
@@ -224,7 +224,7 @@ public class OrcBossCharacter : MonoBehaviour
 								anim.Play(walkAnim.name);
 								if (enemyesInRange.Count > 0) {
 										mydestination = enemyesInRange [0];
-										StartCoroutine(DestinationReached());
+										StartCoroutine("DestinationReached");
 								} else {
 										if (!DfManagerInGame.Human)
 												StartControl(GetMeTargetTowerAI());
@@ -302,8 +302,8 @@ public class OrcBossCharacter : MonoBehaviour
 						StopCoroutine("DestinationReached");
 						StopCoroutine("DoRepathOnMesh");
 						// If the boss is already touching the target, it does not walk. At its own
-						// "orcTower" it stands on guard facing orcHome; otherwise it fights at
-						// once.
+						// "orcTower", or at itself when no tower is left, it stands on guard facing
+						// orcHome; otherwise it fights at once.
 						if (collider.bounds.Intersects(transf.collider.bounds)) {
 								if (navMesh.isActiveAndEnabled) {
 										navMesh.destination = transform.position;
@@ -311,7 +311,7 @@ public class OrcBossCharacter : MonoBehaviour
 										isDestReacherActive = false;
 										navMesh.Stop();
 								}
-								if (transf.tag == "orcTower") {
+								if (transf.tag == "orcTower" || transf == transform) {
 										transform.rotation = dfManager.orcHome.rotation;
 										anim.Play(defenseAnim.name);
 								} else
@@ -331,7 +331,7 @@ public class OrcBossCharacter : MonoBehaviour
 																navMesh.destination = Helpers.PointOnCircleHuman(0.5f, transf.position);
 														posTargeta = navMesh.destination;
 														isDestReacherActive = true;
-														StartCoroutine(DoRepathOnMesh());
+														StartCoroutine("DoRepathOnMesh");
 												}
 												transform.LookAt(navMesh.destination);
 										}
@@ -378,12 +378,12 @@ public class OrcBossCharacter : MonoBehaviour
 								if (!enemyesInRange.Contains(transf.gameObject)) {
 										enemyesInRange.Insert(0, transf.gameObject);
 										mydestination = transf.gameObject;
-										StartCoroutine(DestinationReached());
+										StartCoroutine("DestinationReached");
 								} else {
 										enemyesInRange.RemoveAt(enemyesInRange.IndexOf(transf.gameObject));
 										enemyesInRange.Insert(0, transf.gameObject);
 										mydestination = transf.gameObject;
-										StartCoroutine(DestinationReached());
+										StartCoroutine("DestinationReached");
 								}
 
 								anim.Play(walkAnim.name);
@@ -484,12 +484,12 @@ public class OrcBossCharacter : MonoBehaviour
 
 		/// <summary>
 		/// The tag changes before the activity check, so even an inactive boss stops matching
-		/// "orc".
+		/// "orc". A boss already dead (its collider off) is not taken through its death again.
 		/// </summary>
 		void OnDeath()
 		{
 				gameObject.tag = "Untagged";
-				if (gameObject.activeSelf) {										
+				if (gameObject.activeSelf && collider.enabled) {										
 						collider.enabled = false;
 						enemyesInRange.Clear();
 						mydestination = null;						
@@ -526,6 +526,8 @@ public class OrcBossCharacter : MonoBehaviour
 						dfManager.onAttackObject -= StartControlPosition;
 				}
 				enemyesInRange.Clear();
+				dfManager.onCharDied -= CheckIfMyTargetDead;
+				dfManager.onGameOver -= OnDeath;
 				PoolManager.Pools ["Characters"].Despawn(gameObject);
 				if (progress != null && progress.transform.gameObject.activeSelf) {
 						PoolManager.Pools ["ProgressBars"].Despawn(progress.transform.gameObject);
@@ -623,7 +625,7 @@ public class OrcBossCharacter : MonoBehaviour
 								if (dist2 < distance) {
 										distance = dist2;
 										towObj = tow.transform;
-								} else {
+								} else if (towObj == null) {
 										towObj = tow.transform;
 								}
 						}
@@ -649,7 +651,7 @@ public class OrcBossCharacter : MonoBehaviour
 								if (dist2 < distance) {
 										distance = dist2;
 										towObj = tow.transform;
-								} else {
+								} else if (towObj == null) {
 										towObj = tow.transform;
 								}
 								if (!enemyesInRange.Contains(tow.gameObject))

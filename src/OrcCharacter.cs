@@ -210,7 +210,7 @@ public class OrcCharacter : MonoBehaviour {
 					anim.Play(walkAnim.name);
 						if(enemyesInRange.Count>0){
 							mydestination=enemyesInRange[0];
-							StartCoroutine(DestinationReached());
+							StartCoroutine("DestinationReached");
 						}else{
 							if(!isGenerate){
 								NobodyInRange();
@@ -311,7 +311,7 @@ public class OrcCharacter : MonoBehaviour {
 							anim [walkAnim.name].time = Random.Range (0, 17);
 							anim.Play (walkAnim.name);
 							mydestination = destinationPlace.gameObject;
-							StartCoroutine (DestinationReached ());
+							StartCoroutine ("DestinationReached");
 						}
 					}
 				}
@@ -530,7 +530,7 @@ public class OrcCharacter : MonoBehaviour {
 
 							posTargeta=navMesh.destination;
 							isDestReacherActive=true;
-							StartCoroutine(DoRepathOnMesh());
+							StartCoroutine("DoRepathOnMesh");
 					}else if(transf.tag=="humanTower"){
 						if(transf.name=="MainTower"){
 							navMesh.destination=Helpers.PointOnCircleHuman(Constants.POINT_ON_CIRCLE, transf.position);
@@ -540,7 +540,7 @@ public class OrcCharacter : MonoBehaviour {
 
 							posTargeta=navMesh.destination;
 							isDestReacherActive=true;
-							StartCoroutine(DoRepathOnMesh());
+							StartCoroutine("DoRepathOnMesh");
 				}
 					transform.LookAt(navMesh.destination);
 				}
@@ -592,13 +592,13 @@ public class OrcCharacter : MonoBehaviour {
 						
 						enemyesInRange.Insert(0, transf.gameObject);
 						mydestination=transf.gameObject;
-						StartCoroutine(DestinationReached());
+						StartCoroutine("DestinationReached");
 					}else{
 						
 						enemyesInRange.RemoveAt(enemyesInRange.IndexOf(transf.gameObject));
 						enemyesInRange.Insert(0, transf.gameObject);
 						mydestination=transf.gameObject;
-						StartCoroutine(DestinationReached());
+						StartCoroutine("DestinationReached");
 					}
 					anim[walkAnim.name].time=Random.Range(0, 17);
 					anim.Play(walkAnim.name);
@@ -733,12 +733,12 @@ public class OrcCharacter : MonoBehaviour {
 	}
 	/// <summary>
 	/// Tag and collider change first so other units stop targeting this one before OnCharDied tells
-	/// them it died.
+	/// them it died; a unit already dead (its collider off) is not taken through its death again.
 	/// </summary>
 	private void OnDeath(){
 		
 		gameObject.tag="Untagged";
-		if(transform.gameObject.activeSelf){
+		if(transform.gameObject.activeSelf && gameObject.collider.enabled){
 			gameObject.collider.enabled=false;
 		enemyesInRange.Clear();
 		mydestination=null;
@@ -764,7 +764,7 @@ public class OrcCharacter : MonoBehaviour {
 	}
 	/// <summary>
 	/// Sends the unit and its health bar straight back to their pools without the death clip or
-	/// counter updates; only the attack command events are unsubscribed.
+	/// counter updates; every event is unsubscribed, as StartOrc and StartSoldier subscribe again.
 	/// </summary>
 	public void DeActivated(){
 
@@ -780,6 +780,10 @@ public class OrcCharacter : MonoBehaviour {
 			dfManager.onDefenceAttackChanged-=StartControl;
 			dfManager.onAttackObject-=StartControlPosition;
 		}
+		dfManager.onDayNight-=DayNightControl;
+		dfManager.onCharDied-=CheckIfMyTargetDead;
+		dfManager.onTimeOrAstral-=TimeAstralEvents;
+		dfManager.onGameOver-=OnDeath;
 		
 		
 		enemyesInRange.Clear();
@@ -927,7 +931,7 @@ public class OrcCharacter : MonoBehaviour {
 			if(isDestReacherActiveSliding){
 				isDestReacherActiveSliding=false;
 				isDestReacherActive=true;
-				StartCoroutine(DoRepathOnMesh());
+				StartCoroutine("DoRepathOnMesh");
 			}
 			DirectMe ();
 		}
@@ -938,9 +942,9 @@ public class OrcCharacter : MonoBehaviour {
 		if(health<=0 || !transform.gameObject.activeSelf || dieAnim && anim.IsPlaying(dieAnim.name)){
 			return;
 		}
-		// oldSpeed is read from the current speed, so any factor at or below 1 passes the check
-		// and slows compound: two 0.5 calls leave a quarter of the speed.
-		float oldSpeed=navMesh.speed;
+		// oldSpeed is the unit's own speed, so slows do not compound: two 0.5 calls leave half of
+		// it, and a weaker slow does not undo a stronger one.
+		float oldSpeed=propertis.speed;
 		if(navMesh.speed>=oldSpeed*slowFactor){
 			navMesh.speed= oldSpeed*slowFactor;
 			StopCoroutine("Slow");

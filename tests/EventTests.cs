@@ -118,6 +118,62 @@ public class EventTests
 	}
 
 	[Fact]
+	public void EachBossGoesForTheTowerNearestIt()
+	{
+		// The AI's orc boss (called as the AI calls it) goes for the nearer of the player's two towers,
+		// the nearer one built first; so does the AI's knight when the player leads the orcs.
+		foreach (int race in new[] { 1, 2 })
+			using (var game = new TestGame("{\"ints\":{\"Race\":" + race + "}}"))
+			{
+				game.StartLevel();
+				string side = race == 1 ? "HumanSpot" : "OrcSpot";
+				game.Run("drag btnTower1 " + side + "3", "wait 3", "drag btnTower1 " + side + "1", "wait 3");
+				PositionHandler units = Object.FindObjectOfType<PositionHandler>();
+				Manager.ai.myHome.CreateSoldier(race == 1 ? units.orcs[3] : units.humans[3], 3);
+				game.Run("wait 7");
+				Vector3 destination = race == 1 ? Live<OrcBossCharacter>().First().NavMesh.destination : Live<HumanBossCharacter>().First().NavMesh.destination;
+				Assert.True(Vector3.Distance(destination, GameObject.Find(side + "3").transform.position) < 1f);
+			}
+		// The player's orc boss goes for the nearer of the two towers in mid-field.
+		using (var game = new TestGame("{\"ints\":{\"Race\":2,\"UnlockedMapsOrc\":5}}"))
+		{
+			game.StartLevel("map5");
+			game.Run("click btnBoss", "wait 3");
+			Assert.True(Vector3.Distance(Live<OrcBossCharacter>().First().NavMesh.destination, GameObject.Find("Tower1").transform.position) < 1f);
+		}
+	}
+
+	[Fact]
+	public void AnEnemyFallingAsTheMatchEndsIsPaidForOnce()
+	{
+		// On each side an enemy soldier and the enemy's boss fall, and while they fall the enemy
+		// townhall falls: 500 food for it and 25 for each enemy, the fallen ones paid once.
+		foreach (int race in new[] { 1, 2 })
+			using (var game = new TestGame("{\"ints\":{\"Race\":" + race + "}}"))
+			{
+				game.StartLevel();
+				game.Run("wait 30");
+				PositionHandler units = Object.FindObjectOfType<PositionHandler>();
+				Manager.ai.myHome.CreateSoldier(race == 1 ? units.orcs[3] : units.humans[3], 3);
+				game.Run("wait 3");
+				int enemies = race == 1 ? Live<OrcCharacter>().Count() + Live<OrcBossCharacter>().Count() : Live<HumanCharacter>().Count() + Live<HumanBossCharacter>().Count();
+				int food = game.Food;
+				if (race == 1)
+				{
+					Live<OrcCharacter>().First().Hit(10000);
+					Live<OrcBossCharacter>().First().Hit(10000);
+				}
+				else
+				{
+					Live<HumanCharacter>().First().Hit(10000);
+					Live<HumanBossCharacter>().First().Hit(10000);
+				}
+				game.Find<Tower>(race == 1 ? "OrcBase/MainTower" : "HumanBase/MainTower").Hit(1000);
+				Assert.Equal(food + 500 + 25 * enemies, game.Food);
+			}
+	}
+
+	[Fact]
 	public void OnLevelFiveTheFallenOrcTownhallBringsTheGolemAndItsDeathWins()
 	{
 		using (var game = new TestGame("{\"ints\":{\"Race\":1,\"UnlockedMapsHuman\":5}}"))
