@@ -707,7 +707,7 @@ public class AIHandler : MonoBehaviour
         // finishes after another build has moved towerId writes to whatever slot the cursor holds
         // at that moment.
         aiTowers[towerId] = humanTower.GetComponent<Tower>();
-        listTower.Add(aiTowers[towerId]);
+        AddTowerToAlive(aiTowers[towerId]);
         towerId = (towerId + 1) % towerModuo;
         yield return null;
     }
@@ -737,7 +737,7 @@ public class AIHandler : MonoBehaviour
 
         PoolManager.Pools["Towers"].Despawn(newSkela);
         aiTowers[towerId] = orcTower.GetComponent<Tower>();
-        listTower.Add(aiTowers[towerId]);
+        AddTowerToAlive(aiTowers[towerId]);
         towerId = (towerId + 1) % towerModuo;
         yield return null;
     }
@@ -789,7 +789,7 @@ public class AIHandler : MonoBehaviour
 
         PoolManager.Pools["Towers"].Despawn(newSkela);
         aiTowers[towerId] = humanTower.GetComponent<Tower>();
-        listTower.Add(aiTowers[towerId]);
+        AddTowerToAlive(aiTowers[towerId]);
         towerId = (towerId + 1) % towerModuo;
         yield return null;
     }
@@ -819,7 +819,7 @@ public class AIHandler : MonoBehaviour
 
         PoolManager.Pools["Towers"].Despawn(newSkela);
         aiTowers[towerId] = orcTower.GetComponent<Tower>();
-        listTower.Add(aiTowers[towerId]);
+        AddTowerToAlive(aiTowers[towerId]);
         towerId = (towerId + 1) % towerModuo;
         yield return null;
     }

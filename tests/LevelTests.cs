@@ -216,6 +216,9 @@ public class LevelTests
 			for (int i = 0; i < 64 && Host.FindObject("OrcTower1Level2(Clone)") == null; i++)
 				game.Run("wait 10", "drag btnSoldier1 HumanBase/MainTower");
 			Assert.NotNull(Host.FindObject("OrcTower1Level2(Clone)"));
+			// The AI's list of its live towers holds each of its towers once.
+			AIHandler ai = Object.FindObjectOfType<DfManagerInGame>().ai;
+			Assert.Equal(ai.listTower.Distinct().Count(), ai.listTower.Count);
 		}
 	}
 
