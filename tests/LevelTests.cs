@@ -1,6 +1,5 @@
 // A level's jobs, driven through the host's commands: from the map button through the splash to the
 // end of the match and back to the menu.
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -152,9 +151,7 @@ public class LevelTests
 	[Fact]
 	public void OnADeviceWithCommaDecimalsSoldiersWalkAtTheirTablesSpeed()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
+		TestGame.WithCommaDecimals(() =>
 		{
 			using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
 			{
@@ -163,11 +160,7 @@ public class LevelTests
 				Assert.Equal(1.2f, game.Find<HumanCharacter>("Footman(Clone)").NavMesh.speed, 3);
 				Assert.Equal(1.2f, game.Find<OrcCharacter>("Grunt(Clone)").NavMesh.speed, 3);
 			}
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		});
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 // The main menu's jobs, driven through the host's commands.
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -85,9 +84,7 @@ public class MainMenuTests
 	[Fact]
 	public void OnADeviceWithCommaDecimalsTheShopsShowTheStatsOfTheTables()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
+		TestGame.WithCommaDecimals(() =>
 		{
 			// The first start writes the default tables, the next reads them back, the side switch writes the orcs'.
 			using (var game = new TestGame("{\"ints\":{\"Race\":1}}"))
@@ -104,11 +101,7 @@ public class MainMenuTests
 					Assert.Equal("Shot delay: 1,8", again.Text("TowerShop2/lblShootDelay"));
 				}
 			}
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		});
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Test helper: starts the game as the host does, with PlayerPrefs in a file of the test's own.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,21 @@ public class TestGame : IDisposable
 	{
 		UnityEngine.Random.seed = seed;
 		return Run("click " + map, "wait 3", "click SplashScreen", "wait 1", "click btnStart");
+	}
+
+	/// <summary>Runs the body on a device whose locale writes decimals with a comma (German).</summary>
+	public static void WithCommaDecimals(Action body)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			body();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	public int Food
