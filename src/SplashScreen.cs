@@ -57,8 +57,8 @@ public class SplashScreen : MonoBehaviour {
     {
         if (level != -1)
         {
-            int num = Random.Range(0, randomSplashScreenTexture.Length);
-            splash.GetComponent<dfTextureSprite>().Texture = randomSplashScreenTexture[num];
+            int index = Random.Range(0, randomSplashScreenTexture.Length);
+            splash.GetComponent<dfTextureSprite>().Texture = randomSplashScreenTexture[index];
             
 			splashText.Opacity = 1f;
             splash.Opacity = 1;
@@ -135,8 +135,8 @@ public class SplashScreen : MonoBehaviour {
     private void PickOffer()
     {
         // The upper bound is exclusive: with six panels, cases 0 to 5 are reached.
-        int num = Random.Range(0, (pnlSpecialOffers.Length));
-        switch (num)
+        int index = Random.Range(0, pnlSpecialOffers.Length);
+        switch (index)
         {
             case 0:
                 pnlSpecialOffers[0].IsEnabled = true;
