@@ -75,7 +75,7 @@ public class SplashScreen : MonoBehaviour {
             yield return null;
             // Progress is read after each yielded frame, so the bar updates once per frame during
             // loading.
-            slider.Value = (float)async.progress;
+            slider.Value = async.progress;
         }
 
         // Looked up only after loading, because the manager belongs to the new scene.
