@@ -3527,8 +3527,7 @@ public class DfManagerInGame : MonoBehaviour
 
 	public void ThirdLevel()
 	{
-		int level =gameLevel;
-		switch (level)
+		switch (gameLevel)
 		{
 		case 9:
 			if(Human)
