@@ -1407,9 +1407,9 @@ public class DfManagerInGame : MonoBehaviour
 			}
 		}
 
-		int text = Random.Range(0,3);
+		int textIndex = Random.Range(0,3);
 		string help = string.Empty;
-		switch(text)
+		switch(textIndex)
 		{
 			case 0:
 				if(Human)
