@@ -1407,9 +1407,9 @@ public class DfManagerInGame : MonoBehaviour
 			}
 		}
 
-		int text = Random.Range(0,3);
+		int textIndex = Random.Range(0,3);
 		string help = string.Empty;
-		switch(text)
+		switch(textIndex)
 		{
 			case 0:
 				if(Human)
@@ -3527,8 +3527,7 @@ public class DfManagerInGame : MonoBehaviour
 
 	public void ThirdLevel()
 	{
-		int level =gameLevel;
-		switch (level)
+		switch (gameLevel)
 		{
 		case 9:
 			if(Human)
