@@ -362,14 +362,14 @@ public class AIHandler : MonoBehaviour
 	/// <summary>
 	/// Only sets Attack and tells listeners the new target. Nothing happens once the game is over.
 	/// </summary>
-	public void AttackOtherTarget(Transform obj)
+	public void AttackOtherTarget(Transform target)
 	{
 		if (!DfManagerInGame.gameOver)
 		{
 			Attack = true;
 			if (onAttackObject != null)
 			{
-				onAttackObject(obj);
+				onAttackObject(target);
 			}
 		}
 	}
@@ -1165,7 +1165,7 @@ public class AIHandler : MonoBehaviour
         orcAllies = GameObject.FindGameObjectsWithTag("orc");
         humanAllies = GameObject.FindGameObjectsWithTag("human");
 
-		Transform obj = null;
+		Transform destination = null;
 
 		if (listTower.Count > 0)
 		{
@@ -1175,7 +1175,7 @@ public class AIHandler : MonoBehaviour
 			{			
 				// The integer Random.Range excludes its upper bound, so this picks any index from 0
 				// to Count - 1.
-				obj = listTower[0].enemyesInRange[Random.Range(0, listTower[0].enemyesInRange.Count)].transform;
+				destination = listTower[0].enemyesInRange[Random.Range(0, listTower[0].enemyesInRange.Count)].transform;
 				isEnemy = true;
 			}
 			else
@@ -1189,7 +1189,7 @@ public class AIHandler : MonoBehaviour
 				{
 					if (t != null)
 					{
-						obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
+						destination = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
 						isEnemy = true;
 					}
 					else
@@ -1206,11 +1206,11 @@ public class AIHandler : MonoBehaviour
 
 							if (DfManagerInGame.Human)
 							{
-								obj = dfManager.orcHome;
+								destination = dfManager.orcHome;
 							}
 							else
 							{
-								obj = dfManager.humanHome;
+								destination = dfManager.humanHome;
 							}
 						}
                         else if (DfManagerInGame.Human == false)
@@ -1220,10 +1220,10 @@ public class AIHandler : MonoBehaviour
                                 switch (dfManager.Difficulty)
                                 {
                                     case 1:
-                                        obj = dfManager.orcHome;
+                                        destination = dfManager.orcHome;
                                         break;
                                     case 2:
-                                        // Finds the tower nearest to any ally. obj stays null if
+                                        // Finds the tower nearest to any ally. destination stays null if
                                         // no ally or no tower is left.
                                         float distanceTemp = Mathf.Infinity;
                                         for (int j = 0; j < humanAllies.Length && dfManager.allAliveTowers.Count > 0; j++)
@@ -1236,7 +1236,7 @@ public class AIHandler : MonoBehaviour
                                                 if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
-                                                    obj = dfManager.allAliveTowers[i].transform;
+                                                    destination = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
                                         }
@@ -1254,20 +1254,20 @@ public class AIHandler : MonoBehaviour
                                                 if (distance <= distanceTempS)
                                                 {
                                                     distanceTempS = distance;
-                                                    obj = dfManager.allAliveTowers[i].transform;
+                                                    destination = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
                                         }
                                         Debug.Log("Target uzet");
                                         break;
                                     default:
-                                        obj = dfManager.orcHome;
+                                        destination = dfManager.orcHome;
                                         break;
                                 }
                             }
                             else
                             {
-                                obj = dfManager.orcHome;
+                                destination = dfManager.orcHome;
                             }
                         }
                         else
@@ -1279,7 +1279,7 @@ public class AIHandler : MonoBehaviour
                                 switch (dfManager.Difficulty)
                                 {
                                     case 1:
-                                        obj = dfManager.humanHome;
+                                        destination = dfManager.humanHome;
                                         break;
                                     case 2:
                                         float distanceTemp = Mathf.Infinity;
@@ -1293,7 +1293,7 @@ public class AIHandler : MonoBehaviour
                                                 if (distance <= distanceTemp)
                                                 {
                                                     distanceTemp = distance;
-                                                    obj = dfManager.allAliveTowers[i].transform;
+                                                    destination = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
                                         }
@@ -1311,20 +1311,20 @@ public class AIHandler : MonoBehaviour
                                                 if (distance <= distanceTempS)
                                                 {
                                                     distanceTempS = distance;
-                                                    obj = dfManager.allAliveTowers[i].transform;
+                                                    destination = dfManager.allAliveTowers[i].transform;
                                                 }
                                             }
                                         }
                                         Debug.Log("Target uzet");
                                         break;
                                     default:
-                                        obj = dfManager.humanHome;
+                                        destination = dfManager.humanHome;
                                         break;
                                 }
                             }
                             else
                             {
-                                obj = dfManager.humanHome;
+                                destination = dfManager.humanHome;
                             }
                         }
 					}
@@ -1337,12 +1337,12 @@ public class AIHandler : MonoBehaviour
 						// stays false.
 						if (!t.winningTheTower)
 						{
-							obj = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
+							destination = t.enemyesInRange[Random.Range(0, t.enemyesInRange.Count)].transform;
 							isEnemy = true;
 						}
 						else
 						{
-							obj = null;
+							destination = null;
 							isEnemy = false;
 						}
 					}
@@ -1351,18 +1351,18 @@ public class AIHandler : MonoBehaviour
 						isEnemy = false;
 						if (DfManagerInGame.Human == false)
 						{
-							obj = dfManager.humanHome;
+							destination = dfManager.humanHome;
 						}
 						else
 						{
-							obj = dfManager.orcHome;
+							destination = dfManager.orcHome;
 						}
 					}
 				}
 			}
 		}
 
-		return obj;
+		return destination;
 	}
 
     bool isFirstTrumpet = true;
