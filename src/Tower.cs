@@ -477,8 +477,7 @@ public class Tower : MonoBehaviour
 						{
 							break;
 						}
-						Transform temp=enemyesInRange[i].transform;
-						targetsNow.Add(temp);
+						targetsNow.Add(enemyesInRange[i].transform);
 					}
 				}
 				break;
@@ -491,8 +490,7 @@ public class Tower : MonoBehaviour
 					{
 						break;
 					}
-					Transform temp=enemyesInRange[enemyesInRange.Count-i-1].transform;
-					targetsNow.Add(temp);
+					targetsNow.Add(enemyesInRange[enemyesInRange.Count-i-1].transform);
 				}
 				break;
 			case ShootOrder.Strongest:
