@@ -728,7 +728,7 @@ public class Tower : MonoBehaviour
 	}
 	public IEnumerator DestroyTower()
 	{
-		GameObject pm = PoolManager.Pools["Particles"].Spawn(this.DfManager.dustGO, new Vector3(transform.position.x,
+		GameObject dust = PoolManager.Pools["Particles"].Spawn(this.DfManager.dustGO, new Vector3(transform.position.x,
 					0.4f,transform.position.z), Quaternion.identity);
 		while(transform.position.y>-2f)
 		{
@@ -783,7 +783,7 @@ public class Tower : MonoBehaviour
 					
 			}
 		}
-		PoolManager.Pools["Particles"].Despawn(pm);
+		PoolManager.Pools["Particles"].Despawn(dust);
 	}
 	public void DeActivateProgresBar()
 	{
