@@ -181,10 +181,10 @@ public class TowerShopLastOffer : MonoBehaviour
             this.Shop.Gems--;
 			
 			//Upgrade one tower
-			PositionHandler arch = FindObjectOfType(typeof(PositionHandler)) as PositionHandler;
-			if (arch != null)
+			PositionHandler positionHandler = FindObjectOfType(typeof(PositionHandler)) as PositionHandler;
+			if (positionHandler != null)
 			{
-				arch.TowerLastOffer(id);
+				positionHandler.TowerLastOffer(id);
 			}
 			
 			SplashScreen spl = FindObjectOfType(typeof(SplashScreen)) as SplashScreen;
