@@ -24,14 +24,14 @@ public class ArcherRotation : MonoBehaviour
     {
         if (InFight && Enemy != null)
         {
-            Vector3 v3 = Quaternion.LookRotation((Enemy.position) - transform.position).eulerAngles;
-            v3.x = 0;
-            v3.z = 0;
+            Vector3 lookAngles = Quaternion.LookRotation((Enemy.position) - transform.position).eulerAngles;
+            lookAngles.x = 0;
+            lookAngles.z = 0;
             // The model faces backwards, so the look direction is turned by 180 degrees.
-            v3.y -= 180;
+            lookAngles.y -= 180;
             // Using deltaTime as the blend factor eases the turn instead of snapping to the
             // target.
-            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(v3), Time.deltaTime);
+            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(lookAngles), Time.deltaTime);
         }
     }
 }
