@@ -16,9 +16,9 @@ public class CharacterInit : MonoBehaviour
 	{
 		// Only Race 1 means human; any other value, including an unset key (read as 0), selects
 		// orc.
-		bool playerRace = PlayerPrefs.GetInt ("Race") == 1 ? true : false;
+		bool isHumanRace = PlayerPrefs.GetInt ("Race") == 1 ? true : false;
 		
-		if (playerRace) {
+		if (isHumanRace) {
 			// A saved roster always wins; defaults are written only when this key is absent.
 			if (PlayerPrefs.HasKey ("HumanSoldiers")) {
 				var characters = Json.Deserialize (PlayerPrefs.GetString ("HumanSoldiers")) as List<object>;
