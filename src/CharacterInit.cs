@@ -139,35 +139,35 @@ public class CharacterInit : MonoBehaviour
 	{
 		var jsonValues = new List<object> ();
 
-		var key = new Dictionary<string, string> ();
+		var soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "4");
-		key.Add ("price", "100");
-		key.Add ("speed", "1.2");
-		key.Add ("health", "100");
-		key.Add ("id", "1");
+		soldier.Add ("damage", "4");
+		soldier.Add ("price", "100");
+		soldier.Add ("speed", "1.2");
+		soldier.Add ("health", "100");
+		soldier.Add ("id", "1");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
-		key = new Dictionary<string, string> ();
+		soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "6");
-		key.Add ("price", "175");
-		key.Add ("speed", "1");
-		key.Add ("health", "150");
-		key.Add ("id", "2");
+		soldier.Add ("damage", "6");
+		soldier.Add ("price", "175");
+		soldier.Add ("speed", "1");
+		soldier.Add ("health", "150");
+		soldier.Add ("id", "2");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
-		key = new Dictionary<string, string> ();
+		soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "10");
-		key.Add ("price", "250");
-		key.Add ("speed", "0.8");
-		key.Add ("health", "200");
-		key.Add ("id", "3");
+		soldier.Add ("damage", "10");
+		soldier.Add ("price", "250");
+		soldier.Add ("speed", "0.8");
+		soldier.Add ("health", "200");
+		soldier.Add ("id", "3");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
 		return Json.Serialize (jsonValues);
 
@@ -181,35 +181,35 @@ public class CharacterInit : MonoBehaviour
 	{
 		var jsonValues = new List<object> ();
 
-		var key = new Dictionary<string, string> ();
+		var soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "2");
-		key.Add ("price", "60");
-		key.Add ("speed", "1.2");
-		key.Add ("health", "100");
-		key.Add ("id", "1");
+		soldier.Add ("damage", "2");
+		soldier.Add ("price", "60");
+		soldier.Add ("speed", "1.2");
+		soldier.Add ("health", "100");
+		soldier.Add ("id", "1");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
-		key = new Dictionary<string, string> ();
+		soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "6");
-		key.Add ("price", "200");
-		key.Add ("speed", "1");
-		key.Add ("health", "150");
-		key.Add ("id", "2");
+		soldier.Add ("damage", "6");
+		soldier.Add ("price", "200");
+		soldier.Add ("speed", "1");
+		soldier.Add ("health", "150");
+		soldier.Add ("id", "2");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
-		key = new Dictionary<string, string> ();
+		soldier = new Dictionary<string, string> ();
 
-		key.Add ("damage", "10");
-		key.Add ("price", "250");
-		key.Add ("speed", "0.8");
-		key.Add ("health", "200");
-		key.Add ("id", "3");
+		soldier.Add ("damage", "10");
+		soldier.Add ("price", "250");
+		soldier.Add ("speed", "0.8");
+		soldier.Add ("health", "200");
+		soldier.Add ("id", "3");
 
-		jsonValues.Add (key);
+		jsonValues.Add (soldier);
 
 		return Json.Serialize (jsonValues);
 
