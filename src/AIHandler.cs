@@ -645,10 +645,10 @@ public class AIHandler : MonoBehaviour
 	            // A taken slot is upgraded when its tower has an upgrade model. The builder waits
 	            // until no enemies are in range, then upgrades. towerId is not advanced in that
 	            // case, so the same tower is checked again on the next tick.
-	            Tower town = aiTowers[towerId];
-	            if (town != null)
+	            Tower tower = aiTowers[towerId];
+	            if (tower != null)
 	            {
-	                var towerUpgrade = town.transform.transform.gameObject.GetComponent<Upgrade>();
+	                var towerUpgrade = tower.transform.transform.gameObject.GetComponent<Upgrade>();
 
 	                if (towerUpgrade != null && towerUpgrade.options[0].swapModel != null)
 	                {
