@@ -19,9 +19,9 @@ public class InitialBuildTower:MonoBehaviour
         
         // Requires a pool named "Towers"; the spawned tower is registered with either the AI or
         // the player's live towers.
-        GameObject objShell = PoolManager.Pools["Towers"].Spawn(instalObject, transform.position, Quaternion.identity);
+        GameObject towerObject = PoolManager.Pools["Towers"].Spawn(instalObject, transform.position, Quaternion.identity);
         
-        Tower tw = objShell.GetComponent<Tower>();
+        Tower tw = towerObject.GetComponent<Tower>();
 
         if (tw != null)
         {
