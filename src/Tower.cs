@@ -449,10 +449,10 @@ public class Tower : MonoBehaviour
 	bool CheckShootAngle(Transform enemy)
 	{
 		Vector2 enemyVec = new Vector2(enemy.position.x,enemy.position.z);
-		Vector2 targetVec = new Vector2(shotPos.position.x,shotPos.position.z);
-		Vector2 dir = enemyVec - targetVec;
-		Vector2 dir2 = new Vector2(shotPos.forward.x,shotPos.forward.z);
-		float angle = Vector2.Angle(dir2, dir);
+		Vector2 shotPosVec = new Vector2(shotPos.position.x,shotPos.position.z);
+		Vector2 dir = enemyVec - shotPosVec;
+		Vector2 forwardDir = new Vector2(shotPos.forward.x,shotPos.forward.z);
+		float angle = Vector2.Angle(forwardDir, dir);
 		if(angle>=shotAngle)
 		{
 			return true;
