@@ -449,10 +449,10 @@ public class Tower : MonoBehaviour
 	bool CheckShootAngle(Transform enemy)
 	{
 		Vector2 enemyVec = new Vector2(enemy.position.x,enemy.position.z);
-		Vector2 targetVec = new Vector2(shotPos.position.x,shotPos.position.z);
-		Vector2 dir = enemyVec - targetVec;
-		Vector2 dir2 = new Vector2(shotPos.forward.x,shotPos.forward.z);
-		float angle = Vector2.Angle(dir2, dir);
+		Vector2 shotPosVec = new Vector2(shotPos.position.x,shotPos.position.z);
+		Vector2 dir = enemyVec - shotPosVec;
+		Vector2 forwardDir = new Vector2(shotPos.forward.x,shotPos.forward.z);
+		float angle = Vector2.Angle(forwardDir, dir);
 		if(angle>=shotAngle)
 		{
 			return true;
@@ -477,8 +477,7 @@ public class Tower : MonoBehaviour
 						{
 							break;
 						}
-						Transform temp=enemyesInRange[i].transform;
-						targetsNow.Add(temp);
+						targetsNow.Add(enemyesInRange[i].transform);
 					}
 				}
 				break;
@@ -491,8 +490,7 @@ public class Tower : MonoBehaviour
 					{
 						break;
 					}
-					Transform temp=enemyesInRange[enemyesInRange.Count-i-1].transform;
-					targetsNow.Add(temp);
+					targetsNow.Add(enemyesInRange[enemyesInRange.Count-i-1].transform);
 				}
 				break;
 			case ShootOrder.Strongest:
@@ -730,7 +728,7 @@ public class Tower : MonoBehaviour
 	}
 	public IEnumerator DestroyTower()
 	{
-		GameObject pm = PoolManager.Pools["Particles"].Spawn(this.DfManager.dustGO, new Vector3(transform.position.x,
+		GameObject dust = PoolManager.Pools["Particles"].Spawn(this.DfManager.dustGO, new Vector3(transform.position.x,
 					0.4f,transform.position.z), Quaternion.identity);
 		while(transform.position.y>-2f)
 		{
@@ -785,7 +783,7 @@ public class Tower : MonoBehaviour
 					
 			}
 		}
-		PoolManager.Pools["Particles"].Despawn(pm);
+		PoolManager.Pools["Particles"].Despawn(dust);
 	}
 	public void DeActivateProgresBar()
 	{
