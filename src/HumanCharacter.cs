@@ -108,7 +108,7 @@ public class HumanCharacter : MonoBehaviour
         {
             fobject.attach = this.transform.gameObject;
             fobject.transform.parent = dfManager.GUI.transform;
-            progress = progressGO.GetComponent<dfProgressBar>() as dfProgressBar;
+            progress = progressGO.GetComponent<dfProgressBar>();
             progress.ProgressColor = new Color32(0, 255, 255, 255);
             fobject.enabled = true;
         }
