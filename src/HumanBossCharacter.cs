@@ -188,12 +188,12 @@ public class HumanBossCharacter : MonoBehaviour {
     public void SetProgressBar() {
         // The bar comes from the ProgressBars pool. It follows this object at 2.4 units above and
         // is parented under the GUI so it draws on screen.
-        GameObject ogj = PoolManager.Pools["ProgressBars"].Spawn(this.dfManager.progressBars[0], new Vector3(0.0f, 1.0f, 0.0f), Quaternion.identity);
-        dfFollowObject fObject = ogj.GetComponent<dfFollowObject>();
+        GameObject progressGO = PoolManager.Pools["ProgressBars"].Spawn(this.dfManager.progressBars[0], new Vector3(0.0f, 1.0f, 0.0f), Quaternion.identity);
+        dfFollowObject fObject = progressGO.GetComponent<dfFollowObject>();
         if (fObject != null) {
             fObject.attach = this.gameObject;
             fObject.transform.parent = this.dfManager.GUI.transform;
-            this.progress = ogj.GetComponent<dfProgressBar>();
+            this.progress = progressGO.GetComponent<dfProgressBar>();
             this.progress.ProgressColor = new Color32(0, 255, 255, 255);
             fObject.enabled = true;
             fObject.offset.y = 2.4f;
