@@ -204,7 +204,7 @@ public class HumanBossCharacter : MonoBehaviour {
         this.HealthBar = this.hbHealth;
     }
 
-    private void LoadOrcBossAnimations() {
+    private void LoadHumanBossAnimations() {
         // load die animation
         this.DieAnim = (AnimationClip)Resources.Load("Prefabs/Characters/HumanBossAnimacije/knight_Dying");
         this.DefenseAnim = (AnimationClip)Resources.Load("Prefabs/Characters/HumanBossAnimacije/knight_combat_mode");
@@ -264,7 +264,7 @@ public class HumanBossCharacter : MonoBehaviour {
         this.dfManager.onCharDied += this.CheckIfMyTargetDead;
         #endregion
         #region LOAD_ANIMATIONS
-        this.LoadOrcBossAnimations();
+        this.LoadHumanBossAnimations();
         // loading orc prop. and adding animations
         this.hbHealth = 1500f;
         this.damage = 135;
