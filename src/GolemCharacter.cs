@@ -842,16 +842,14 @@ public class GolemCharacter : MonoBehaviour {
 			
 			if (dieAnim) {
 				anim.Play(dieAnim.name);
-				float length = dieAnim!=null ? dieAnim.length : 1;
-				yield return new WaitForSeconds(length);
+				yield return new WaitForSeconds(dieAnim!=null ? dieAnim.length : 1);
 			}
 		}
 		else
 			
 			if (dieAnim) {
 				anim.Play(dieAnim.name);
-				float length = dieAnim!=null ? dieAnim.length : 1;
-				yield return new WaitForSeconds(length);
+				yield return new WaitForSeconds(dieAnim!=null ? dieAnim.length : 1);
 			}
 
         PoolManager.Pools["ProgressBars"].Despawn(this.progress.transform.gameObject);

@@ -796,8 +796,7 @@ public class HumanBossCharacter : MonoBehaviour {
                 this.anim.Play(this.dieAnim.name);
                 // The wait matches the clip length so the pool does not take the body
                 // mid-animation.
-                float length = this.dieAnim != null ? this.dieAnim.length : 1f;
-                yield return new WaitForSeconds(length);
+                yield return new WaitForSeconds(this.dieAnim != null ? this.dieAnim.length : 1f);
             }
             // if not dead
         }
@@ -808,8 +807,7 @@ public class HumanBossCharacter : MonoBehaviour {
                 // clip instead of dying.
                 this.transform.rotation = this.dfManager.orcHome.rotation;
                 this.anim.Play(this.defenseAnim.name);
-                float length = this.defenseAnim != null ? this.defenseAnim.length : 1f;
-                yield return new WaitForSeconds(length);
+                yield return new WaitForSeconds(this.defenseAnim != null ? this.defenseAnim.length : 1f);
             }
         }
 

@@ -563,15 +563,13 @@ public class OrcBossCharacter : MonoBehaviour
 						}
 						if (dieAnim) {
 								anim.Play(dieAnim.name);
-								float length = dieAnim != null ? dieAnim.length : 1;
-								yield return new WaitForSeconds(length);
+								yield return new WaitForSeconds(dieAnim != null ? dieAnim.length : 1);
 						}
 				} else {
 						if (defenseAnim) {
 								transform.rotation = dfManager.orcHome.rotation;
 								anim.Play(defenseAnim.name);
-								float length = defenseAnim != null ? defenseAnim.length : 1;
-								yield return new WaitForSeconds(length);
+								yield return new WaitForSeconds(defenseAnim != null ? defenseAnim.length : 1);
 						}
 				}
 				PoolManager.Pools ["ProgressBars"].Despawn(progress.transform.gameObject);

@@ -819,15 +819,13 @@ public class OrcCharacter : MonoBehaviour {
 			}
 			if(dieAnim){
 				anim.Play((dieAnim).name); 	
-				float length = dieAnim != null ?  dieAnim.length : 1f;
-				yield return new WaitForSeconds(length);
+				yield return new WaitForSeconds(dieAnim != null ?  dieAnim.length : 1f);
 		 }
 		}else{
 			if(defenseAnim){
 				transform.rotation=dfManager.orcHome.rotation;
 				anim.Play((defenseAnim).name);
-				float length = defenseAnim != null ?  defenseAnim.length : 1f;
-				yield return new WaitForSeconds(length);
+				yield return new WaitForSeconds(defenseAnim != null ?  defenseAnim.length : 1f);
 			}
 		}
 		
