@@ -42,7 +42,7 @@ public class OrcCharacter : MonoBehaviour {
 		}
 		set {
 			dieAnim = value;
-			anim.AddClip(dieAnim, (dieAnim).name);
+			anim.AddClip(dieAnim, dieAnim.name);
 		}
 	}
 	public AnimationClip DefenseAnim {
@@ -51,7 +51,7 @@ public class OrcCharacter : MonoBehaviour {
 		}
 		set {
 			defenseAnim = value;
-			anim.AddClip(defenseAnim, (defenseAnim).name);
+			anim.AddClip(defenseAnim, defenseAnim.name);
 		}
 	}
 	public GameObject deathEffect;
@@ -164,7 +164,7 @@ public class OrcCharacter : MonoBehaviour {
 			
 			anim.AddClip(dfManager.orcClip[i], dfManager.orcClip[i].name);
 		}
-		anim.Play( (defenseAnim).name);
+		anim.Play(defenseAnim.name);
 		SetProgressBar();
 		// Units with isGenerate set wait for an outside StartControl call instead of choosing a
 		// target themselves.
@@ -384,7 +384,7 @@ public class OrcCharacter : MonoBehaviour {
 			
 			anim.AddClip(dfManager.orcClip[i], dfManager.orcClip[i].name);
 		}
-		anim.Play((defenseAnim).name);
+		anim.Play(defenseAnim.name);
 		SetProgressBar();
 		if(!isGenerate){
 			DirectMe();
@@ -510,7 +510,7 @@ public class OrcCharacter : MonoBehaviour {
 				if(transf.tag=="orcTower"){
 					DefenseAnim=dfManager.orcClip[UnityEngine.Random.Range (3, 5)];
 					transform.rotation=dfManager.orcHome.rotation;
-					anim.Play((defenseAnim).name);
+					anim.Play(defenseAnim.name);
 				}else{
 					FightAfterCollision(transf.gameObject);
 
@@ -726,7 +726,7 @@ public class OrcCharacter : MonoBehaviour {
 			}
 
 				transform.rotation=dfManager.orcHome.rotation;			
-				anim.Play((DefenseAnim).name);
+				anim.Play(DefenseAnim.name);
 			
 		}
 		
@@ -818,13 +818,13 @@ public class OrcCharacter : MonoBehaviour {
 				PoolManager.Pools["Particles"].Spawn(deathEffect, transform.position, Quaternion.identity);
 			}
 			if(dieAnim){
-				anim.Play((dieAnim).name); 	
+				anim.Play(dieAnim.name); 	
 				yield return new WaitForSeconds(dieAnim != null ?  dieAnim.length : 1f);
 		 }
 		}else{
 			if(defenseAnim){
 				transform.rotation=dfManager.orcHome.rotation;
-				anim.Play((defenseAnim).name);
+				anim.Play(defenseAnim.name);
 				yield return new WaitForSeconds(defenseAnim != null ?  defenseAnim.length : 1f);
 			}
 		}
@@ -967,7 +967,7 @@ public class OrcCharacter : MonoBehaviour {
 		// The first tick lands at once, so only count minus one waits follow in the loop.
 		Hit(dotDmg);		
 		for(int i=0; i<vars[2]-1;i++){
-			yield return new WaitForSeconds(delay);;
+			yield return new WaitForSeconds(delay);
 			Hit(dotDmg);		
 		}
 	}
