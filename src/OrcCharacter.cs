@@ -277,9 +277,9 @@ public class OrcCharacter : MonoBehaviour {
 								}
 							} else {
 								if (transform.collider.bounds.Intersects(destinationPlace.collider.bounds)) {
-									Tower hometh1 = destinationPlace.GetComponent("Tower") as Tower;
-									if (hometh1 != null) {
-										if (hometh1.townhall) {
+									Tower hometh = destinationPlace.GetComponent("Tower") as Tower;
+									if (hometh != null) {
+										if (hometh.townhall) {
 											StartDefend();
 										}
 									}
@@ -664,20 +664,20 @@ public class OrcCharacter : MonoBehaviour {
 			switch(enemyesInRange[0].gameObject.tag){
 				case "human":
 				HumanCharacter character=null;
-					HumanBossCharacter character1=null;
+					HumanBossCharacter humanBoss=null;
 					if (enemyesInRange[0].GetComponent("HumanCharacter") != null) {
 						character = enemyesInRange[0].GetComponent("HumanCharacter") as HumanCharacter;
 					}
 					if (enemyesInRange[0].GetComponent("HumanBossCharacter") != null) {
-						character1 = enemyesInRange[0].GetComponent("HumanBossCharacter") as HumanBossCharacter;
+						humanBoss = enemyesInRange[0].GetComponent("HumanBossCharacter") as HumanBossCharacter;
 					}
 				if(character!=null){
 					// Random.Range with two floats includes both ends, so damage falls anywhere
 					// from damage minus 1 up to damage.
 					character.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
 				}
-					if(character1!=null){
-						character1.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
+					if(humanBoss!=null){
+						humanBoss.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
 					}
 				break;
 				case "humanTower":
