@@ -447,7 +447,7 @@ public class OrcBossCharacter : MonoBehaviour
 				if (enemyesInRange.Count > 0) {
 						transform.LookAt(new Vector3(enemyesInRange [0].transform.position.x, transform.position.y,
 								enemyesInRange [0].transform.position.z));
-						switch (enemyesInRange [0].gameObject.tag.ToString()) {
+						switch (enemyesInRange [0].gameObject.tag) {
 						case "humanTower":
 								{
 										Tower tow = enemyesInRange [0].GetComponent<Tower>();
