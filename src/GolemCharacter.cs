@@ -630,17 +630,17 @@ public class GolemCharacter : MonoBehaviour {
                     enemyesInRange[0].GetComponent<HumanCharacter>().Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
 					break;
 				case "humanTower":
-                    Tower t = enemyesInRange[0].GetComponent<Tower>();
-                    if (t != null)
-                        t.Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
+                    Tower humanTower = enemyesInRange[0].GetComponent<Tower>();
+                    if (humanTower != null)
+                        humanTower.Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
                     break;
 				case "orc":
 					 	enemyesInRange[0].GetComponent<OrcCharacter>().Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
 					break;
 				case "orcTower":
-                    Tower t2 = enemyesInRange[0].GetComponent<Tower>();
-                    if (t2 != null)
-                        t2.Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
+                    Tower orcTower = enemyesInRange[0].GetComponent<Tower>();
+                    if (orcTower != null)
+                        orcTower.Hit(UnityEngine.Random.Range(CharacterProper.damage - 1, CharacterProper.damage));
                     break;
             }
         }
