@@ -105,11 +105,11 @@ public class FlyBird : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject temp = birdCollider.GetRandomInRange(targetOnWay.gameObject);
-                            if (temp != null)
+                            GameObject spottedEnemy = birdCollider.GetRandomInRange(targetOnWay.gameObject);
+                            if (spottedEnemy != null)
                             {
                                 inFocus = false;
-                                targetOnWay = temp.transform;
+                                targetOnWay = spottedEnemy.transform;
                                 anim.Play(defenseAnim.name);
                                 transform.LookAt(targetOnWay);
                                 Fly();
@@ -321,11 +321,11 @@ public class FlyBird : MonoBehaviour {
 				else
 				{
 
-					GameObject temp = birdCollider.GetRandomInRange(targetOnWay.gameObject);
-					if (temp != null)
+					GameObject spottedEnemy = birdCollider.GetRandomInRange(targetOnWay.gameObject);
+					if (spottedEnemy != null)
 					{
 						inFocus = false;
-						targetOnWay = temp.transform;
+						targetOnWay = spottedEnemy.transform;
 						anim.Play(defenseAnim.name);
 						transform.LookAt(targetOnWay);
 						Fly();
@@ -355,7 +355,7 @@ public class FlyBird : MonoBehaviour {
 	{
 
         bool end = false;
-        float closestEnemy = 100;
+        float closestDistance = 100;
    
 		GameObject closest=null;
 		// Iterates over a copy so that removing entries does not break the loop.
@@ -367,19 +367,19 @@ public class FlyBird : MonoBehaviour {
 			else
 			{
 	
-				float temp=Vector3.Distance(transform.position,enemyCharacter.transform.position);
+				float distance=Vector3.Distance(transform.position,enemyCharacter.transform.position);
 				if(enemyCharacter.tag!="dragon" && enemyCharacter.tag!="eagle")
 				{
-					if (temp < closestEnemy)
+					if (distance < closestDistance)
 					 {
-						closestEnemy = temp;
+						closestDistance = distance;
 						closest = enemyCharacter;
 					}
 				}
 				else
 				{
 					targetOnWay=enemyCharacter.transform;
-					if (temp < 1.5f)
+					if (distance < 1.5f)
 					{
 	
 						return true;
