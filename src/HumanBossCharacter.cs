@@ -188,12 +188,12 @@ public class HumanBossCharacter : MonoBehaviour {
     public void SetProgressBar() {
         // The bar comes from the ProgressBars pool. It follows this object at 2.4 units above and
         // is parented under the GUI so it draws on screen.
-        GameObject ogj = PoolManager.Pools["ProgressBars"].Spawn(this.dfManager.progressBars[0], new Vector3(0.0f, 1.0f, 0.0f), Quaternion.identity);
-        dfFollowObject fObject = ogj.GetComponent<dfFollowObject>();
+        GameObject progressGO = PoolManager.Pools["ProgressBars"].Spawn(this.dfManager.progressBars[0], new Vector3(0.0f, 1.0f, 0.0f), Quaternion.identity);
+        dfFollowObject fObject = progressGO.GetComponent<dfFollowObject>();
         if (fObject != null) {
             fObject.attach = this.gameObject;
             fObject.transform.parent = this.dfManager.GUI.transform;
-            this.progress = ogj.GetComponent<dfProgressBar>();
+            this.progress = progressGO.GetComponent<dfProgressBar>();
             this.progress.ProgressColor = new Color32(0, 255, 255, 255);
             fObject.enabled = true;
             fObject.offset.y = 2.4f;
@@ -204,7 +204,7 @@ public class HumanBossCharacter : MonoBehaviour {
         this.HealthBar = this.hbHealth;
     }
 
-    private void LoadOrcBossAnimations() {
+    private void LoadHumanBossAnimations() {
         // load die animation
         this.DieAnim = (AnimationClip)Resources.Load("Prefabs/Characters/HumanBossAnimacije/knight_Dying");
         this.DefenseAnim = (AnimationClip)Resources.Load("Prefabs/Characters/HumanBossAnimacije/knight_combat_mode");
@@ -264,7 +264,7 @@ public class HumanBossCharacter : MonoBehaviour {
         this.dfManager.onCharDied += this.CheckIfMyTargetDead;
         #endregion
         #region LOAD_ANIMATIONS
-        this.LoadOrcBossAnimations();
+        this.LoadHumanBossAnimations();
         // loading orc prop. and adding animations
         this.hbHealth = 1500f;
         this.damage = 135;
@@ -796,8 +796,7 @@ public class HumanBossCharacter : MonoBehaviour {
                 this.anim.Play(this.dieAnim.name);
                 // The wait matches the clip length so the pool does not take the body
                 // mid-animation.
-                float length = this.dieAnim != null ? this.dieAnim.length : 1f;
-                yield return new WaitForSeconds(length);
+                yield return new WaitForSeconds(this.dieAnim != null ? this.dieAnim.length : 1f);
             }
             // if not dead
         }
@@ -808,8 +807,7 @@ public class HumanBossCharacter : MonoBehaviour {
                 // clip instead of dying.
                 this.transform.rotation = this.dfManager.orcHome.rotation;
                 this.anim.Play(this.defenseAnim.name);
-                float length = this.defenseAnim != null ? this.defenseAnim.length : 1f;
-                yield return new WaitForSeconds(length);
+                yield return new WaitForSeconds(this.defenseAnim != null ? this.defenseAnim.length : 1f);
             }
         }
 

@@ -42,7 +42,7 @@ public class OrcCharacter : MonoBehaviour {
 		}
 		set {
 			dieAnim = value;
-			anim.AddClip(dieAnim, (dieAnim).name);
+			anim.AddClip(dieAnim, dieAnim.name);
 		}
 	}
 	public AnimationClip DefenseAnim {
@@ -51,7 +51,7 @@ public class OrcCharacter : MonoBehaviour {
 		}
 		set {
 			defenseAnim = value;
-			anim.AddClip(defenseAnim, (defenseAnim).name);
+			anim.AddClip(defenseAnim, defenseAnim.name);
 		}
 	}
 	public GameObject deathEffect;
@@ -164,7 +164,7 @@ public class OrcCharacter : MonoBehaviour {
 			
 			anim.AddClip(dfManager.orcClip[i], dfManager.orcClip[i].name);
 		}
-		anim.Play( (defenseAnim).name);
+		anim.Play(defenseAnim.name);
 		SetProgressBar();
 		// Units with isGenerate set wait for an outside StartControl call instead of choosing a
 		// target themselves.
@@ -277,9 +277,9 @@ public class OrcCharacter : MonoBehaviour {
 								}
 							} else {
 								if (transform.collider.bounds.Intersects(destinationPlace.collider.bounds)) {
-									Tower hometh1 = destinationPlace.GetComponent("Tower") as Tower;
-									if (hometh1 != null) {
-										if (hometh1.townhall) {
+									Tower hometh = destinationPlace.GetComponent("Tower") as Tower;
+									if (hometh != null) {
+										if (hometh.townhall) {
 											StartDefend();
 										}
 									}
@@ -384,7 +384,7 @@ public class OrcCharacter : MonoBehaviour {
 			
 			anim.AddClip(dfManager.orcClip[i], dfManager.orcClip[i].name);
 		}
-		anim.Play((defenseAnim).name);
+		anim.Play(defenseAnim.name);
 		SetProgressBar();
 		if(!isGenerate){
 			DirectMe();
@@ -510,7 +510,7 @@ public class OrcCharacter : MonoBehaviour {
 				if(transf.tag=="orcTower"){
 					DefenseAnim=dfManager.orcClip[UnityEngine.Random.Range (3, 5)];
 					transform.rotation=dfManager.orcHome.rotation;
-					anim.Play((defenseAnim).name);
+					anim.Play(defenseAnim.name);
 				}else{
 					FightAfterCollision(transf.gameObject);
 
@@ -664,20 +664,20 @@ public class OrcCharacter : MonoBehaviour {
 			switch(enemyesInRange[0].gameObject.tag){
 				case "human":
 				HumanCharacter character=null;
-					HumanBossCharacter character1=null;
+					HumanBossCharacter humanBoss=null;
 					if (enemyesInRange[0].GetComponent("HumanCharacter") != null) {
 						character = enemyesInRange[0].GetComponent("HumanCharacter") as HumanCharacter;
 					}
 					if (enemyesInRange[0].GetComponent("HumanBossCharacter") != null) {
-						character1 = enemyesInRange[0].GetComponent("HumanBossCharacter") as HumanBossCharacter;
+						humanBoss = enemyesInRange[0].GetComponent("HumanBossCharacter") as HumanBossCharacter;
 					}
 				if(character!=null){
 					// Random.Range with two floats includes both ends, so damage falls anywhere
 					// from damage minus 1 up to damage.
 					character.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
 				}
-					if(character1!=null){
-						character1.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
+					if(humanBoss!=null){
+						humanBoss.Hit(Random.Range(CharacterProper.damage-1,CharacterProper.damage));
 					}
 				break;
 				case "humanTower":
@@ -726,7 +726,7 @@ public class OrcCharacter : MonoBehaviour {
 			}
 
 				transform.rotation=dfManager.orcHome.rotation;			
-				anim.Play((DefenseAnim).name);
+				anim.Play(DefenseAnim.name);
 			
 		}
 		
@@ -818,16 +818,14 @@ public class OrcCharacter : MonoBehaviour {
 				PoolManager.Pools["Particles"].Spawn(deathEffect, transform.position, Quaternion.identity);
 			}
 			if(dieAnim){
-				anim.Play((dieAnim).name); 	
-				float length = dieAnim != null ?  dieAnim.length : 1f;
-				yield return new WaitForSeconds(length);
+				anim.Play(dieAnim.name); 	
+				yield return new WaitForSeconds(dieAnim != null ?  dieAnim.length : 1f);
 		 }
 		}else{
 			if(defenseAnim){
 				transform.rotation=dfManager.orcHome.rotation;
-				anim.Play((defenseAnim).name);
-				float length = defenseAnim != null ?  defenseAnim.length : 1f;
-				yield return new WaitForSeconds(length);
+				anim.Play(defenseAnim.name);
+				yield return new WaitForSeconds(defenseAnim != null ?  defenseAnim.length : 1f);
 			}
 		}
 		
@@ -969,7 +967,7 @@ public class OrcCharacter : MonoBehaviour {
 		// The first tick lands at once, so only count minus one waits follow in the loop.
 		Hit(dotDmg);		
 		for(int i=0; i<vars[2]-1;i++){
-			yield return new WaitForSeconds(delay);;
+			yield return new WaitForSeconds(delay);
 			Hit(dotDmg);		
 		}
 	}
